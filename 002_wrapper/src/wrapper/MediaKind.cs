@@ -1,0 +1,18 @@
+namespace IXVEVO.CUE.Gallery.BurnWrapper
+{
+	public enum MediaKind {CDROM,
+							  CDR,
+							  CDRW,
+							  DVDROM,
+							  DVDR, 
+							  DVDRW,
+							  DVDPR,
+							  DVDPRW, 
+							  DVDRAM,
+                              DVDPR9,   
+							  OTHER, 
+							  FIXED,
+							  REMOVABLE, 
+							  NONE
+						  };
+}

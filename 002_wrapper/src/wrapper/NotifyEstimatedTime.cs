@@ -1,0 +1,4 @@
+namespace IXVEVO.CUE.Gallery.BurnWrapper
+{
+	public delegate void NotifyEstimatedTime(int nEstimatedSeconds);
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace IXVEVO.CUE.Gallery.BurnWrapper
+{
+	public delegate void NotifyMediaChange(String drive, MediaEventKinds eventKind);
+}
