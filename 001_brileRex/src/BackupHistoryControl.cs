@@ -7,7 +7,6 @@ using System.IO;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using IXVEVO.CUE.Capture;
 
 namespace IXVEVO.CUE.Gallery.Backup
 {

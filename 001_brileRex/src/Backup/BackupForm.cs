@@ -6,10 +6,7 @@ using IXVEVO.CUE.Gallery.Interfaces;
 using IXVEVO.CUE.Gallery.Backup;
 using IXVEVO.CUE.Utilities.InteropServices;
 using IXVEVO.CUE.Utilities.Diagnostics;
-using IXVEVO.CUE.Utilities.Collections;
-using IXVEVO.CUE.Utilities.Dataset;
 using IXVEVO.CUE.Utilities;
-using IXVEVO.CUE.Gallery.Framework;
 using IXVEVO.CUE.Gallery.Framework.Tray;
 using IXVEVO.CUE.Gallery.ImageManager;
 using IXVEVO.CUE.Gallery.ImageVault;
@@ -18,7 +15,6 @@ using IXVEVO.CUE.Windows.Controls.OneVoice;
 using IXVEVO.CUE.Gallery.BurnWrapper;
 using IXVEVO.CETI.Components.Interop;
 using IXVEVO.CUE.Utilities.InteropServices.FliteRecorder;
-using IXVEVO.CETI.Components.Imaging;
 
 namespace IXVEVO.CUE.Gallery.Backup
 {

@@ -10,7 +10,6 @@ using IXVEVO.CUE.Skinning.OneVoiceSkin;
 using IXVEVO.CUE.Utilities.InteropServices.ContextManager;
 using IXVEVO.CUE.Gallery.AssetManagement;
 using IXVEVO.CUE.Gallery.ImageVault;
-using IXVEVO.CUE.Gallery.FileSystem;
 
 namespace IXVEVO.CUE.Gallery.Backup
 {
@@ -82,7 +81,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                 }
             }
 
-            _VaultIsOn = ImageVault.ImageVault.VaultSetting != ImageVault.ImageVault.VaultSettingTypes.None;
+            _VaultIsOn = ImageVault.ImageVault.VaultSetting != ImageVault.ImageVault.VaultSettingTypes.Off;
 
             if(_VaultIsOn)
             {

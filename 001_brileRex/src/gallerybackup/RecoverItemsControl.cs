@@ -9,7 +9,6 @@ using IXVEVO.CUE.Gallery.BackupUtilities;
 using IXVEVO.CUE.Gallery.BurnWrapper;
 using IXVEVO.CUE.Windows.Controls.LimitedL10N;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
-using IXVEVO.CUE.Windows.Controls.OneVoice.Navigation;
 
 using UserControl = IXVEVO.CUE.Windows.Controls.LimitedL10N.UserControl;
 using ListView = IXVEVO.CUE.Windows.Controls.LimitedL10N.ListView;

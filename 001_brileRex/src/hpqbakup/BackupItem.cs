@@ -111,6 +111,33 @@ namespace IXVEVO.CUE.Gallery.Backup
 			}
 		}
 
+		/// <summary>
+		/// Reads the backup's Manifest.ini (written by BackupBuilder) into this item.
+		/// </summary>
+		/// <returns>True when the manifest is there.</returns>
+		public bool ManifestExists()
+		{
+			string path = System.IO.Path.Combine(SourcePath, "Manifest.ini");
+			if (!System.IO.File.Exists(path))
+			{
+				return false;
+			}
+			using (BackupUtilities.IniFile manifest = new BackupUtilities.IniFile(path))
+			{
+				Label = manifest.GetString("Backup", "Label", "");
+				if (Label.Length == 0)
+				{
+					Label = manifest.GetString("Backup", "Name", "");
+				}
+				Full = manifest.GetString("Backup", "Backup Type", "Full") == "Full";
+				DateCreated = new DateTime(Convert.ToInt64(manifest.GetString("Backup", "Time Ticks", "0")));
+				NumberOfImages = Convert.ToInt32(manifest.GetString("Backup", "Number Of Images", "0"));
+				CurrentDiscCount = Convert.ToInt32(manifest.GetString("Backup", "Disc Index", "0"));
+				DiscCount = Convert.ToInt32(manifest.GetString("Backup", "Discs Burned", "0"));
+			}
+			return true;
+		}
+
 		#region ISerialized
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{

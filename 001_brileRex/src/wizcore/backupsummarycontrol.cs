@@ -15,15 +15,11 @@ namespace IXVEVO.CUE.Gallery.Backup
     using IXVEVO.CUE.Gallery.PBEngine.BurnUtilities;
 	using IXVEVO.CUE.Windows.Controls.OneVoice;
     using IXVEVO.CUE.Windows.Controls.LimitedL10N;
-	using Application = IXVEVO.CUE.Utilities.Software.Application;
 	using IXVEVO.CUE.Gallery;
-    using Platform.Files.FileTypes;
     using IXVEVO.CUE.Gallery.BurnWrapper;
-    using IXVEVO.CUE.HPMediaSmart.HelpSystem;
     using IXVEVO.CUE.Skinning.OneVoiceSkin;
 	using IXVEVO.CUE.Utilities;
     using IXVEVO.CUE.Utilities.InteropServices.ContextManager;
-	using AXThumbnail = AxThumbnailLib.AxThumbView;
 
 	public class BackupSummaryControl : IXVEVO.CUE.Windows.Controls.LimitedL10N.UserControl
 	{
@@ -63,7 +59,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 		private const int WRITEABORT = 2;
 		private BackupSession _BackupSession;
         private BackupBuilder _BackupBuilder;
-        private IXVEVO.CUE.Gallery.ProgressDialogBar.ProgressBarForm _BurnProgress;
+        private ProgressForm _BurnProgress;
 		private ProgressFormInvoker progressFormInvoker;
 		private string _WriteCompleteMessage;
 		// Required designer variable.
@@ -472,8 +468,8 @@ namespace IXVEVO.CUE.Gallery.Backup
                 {
                     // this makes sure we don't throw up more than one backup selection dialog on top of
                     // another due to the condition that the user changes the media in the drive
-                    if ((MediaEventKinds.MediaArrived == eventKind) ||
-                        (MediaEventKinds.MediaChanged == eventKind))
+                    if ((MediaEventKinds.MEDIA_INSERTION == eventKind) ||
+                        (MediaEventKinds.MEDIA_INSERTION == eventKind))
                     {
                         if (_BackupSession.Dwriter.IsBurning) return;
                         _BackupSession.DriveIsValid = false;
@@ -497,7 +493,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                             _BackupSession.DriveIsValid = false;
                         }
                     }
-                    else if (MediaEventKinds.MediaRemoved == eventKind)
+                    else if (MediaEventKinds.MEDIA_REMOVAL == eventKind)
                     {
                         // The following code will be invoked by BackupBuilder
                         // if media has been removed
@@ -515,27 +511,26 @@ namespace IXVEVO.CUE.Gallery.Backup
                                     string previousMedia = Convert.ToString(_BackupSession.CurrentMediaInfo.Disc);
                                     string newMedia = Convert.ToString(mediaInfo.Disc);
                                     if ((mediaInfo.Disc == MediaKind.Platform) ||
-                                        (mediaInfo.Disc == MediaKind.None) ||
-                                        (mediaInfo.Disc == MediaKind.Unknown))
+                                        (mediaInfo.Disc == MediaKind.NONE) ||
+                                        (mediaInfo.Disc == MediaKind.NONE))
                                         break;  // no media type to match against
                                     
                                     bool mediaMatches = true;
                                     switch (_BackupSession.CurrentMediaInfo.Disc)
                                     {
                                         
-                                    case MediaKind.DVD_R:
-                                    case MediaKind.DVD_RAM:
-                                    case MediaKind.CD_R:
-                                        if ((mediaInfo.Disc == MediaKind.DVD_RAM) ||
-                                            (mediaInfo.Disc == MediaKind.DVD_R) ||
-                                            (mediaInfo.Disc == MediaKind.CD_R))                                        
+                                    case MediaKind.DVDR:
+                                    case MediaKind.DVDRAM:
+                                    case MediaKind.CDR:
+                                        if ((mediaInfo.Disc == MediaKind.DVDRAM) ||
+                                            (mediaInfo.Disc == MediaKind.DVDR) ||
+                                            (mediaInfo.Disc == MediaKind.CDR))                                        
                                             mediaMatches = true;
                                         else
                                             mediaMatches = false;
                                         break;
-                                    case MediaKind.Unknown:
                                     case MediaKind.Platform:
-                                    case MediaKind.None:
+                                    case MediaKind.NONE:
                                         mediaMatches = true; // any media inserted is fine
                                         break;
                                     default:
@@ -586,10 +581,10 @@ namespace IXVEVO.CUE.Gallery.Backup
                             }
 
                             _BackupSession.DriveIsValid = mediaInfo.FreeSpace > _BackupSession.PaddingMegaBytes;
-                            if (!mediaInfo.Writable && eventKind != MediaEventKinds.MediaArrived)
+                            if (!mediaInfo.Writable && eventKind != MediaEventKinds.MEDIA_INSERTION)
                             {
-                                if ((mediaInfo.Disc == MediaKind.DVD_R) ||
-                                    (mediaInfo.Disc == MediaKind.CD_RW))
+                                if ((mediaInfo.Disc == MediaKind.DVDR) ||
+                                    (mediaInfo.Disc == MediaKind.CDRW))
                                 {
                                     string MessageString = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.WriteProtectedWarning);
                                     string TitleString = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Backup);
@@ -694,7 +689,7 @@ namespace IXVEVO.CUE.Gallery.Backup
         #region Discwriter Event Handlers
         private void OnDiscWriterPrepareBurn(int percentageCompleted, int currentTrack)
         {
-            _BurnProgress._WritingProgress.Current = percentageCompleted / 2;
+            _BurnProgress.CurrentProgress = percentageCompleted / 2;
             _BurnProgress.Refresh();
         }
 
@@ -704,9 +699,9 @@ namespace IXVEVO.CUE.Gallery.Backup
             {
                 if (null != _BurnProgress)
                 {
-                    _BurnProgress._CancelButton.Enabled = false;
+                    _BurnProgress.CancelButtonEnabled = false;
                     _BackupSession.BackupClosing = true;
-                    while (_BurnProgress._DiscWriter.IsCancelDialogueDisplayed)
+                    while (_BurnProgress._Dwriter.IsCancelDialogueDisplayed)
                     {
                     }
                     if (!_BackupSession.Dwriter.IsCancelled)
@@ -748,27 +743,27 @@ namespace IXVEVO.CUE.Gallery.Backup
                 {
                     _BackupSession.PreparingFiles = true;
                     _BackupSession.BackupInProgress = true;
-                    _BurnProgress._WritingProgress.Current = args.PercentDone;
-                    _BurnProgress._CurrentJobLabel.Text = this._StrPreparingBackupFiles;
+                    _BurnProgress.CurrentProgress = args.PercentDone;
+                    _BurnProgress.CurrentJobLabel = this._StrPreparingBackupFiles;
                     if (args.EstimatedTimeRemaining == 1)
                     {
-                        _BurnProgress._CurrentJobInfoLabel.Text = String.Format(_StrRemainingTime, args.EstimatedTimeRemaining.ToString(), _StrSecond);
+                        _BurnProgress.CurrentJobInfoLabel = String.Format(_StrRemainingTime, args.EstimatedTimeRemaining.ToString(), _StrSecond);
                         return;
                     }
                     if (args.EstimatedTimeRemaining > 0 && args.EstimatedTimeRemaining < 60)
                     {
-                        _BurnProgress._CurrentJobInfoLabel.Text = String.Format(_StrRemainingTime, args.EstimatedTimeRemaining.ToString(), _StrSeconds);
+                        _BurnProgress.CurrentJobInfoLabel = String.Format(_StrRemainingTime, args.EstimatedTimeRemaining.ToString(), _StrSeconds);
                     }
                     else if (args.EstimatedTimeRemaining > 60)
                     {
                         int min = args.EstimatedTimeRemaining / 60;
                         if (args.EstimatedTimeRemaining < 120)
                         {
-                            _BurnProgress._CurrentJobInfoLabel.Text = String.Format(_StrRemainingTime, min.ToString(), _StrMinute);
+                            _BurnProgress.CurrentJobInfoLabel = String.Format(_StrRemainingTime, min.ToString(), _StrMinute);
                         }
                         else if (args.EstimatedTimeRemaining > 120)
                         {
-                            _BurnProgress._CurrentJobInfoLabel.Text = String.Format(_StrRemainingTime, min.ToString(), _StrMinutes);
+                            _BurnProgress.CurrentJobInfoLabel = String.Format(_StrRemainingTime, min.ToString(), _StrMinutes);
                         }
                     }
                 }
@@ -783,7 +778,7 @@ namespace IXVEVO.CUE.Gallery.Backup
         {
             if (!_BackupSession.Dwriter.IsCancelled)
             {
-                _BurnProgress._WritingProgress.Current = 50 + percentageCompleted / 2;
+                _BurnProgress.CurrentProgress = 50 + percentageCompleted / 2;
                 _BurnProgress.Refresh();
             }
             else
@@ -820,27 +815,27 @@ namespace IXVEVO.CUE.Gallery.Backup
                 string strSecs = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Seconds);
                 string strSec = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Second);
                 _BackupSession.BackupClosing = true;
-                _BurnProgress._CancelButton.Enabled = false;
-                _BurnProgress._CurrentJobLabel.Text = message;
+                _BurnProgress.CancelButtonEnabled = false;
+                _BurnProgress.CurrentJobLabel = message;
                 if (nEstimatedSeconds == 1)
                 {
-                    _BurnProgress._CurrentJobInfoLabel.Text = String.Format(strRemaining, nEstimatedSeconds.ToString(), strSec);
+                    _BurnProgress.CurrentJobInfoLabel = String.Format(strRemaining, nEstimatedSeconds.ToString(), strSec);
                     return;
                 }
                 if (nEstimatedSeconds > 0 && nEstimatedSeconds < 60)
                 {
-                    _BurnProgress._CurrentJobInfoLabel.Text = String.Format(strRemaining, nEstimatedSeconds.ToString(), strSecs);
+                    _BurnProgress.CurrentJobInfoLabel = String.Format(strRemaining, nEstimatedSeconds.ToString(), strSecs);
                 }
                 else if (nEstimatedSeconds > 60)
                 {
                     int min = nEstimatedSeconds / 60;
                     if (nEstimatedSeconds < 120)
                     {
-                        _BurnProgress._CurrentJobInfoLabel.Text = String.Format(strRemaining, min.ToString(), _StrMinute);
+                        _BurnProgress.CurrentJobInfoLabel = String.Format(strRemaining, min.ToString(), _StrMinute);
                     }
                     else if (nEstimatedSeconds > 120)
                     {
-                        _BurnProgress._CurrentJobInfoLabel.Text = String.Format(strRemaining, min.ToString(), _StrMinutes);
+                        _BurnProgress.CurrentJobInfoLabel = String.Format(strRemaining, min.ToString(), _StrMinutes);
                     }
                 }
             }
@@ -857,19 +852,19 @@ namespace IXVEVO.CUE.Gallery.Backup
                 if (!_BackupSession.Dwriter.IsCancelled)
                     if (nEstimatedSeconds > 1)
                     {
-                        _BurnProgress._CurrentJobInfoLabel.Text = String.Format(_StrRemainingTime, nEstimatedSeconds, _StrSeconds);
+                        _BurnProgress.CurrentJobInfoLabel = String.Format(_StrRemainingTime, nEstimatedSeconds, _StrSeconds);
                     }
                     else if (nEstimatedSeconds == 1)
                     {
-                        _BurnProgress._CurrentJobInfoLabel.Text = String.Format(_StrRemainingTime, nEstimatedSeconds, _StrSecond);
+                        _BurnProgress.CurrentJobInfoLabel = String.Format(_StrRemainingTime, nEstimatedSeconds, _StrSecond);
                     }
                     else if (nEstimatedSeconds == 0)
                     {
-                        _BurnProgress._CurrentJobInfoLabel.Text = _StrFinished;
+                        _BurnProgress.CurrentJobInfoLabel = _StrFinished;
                     }
                     else
                     {
-                        _BurnProgress._CurrentJobInfoLabel.Text = "";
+                        _BurnProgress.CurrentJobInfoLabel = "";
                     }
 
             }
@@ -877,7 +872,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 
         private void OnDiscWriterWriteError(ErrorCode errorCode)
         {
-            if (errorCode == ErrorCode.SessionCloseOK) return;
+            if (errorCode == ErrorCode.SUCCESS) return;
             Resources resources = ResourcesFactory.Resources;
             string strCaption = resources.StringResourceManager.GetString(Resources.Backup);
             string strMessage = resources.StringResourceManager.GetString(Resources.DiscWriteErrorMessage);
@@ -886,57 +881,57 @@ namespace IXVEVO.CUE.Gallery.Backup
                 switch (errorCode)
                 {
                     case ErrorCode.BlankMedia:
-                    case ErrorCode.DiscFullOrReplaceFailed:
+                    case ErrorCode.NO_SPACE:
                     case ErrorCode.NoCartridge:
                     case ErrorCode.NoBlankMedia:
                         {
                             strMessage = resources.StringResourceManager.GetString(Resources.InsertBlank);
-                            _BackupSession.CurrentMediaInfo.Disc = MediaKind.Unknown;
+                            _BackupSession.CurrentMediaInfo.Disc = MediaKind.NONE;
                             BackupCompleteEvent(!_BackupSession.BackupCancelled);
                             break;
                         }
-                    case ErrorCode.MediaChangedAfterSessionClose:
+                    case ErrorCode.MEDIA_TYPE_MISMATCH:
                         {
                             if (_BackupSession.Dwriter != null)
                             {
                                 _BackupSession.Dwriter.EndSession();
                             }
                             strMessage = resources.StringResourceManager.GetString(Resources.InsertBlank);
-                            _BackupSession.CurrentMediaInfo.Disc = MediaKind.Unknown;
+                            _BackupSession.CurrentMediaInfo.Disc = MediaKind.NONE;
                             BackupCompleteEvent(!_BackupSession.BackupCancelled);
                             break;
                         }
-                    case ErrorCode.NoMedia:
+                    case ErrorCode.NO_DISC_IN_THE_DEVICE:
                         {
                             if (_BackupSession.DriveTypeCDDVD)
                             {
                                 strMessage = resources.StringResourceManager.GetString(Resources.NoDisc);
                                 _BackupSession.DriveIsValid = false;
                             }
-                            _BackupSession.CurrentMediaInfo.Disc = MediaKind.Unknown;
+                            _BackupSession.CurrentMediaInfo.Disc = MediaKind.NONE;
                             BackupCompleteEvent(!_BackupSession.BackupCancelled);
                             break;
                         }
-                    case ErrorCode.DriveNotAvailable:
+                    case ErrorCode.DEVICE_IS_NOT_FOUND_OR_REMOVED:
                         {
                             strMessage = resources.StringResourceManager.GetString(Resources.DriveNotAvailableWarning);
-                            _BackupSession.CurrentMediaInfo.Disc = MediaKind.Unknown;
+                            _BackupSession.CurrentMediaInfo.Disc = MediaKind.NONE;
                             BackupCompleteEvent(!_BackupSession.BackupCancelled);
                             break;
                         }
-                    case ErrorCode.MediaNotWritable:
+                    case ErrorCode.MEDIA_NOT_WRITABLE:
                         {
                             strMessage = resources.StringResourceManager.GetString(Resources.WriteProtectedWarning);
-                            _BackupSession.CurrentMediaInfo.Disc = MediaKind.Unknown;
+                            _BackupSession.CurrentMediaInfo.Disc = MediaKind.NONE;
                             BackupCompleteEvent(!_BackupSession.BackupCancelled);
                             break;
                         }
-                    case ErrorCode.ImageAlreadyRunning:
+                    case ErrorCode.BURN_IN_PROGRESS:
                         {
                             strMessage = resources.StringResourceManager.GetString(Resources.BackupAlreadyRunningWarning);
                             break;
                         }
-                    case ErrorCode.ImageCreateFailed:
+                    case ErrorCode.NO_NEW_IMAGE:
                         {
                             strMessage = resources.StringResourceManager.GetString(Resources.DiscImageErrorMessage);
                             break;
@@ -1100,7 +1095,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                     _WriteCompleteMessage,
                     strCaption,
                     MessageBoxButtons.OK);
-                _BackupSession.CurrentMediaInfo.Disc = MediaKind.Unknown;
+                _BackupSession.CurrentMediaInfo.Disc = MediaKind.NONE;
                 BackupCompleteEvent(!_BackupSession.BackupCancelled);
             }
         }
@@ -1289,14 +1284,14 @@ namespace IXVEVO.CUE.Gallery.Backup
                 // try these two things to make CUE do the right thing
                 if (_BackupSession.DriveTypeCDDVD)
                 {
-                    _BackupSession.Dwriter.SelectedEngine = BurnEngine.NERO;
+                    _BackupSession.Dwriter.SelectedBurnEngine = BurnEngine.NERO;
                     if (_BackupSession.DriveTypeDVD)
                     {
-                        bSessionValid = DvdBurnAllowed() && _BackupSession.Dwriter.StartSession(MediaKind.DVD_RW);
+                        bSessionValid = DvdBurnAllowed() && _BackupSession.Dwriter.StartSession(MediaKind.DVDRW);
                     }
                     else if (_BackupSession.DriveTypeCD)
                     {
-                        bSessionValid = _BackupSession.Dwriter.StartSession(MediaKind.CD_R);
+                        bSessionValid = _BackupSession.Dwriter.StartSession(MediaKind.CDRW);
                     }
                 }
                 else if (_BackupSession.DriveTypeFixedRemovable && _BackupSession.CurrentMediaInfo.Writable)
@@ -1326,15 +1321,15 @@ namespace IXVEVO.CUE.Gallery.Backup
                             if (null == _BurnProgress)
                             {
                                 progressFormInvoker = new ProgressFormInvoker();
-                                _BurnProgress  = new IXVEVO.CUE.Gallery.ProgressDialogBar.ProgressBarForm(_BackupSession.Dwriter, progressFormInvoker);
+                                _BurnProgress  = new ProgressForm(_BackupSession.Dwriter, progressFormInvoker);
                             }
                             _BurnProgress.ShowInTaskbar = false;
                             _BurnProgress.ControlBox = false;
-                            _BurnProgress._WritingProgress.Minimum = 0;
-                            _BurnProgress._WritingProgress.Maximum = 100;
-                            _BurnProgress._WritingProgress.Current = 0;
-                            _BurnProgress._CancelButton.Enabled = true;
-                            _BurnProgress._CurrentJobLabel.Text = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackingUp);
+                            _BurnProgress.Minimum = 0;
+                            _BurnProgress.Maximum = 100;
+                            _BurnProgress.CurrentProgress = 0;
+                            _BurnProgress.CancelButtonEnabled = true;
+                            _BurnProgress.CurrentJobLabel = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackingUp);
                             _BurnProgress.Refresh();
                             _BackupSession.Dwriter.IsCancelled = false;
                             Thread th = new Thread(new ThreadStart(startBurn));
@@ -1372,10 +1367,10 @@ namespace IXVEVO.CUE.Gallery.Backup
             if (!_BackupSession.BackupCancelled &&
                 _BackupBuilder.AssetsBackingUp.Count >= 1)
             {
-                _BurnProgress._CurrentJobLabel.Text = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackingUp);
-                if (_BurnProgress._WritingProgress.Current != 100)
+                _BurnProgress.CurrentJobLabel = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackingUp);
+                if (_BurnProgress.CurrentProgress != 100)
                 {
-                    _BurnProgress._WritingProgress.Current = 100;
+                    _BurnProgress.CurrentProgress = 100;
                     _BurnProgress.Refresh();
                 }
                 _BackupSession.Dwriter.WriteDisc(false, _BackupSession.DiscWriteSpeed);

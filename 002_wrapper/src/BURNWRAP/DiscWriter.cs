@@ -34,6 +34,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         private BurnFiles _BurnFiles = new BurnFiles();
         private UnitInfoCollection _Drives = new UnitInfoCollection();
         private bool _Initialized = false;
+        private volatile bool _IsCancelled = false;
+        private volatile bool _IsCancelDialogueDisplayed = false;
 
         [DllImport("kernel32.dll", EntryPoint = "GetDriveType")]
         public static extern uint GetDriveType(string rootPathName);
@@ -203,8 +205,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
         private void CreateListnerWindow()
         {
-            MediaChangedEventListner listner = new MediaChangedEventListner(this);
-            listner.Show();
+            DiscEventsDetector listner = new DiscEventsDetector(this);
         }
         public event NotifyWriteProgress PreparingBurn;
         public event NotifyWriteProgress TrackProgress;
@@ -321,6 +322,36 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             {
                 return _SelectedEngine;
             }
+            set
+            {
+                _SelectedEngine = value;
+            }
+        }
+
+        /// <summary>
+        /// Set when the user cancelled the backup
+        /// </summary>
+        public bool IsCancelled
+        {
+            get { return _IsCancelled; }
+            set { _IsCancelled = value; }
+        }
+
+        /// <summary>
+        /// Set while the cancel question is shown; the backup waits meanwhile
+        /// </summary>
+        public bool IsCancelDialogueDisplayed
+        {
+            get { return _IsCancelDialogueDisplayed; }
+            set { _IsCancelDialogueDisplayed = value; }
+        }
+
+        /// <summary>
+        /// Drops the files added for writing
+        /// </summary>
+        public void ClearBurnFiles()
+        {
+            _BurnFiles.Clear();
         }
         public UnitInfoCollection GetDrives()
         {

@@ -13,6 +13,9 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 							  OTHER, 
 							  FIXED,
 							  REMOVABLE, 
-							  NONE
+							  NONE,
+							  Platform,
+							  MountedDVD,
+							  DVD
 						  };
 }

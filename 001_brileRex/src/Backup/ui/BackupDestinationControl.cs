@@ -485,8 +485,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 			{			
 				string currentDriveString = _CurrentDrive.ToString();
 
-                if (eventKind == MediaEventKinds.mekRecorderChange ||
-                   eventKind == MediaEventKinds.mekRecorderObstructed)
+                if (eventKind == MediaEventKinds.MEDIA_INSERTION ||
+                   eventKind == MediaEventKinds.MEDIA_REMOVAL)
                 {
                     GetSupportedDrives();
                     UpdateDriveComboBox();
@@ -640,31 +640,31 @@ namespace IXVEVO.CUE.Gallery.Backup
 			{
 				switch (_BackupSession.CurrentUnitInfo.Unit)
 				{
-					case UnitKind.uCDROM:
-					case UnitKind.uCDR:
-					case UnitKind.uCDRCDRW:
-					case UnitKind.uCDRCDRWDVD:
+					case UnitKind.CDROM:
+					case UnitKind.CDR:
+					case UnitKind.CDRW:
+					case UnitKind.CD:
 						
 						_BackupSession.DriveTypeCD = true;
 						_BackupSession.Capacity = 702 * BackupSession.ApproxMegaByte;
 						break;
 
-					case UnitKind.uDVDR:
-					case UnitKind.uDVDRDVDRAM:
-					case UnitKind.uDVDRDVDRW:
-					case UnitKind.uDVDRW:
-					case UnitKind.uDVDRAM:
-					case UnitKind.uDVDPlusRW:
+					case UnitKind.DVDR:
+					case UnitKind.DVD:
+					case UnitKind.DVDW:
+					case UnitKind.DVDRW:
+					case UnitKind.DVDRAM:
+					case UnitKind.DVDPRW:
 						_BackupSession.DriveTypeDVD  = true;
 						_BackupSession.Capacity = 4482 * BackupSession.ApproxMegaByte;
 						break;
 
-					case UnitKind.uHARDDISK:
+					case UnitKind.FIXED:
 						_BackupSession.DriveTypeFixed  = true;
 						// will be determined when going through MediaInformation
 						break;
 					
-					case UnitKind.uBULKREMOVABLE:
+					case UnitKind.REMOVABLE:
 						_BackupSession.DriveTypeRemovable  = true;
 						// will be determined when going through MediaInformation
 						break;
@@ -685,7 +685,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 
 			_BackupSession.CurrentMediaInfo = _BackupSession.Dwriter.GetMediaInfo(_BackupSession.CurrentUnitInfo.DriveID);
 			
-			if (_BackupSession.CurrentMediaInfo.Disc == MediaKind.mNONE)
+			if (_BackupSession.CurrentMediaInfo.Disc == MediaKind.NONE)
 			{
 				_BackupSession.DriveIsValid = false;
                 _BackupDestinationNextButton.Enabled = false;
@@ -707,12 +707,12 @@ namespace IXVEVO.CUE.Gallery.Backup
 
 				switch (_BackupSession.CurrentMediaInfo.Disc)
 				{
-					case MediaKind.mCDR:
-					case MediaKind.mCDRW:
-						if(_BackupSession.CurrentMediaInfo.Disc == MediaKind.mCDRW)
-							_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder,ref _CurrentWriteSpeeds, UnitKind.uCDRCDRW);
+					case MediaKind.CDR:
+					case MediaKind.CDRW:
+						if(_BackupSession.CurrentMediaInfo.Disc == MediaKind.CDRW)
+							_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder,ref _CurrentWriteSpeeds, UnitKind.CDRW);
 						else
-							_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder,ref _CurrentWriteSpeeds, UnitKind.uCDR);
+							_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder,ref _CurrentWriteSpeeds, UnitKind.CDR);
 
                         // Fall back when no speeds were returned for the media
                         if (_CurrentWriteSpeeds.Count < 1)
@@ -730,28 +730,28 @@ namespace IXVEVO.CUE.Gallery.Backup
 						_BackupSession.DriveIsValid = (_BackupSession.CurrentMediaInfo.Writable && _BackupSession.CurrentMediaInfo.FreeSpace > _BackupSession.PaddingMegaBytes);
 						break;
 
-					case MediaKind.mDVDPlusR:
-					case MediaKind.mDVDPlusRW:
-					case MediaKind.mDVDMinusR:
-					case MediaKind.mDVD:
-					case MediaKind.mDVDMinusRW:
-						if(_BackupSession.CurrentMediaInfo.Disc == MediaKind.mDVDPlusR || _BackupSession.CurrentMediaInfo.Disc == MediaKind.mDVDPlusRW)
+					case MediaKind.DVDPR:
+					case MediaKind.DVDPRW:
+					case MediaKind.DVDR:
+					case MediaKind.DVD:
+					case MediaKind.DVDRW:
+						if(_BackupSession.CurrentMediaInfo.Disc == MediaKind.DVDPR || _BackupSession.CurrentMediaInfo.Disc == MediaKind.DVDPRW)
 						{
 							// get +R/+RW
-							_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder,ref _CurrentWriteSpeeds, UnitKind.uDVDRDVDRW);
+							_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder,ref _CurrentWriteSpeeds, UnitKind.DVDW);
 						}	
-						else if(_BackupSession.CurrentMediaInfo.Disc == MediaKind.mDVD)
+						else if(_BackupSession.CurrentMediaInfo.Disc == MediaKind.DVD)
 						{
-                            _BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder, ref _CurrentWriteSpeeds, UnitKind.uDVDR);
+                            _BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder, ref _CurrentWriteSpeeds, UnitKind.DVDR);
 						} 
-						else if(_BackupSession.CurrentMediaInfo.Disc == MediaKind.mDVDMinusRW)
+						else if(_BackupSession.CurrentMediaInfo.Disc == MediaKind.DVDRW)
 						{
-							_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder, ref _CurrentWriteSpeeds, UnitKind.uDVDR);
+							_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder, ref _CurrentWriteSpeeds, UnitKind.DVDR);
 						}	
 						else
 						{
 							// get the -R
-							_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder,ref _CurrentWriteSpeeds, UnitKind.uDVDRDVDRAM);
+							_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder,ref _CurrentWriteSpeeds, UnitKind.DVD);
 						}
 
                         // Fall back when no speeds were returned for the media
@@ -770,12 +770,12 @@ namespace IXVEVO.CUE.Gallery.Backup
 						_BackupSession.DriveIsValid = (_BackupSession.CurrentMediaInfo.Writable && _BackupSession.CurrentMediaInfo.FreeSpace > _BackupSession.PaddingMegaBytes);
 						break;
 
-					case MediaKind.mHARDDISK:
-					case MediaKind.mBULK_REMOVABLE:
+					case MediaKind.FIXED:
+					case MediaKind.REMOVABLE:
 						// Speed set to 1x. No restrictions.
-						_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder,ref _CurrentWriteSpeeds, UnitKind.uBULKREMOVABLE);
-						_BackupSession.DriveTypeRemovable = (_BackupSession.CurrentMediaInfo.Disc == MediaKind.mBULK_REMOVABLE);
-						_BackupSession.DriveTypeFixed = (_BackupSession.CurrentMediaInfo.Disc == MediaKind.mHARDDISK);
+						_BackupSession.Dwriter.GetUnitSpeeds(_BackupSession.Dwriter.Recorder,ref _CurrentWriteSpeeds, UnitKind.REMOVABLE);
+						_BackupSession.DriveTypeRemovable = (_BackupSession.CurrentMediaInfo.Disc == MediaKind.REMOVABLE);
+						_BackupSession.DriveTypeFixed = (_BackupSession.CurrentMediaInfo.Disc == MediaKind.FIXED);
 						_BackupSession.DiscWriteSpeed = 1;
 						_BackupSession.Capacity = _BackupSession.CurrentMediaInfo.TotalSpace * BackupSession.ApproxMegaByte;
 						_BackupSession.DriveIsValid =  (_BackupSession.CurrentMediaInfo.Writable && _BackupSession.CurrentMediaInfo.FreeSpace > 1);
@@ -863,25 +863,25 @@ namespace IXVEVO.CUE.Gallery.Backup
 				string mediaType;
 				switch (_BackupSession.CurrentMediaInfo.Disc)
 				{
-					case MediaKind.mCDR:
-					case MediaKind.mCDRW:
-					case MediaKind.mDVDPlusR:
-					case MediaKind.mDVDPlusRW:
-					case MediaKind.mDVDMinusR:
-					case MediaKind.mDVD:
-					case MediaKind.mDVDMinusRW:
+					case MediaKind.CDR:
+					case MediaKind.CDRW:
+					case MediaKind.DVDPR:
+					case MediaKind.DVDPRW:
+					case MediaKind.DVDR:
+					case MediaKind.DVD:
+					case MediaKind.DVDRW:
 						mediaType = Convert.ToString(_BackupSession.CurrentMediaInfo.Disc);
 						break;
 
-					case MediaKind.mHARDDISK:
+					case MediaKind.FIXED:
 						mediaType = localSR.StringResourceManager.GetString(Backup.Resources.HardDrive);
 						break;
 
-					case MediaKind.mBULK_REMOVABLE:
+					case MediaKind.REMOVABLE:
 						mediaType = localSR.StringResourceManager.GetString(Backup.Resources.RemovableDrive);
 						break;
 
-					case MediaKind.mNONE:
+					case MediaKind.NONE:
 						mediaType = localSR.StringResourceManager.GetString(Backup.Resources.NoDisc);
 						break;
 

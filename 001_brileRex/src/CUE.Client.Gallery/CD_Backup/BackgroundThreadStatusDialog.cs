@@ -347,6 +347,20 @@ namespace IXVEVO.CUE.Gallery.Backup
 				}
 			}
 
+			/// <summary>
+			/// Closes the progress dialog, which ends its thread.
+			/// </summary>
+			internal void Stop()
+			{
+				lock ( this )
+				{
+					_AlreadyStopped = true;
+					if ( _ProgressDialog != null && _ProgressDialog.IsHandleCreated )
+						_ProgressDialog.BeginInvoke( new MethodInvoker( _ProgressDialog.Close ) );
+				}
+				_Parent._BackgroundThread = null;
+			}
+
 			internal void UpdateStatusDialog()
 			{
 				if ( _ProgressDialog != null && _ProgressDialog.IsHandleCreated )

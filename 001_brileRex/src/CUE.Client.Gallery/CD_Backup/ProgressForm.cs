@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using IXVEVO.CUE.Windows.Controls.OneVoice;
 using IXVEVO.CUE.Skinning.OneVoiceSkin;
+using IXVEVO.CUE.Gallery.BurnWrapper;
 
 
 namespace IXVEVO.CUE.Gallery.Backup
@@ -21,6 +22,18 @@ namespace IXVEVO.CUE.Gallery.Backup
 		/// Contains the device writer instance.
 		/// </summary>
 		internal IXVEVO.CUE.Gallery.BurnWrapper.DiscWriter _Dwriter;
+		/// <summary>
+		/// Learns how the burn ended; set by the writer constructor.
+		/// </summary>
+		private IProgressFormInvoker _Invoker;
+		/// <summary>
+		/// The writer has ended the burn this dialog shows.
+		/// </summary>
+		private bool _WriteEnded = false;
+		/// <summary>
+		/// The error the writer reported.
+		/// </summary>
+		internal ErrorCode _ErrorCode;
 
 		/// <summary>
 		/// Required designer variable.
@@ -35,6 +48,72 @@ namespace IXVEVO.CUE.Gallery.Backup
 			this._CancelButton.Click += new EventHandler( this._CancelButton_Click );
 			this.Closing += new System.ComponentModel.CancelEventHandler(ProgressForm_Closing);
 		}
+
+		#region Writer events
+		/// <summary>
+		/// The dialog of a burn: shows the writer's progress and closes when the writer
+		/// ends the burn, with the invoker's Status telling how.
+		/// </summary>
+		public ProgressForm( DiscWriter dwriter, IProgressFormInvoker invoker ) : this()
+		{
+			_Dwriter = dwriter;
+			_Invoker = invoker;
+			_Dwriter.TrackProgress += new NotifyWriteProgress( OnTrackProgress );
+			_Dwriter.WriteComplete += new NotifyOperationCompletionStatus( OnWriteComplete );
+			_Dwriter.WriteError += new NotifyErrorCode( OnWriteError );
+		}
+
+		private void OnTrackProgress( int percentageCompleted, int currentTrack )
+		{
+			if ( IsHandleCreated )
+				BeginInvoke( new MethodInvoker( delegate { CurrentProgress = 50 + percentageCompleted / 2; } ) );
+		}
+
+		private void OnWriteComplete( uint status )
+		{
+			// 2 is an abort; XPBurn ends a good burn with 0, the others with 1
+			EndWrite( status == 2 ? CloseStatus.Cancel : CloseStatus.Success );
+		}
+
+		private void OnWriteError( ErrorCode errorCode )
+		{
+			_ErrorCode = errorCode;
+			EndWrite( CloseStatus.Error );
+		}
+
+		/// <summary>
+		/// Takes the first end the writer reports (Primo follows an error with a completion)
+		/// and closes the dialog; an end after the user cancelled is not this burn's.
+		/// </summary>
+		private void EndWrite( CloseStatus status )
+		{
+			lock ( this )
+			{
+				if ( _WriteEnded || _Dwriter.IsCancelled )
+					return;
+				_WriteEnded = true;
+				_Invoker.Status = status;
+				if ( IsHandleCreated )
+					BeginInvoke( new MethodInvoker( delegate { if ( Visible ) Close(); } ) );
+			}
+		}
+
+		protected override void OnShown( EventArgs e )
+		{
+			base.OnShown( e );
+			lock ( this )
+			{
+				if ( _WriteEnded )
+					Close();
+			}
+		}
+
+		protected override void OnClosed( EventArgs e )
+		{
+			base.OnClosed( e );
+			_WriteEnded = false;
+		}
+		#endregion
 
     
 
@@ -307,6 +386,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 			if ( System.Windows.Forms.DialogResult.Yes == Res )
 			{
 				_Canceled = true;
+				if ( _Invoker != null )
+					_Invoker.Status = CloseStatus.Cancel;
 				_Dwriter.IsCancelled = true;
 				_Dwriter.Abort(false, false);
 

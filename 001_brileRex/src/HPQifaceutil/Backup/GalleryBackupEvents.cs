@@ -1,12 +1,7 @@
 using System;
 using System.Text;
-using CYNOTROIface;
-using CYNOTROImageRecord;
-using Archives.Model;
-using Media.Model;
 
 using System.Windows.Forms;
-using LEAD.Admin;
 namespace IXVEVO.CUE.Gallery.Backup {
 	public class BackupProgressEventArgs : EventArgs {
 		public int currentTaskPercentage;

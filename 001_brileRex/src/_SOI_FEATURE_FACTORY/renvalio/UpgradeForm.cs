@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
-using IXVEVO.CUE.Skinning;
+using OneVoiceSkin = IXVEVO.CUE.Skinning.OneVoiceSkin;
 using System.Resources;
 
 namespace IXVEVO.CUE.Gallery.Backup

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using IXVEVO.CUE.Utility;
-using IXVEVO.CUE.Log;
 using IXVEVO.CUE.Windows.Controls.LimitedL10N;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
 

@@ -5,12 +5,7 @@ using System.Runtime.Serialization.Formatters.Soap;
 using Microsoft.Win32;
 
 using IXVEVO.CUE.Utilities.InteropServices.ContextManager;
-using IXVEVO.ScalableImaging.UI.Controls.ProgressDialog;
 
-using IXVEVO.SDK.Image;
-using IXVEVO.ScalableImaging.ImageCollection;
-using IXVEVO.SDK.Image.FileFormat;
-using IXVEVO.ScalableImaging.Scaling;
 using IXVEVO.CUE.Gallery.AssetManagement;
 using IXVEVO.CUE.Gallery.BackupUtilities;
 using IXVEVO.CUE.Gallery.ImageManager;
@@ -502,7 +497,7 @@ namespace IXVEVO.CUE.Gallery.Backup
         #region Private
 		private void Initialize()
 		{
-			_VaultOn		= ImageVault.ImageVault.VaultSetting != ImageVault.ImageVault.VaultSettingTypes.NoImageVault ;
+			_VaultOn		= ImageVault.ImageVault.VaultSetting != ImageVault.ImageVault.VaultSettingTypes.Off ;
 			_AudioVaultOn	= ImageVault.ImageVault.ExcludeAudio			!= true;
 			_VideoVaultOn	= ImageVault.ImageVault.ExcludeVideo			!= true;
 	
@@ -514,7 +509,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                 {
                     // call the constructor with golden key. 
                     UsingGoldenKey = true;
-                    _Dwriter = new DiscWriter(BurnEngine.KernerPrimo, _PrimoGoldenKey);
+                    _Dwriter = new DiscWriter(BurnEngine.PRIMO_SDK, _PrimoGoldenKey);
                 }
                 catch
                 {
@@ -524,7 +519,7 @@ namespace IXVEVO.CUE.Gallery.Backup
             else
             {
                 // there is no golden Key, so use Primo without it
-                _Dwriter		= new DiscWriter(BurnEngine.KernerPrimo);
+                _Dwriter		= new DiscWriter(BurnEngine.PRIMO_SDK);
             }
             
             // if the kernel library is not initialized... because it failed to load
@@ -535,11 +530,11 @@ namespace IXVEVO.CUE.Gallery.Backup
 				{
                    if (hasGoldenKey)
                     {
-                        _Dwriter = new DiscWriter(BurnEngine.KernerXPBurn,_PrimoGoldenKey);
+                        _Dwriter = new DiscWriter(BurnEngine.XPBURN,_PrimoGoldenKey);
                     }
                     else
                     {
-                        _Dwriter = new DiscWriter(BurnEngine.KernerXPBurn);
+                        _Dwriter = new DiscWriter(BurnEngine.XPBURN);
                     }
                     
 				}
@@ -554,7 +549,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                System.Diagnostics.Trace.WriteLine("Primo did not initialize");
                 try
                 {
-                    _Dwriter = new DiscWriter(BurnEngine.KernerXPBurn);
+                    _Dwriter = new DiscWriter(BurnEngine.XPBURN);
                 }
                 catch
                 {
@@ -604,10 +599,10 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			int[] proxies;
 
-			ImageManager.ImageManager.ClearSearch(ImageManager.ImageManager.ImageTagSearch.I_GS_VIEW_COLLECTION);
+			ImageManager.ImageManager.ClearSearch(ImageManager.ImageManager.ImageTagSearch.List);
 
-			proxies = ImageManager.ImageManager.GetList(ImageManager.ImageManager.ImageTagRead.I_RV_ALL, 
-				ImageManager.ImageManager.ImageTagExtended.I_RV_NEXT) as int[];
+			proxies = ImageManager.ImageManager.GetList(ImageManager.ImageManager.ImageTagRead.Asset, 
+				ImageManager.ImageManager.ImageTagExtended.Integer) as int[];
 
 			if(proxies != null && proxies.Length > 0)
 			{
@@ -627,9 +622,9 @@ namespace IXVEVO.CUE.Gallery.Backup
 		/// <returns>An array of longs.</returns>
 		private long[] GetAllAssetSizes()
 		{
-			ImageManager.ImageManager.ClearSearch(ImageManager.ImageManager.ImageTagSearch.I_GS_VIEW_COLLECTION);
+			ImageManager.ImageManager.ClearSearch(ImageManager.ImageManager.ImageTagSearch.List);
 
-			long [] lengths = ImageManager.ImageManager.GetList(ImageManager.ImageManager.ImageTagRead.I_RV_FILE_SIZE, ImageManager.ImageManager.ImageTagExtended.I_RV_NEXT) as long[];
+			long [] lengths = ImageManager.ImageManager.GetList(ImageManager.ImageManager.ImageTagRead.FileSize, ImageManager.ImageManager.ImageTagExtended.Integer) as long[];
 			return lengths;
 		}
 

@@ -32,6 +32,16 @@ namespace IXVEVO.CUE.Gallery.Backup
 			NONE
 		}
 
+		/// <summary>
+		/// Constructor
+		/// </summary>
+		public RecoverWarningForm()
+		{
+			InitializeComponent();
+			Initialize();
+			ThumbNailSize = _ExisitingPictureBox.Size;
+		}
+
 		protected override void OnHandleCreated(EventArgs e)
 		{
 			base.OnHandleCreated(e);

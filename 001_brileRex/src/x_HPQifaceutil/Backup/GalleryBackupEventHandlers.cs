@@ -1,10 +1,5 @@
 using System;
-using CYNOTROIface;
-using CYNOTROImageRecord;
-using Archives.Model;
-using Media.Model;
 using System.Windows.Forms;
-using LEAD.Admin;
 
 namespace IXVEVO.CUE.Gallery.Backup {
 	public delegate void TaskButtonPressedEventHandler(object sender,TaskButtonPressedEventArgs args );

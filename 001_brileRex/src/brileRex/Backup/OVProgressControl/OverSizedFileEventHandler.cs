@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization.Formatters.Soap;
-using IXVEVO.CUE.Common;
 using System.Windows.Forms;
 using IXVEVO.CUE.Gallery.Backup;
 

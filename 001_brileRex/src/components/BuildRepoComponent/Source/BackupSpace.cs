@@ -136,7 +136,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 			{
 				WriteToFile();
 			}
-			if(Backup.BackupUtilities.Tracing.BackupTraceSwitch.Performance)
+			if(Backup.Tracing.BackupTraceSwitch.Performance)
 			{
 				System.Diagnostics.Trace.WriteLine("MyImages" + ": read prefs: "+(((DateTime.Now.Ticks - startTimeTicks) / 10000)).ToString()+"ms");     
 			}
@@ -201,7 +201,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 				sWrite.Close();
 			}
 			sWrite=null;
-			if(Backup.BackupUtilities.Tracing.BackupTraceSwitch.Performance)
+			if(Backup.Tracing.BackupTraceSwitch.Performance)
 			{
 				System.Diagnostics.Trace.WriteLine("Backup" + ": write prefs: "+((	(DateTime.Now.Ticks - startTimeTicks) / 10000)).ToString() +"ms");
 			}

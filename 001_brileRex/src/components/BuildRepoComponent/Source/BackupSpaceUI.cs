@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Runtime.Serialization;
 using System.IO;
 
-using IXVEVO.CUE.Gallery.Backup.BackupUtilities;
 
 namespace IXVEVO.CUE.Gallery.Backup
 {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using IXVEVO.CUE.Skinning.OneVoiceSkin;
-using IXVEVO.CUE.Utility;
 
 namespace IXVEVO.CUE.Gallery.Backup
 {

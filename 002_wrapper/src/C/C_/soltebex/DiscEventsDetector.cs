@@ -58,7 +58,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		}
 
 		DiscWriter _DiscWriter;
-		private CreateParams _CreateParams = new CreateParams();
+		private CreateParams _CreateParams = new CreateParams() { Caption = String.Empty };
 		public DiscEventsDetector()
 		{
 			this.CreateHandle(_CreateParams);

@@ -61,7 +61,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
             try
             {
-                string _filePath = drive + "\\" + Guid.NewGuid().ToString() + ".tmp";
+                string _filePath = drive + Path.DirectorySeparatorChar + Guid.NewGuid().ToString() + ".tmp";
                 StreamWriter sw = new StreamWriter(_filePath, true);
                 sw.WriteLine(DateTime.Now.ToString());
                 sw.Close();

@@ -5,6 +5,7 @@ using IXVEVO.CUE.Gallery.BackupUtilities;
 using IXVEVO.CUE.Gallery.AssetManagement;
 using IXVEVO.CUE.Gallery.ImageVault;
 using IXVEVO.CUE.Gallery.ImageManager;
+using IXVEVO.CUE.Gallery.PBEngine.BurnUtilities;
 
 namespace IXVEVO.CUE.Gallery.Backup
 {

@@ -6,7 +6,6 @@ namespace IXVEVO.CUE.Gallery.Backup
 	using System.Windows.Forms;
 	using System.Resources;
 	using IXVEVO.CUE.Windows.Controls.LimitedL10N;
-	using IXVEVO.CUE.Utility.Logging;
 	using IXVEVO.CUE.Skinning.OneVoiceSkin;
 	using IXVEVO.CUE.Windows.Controls.OneVoice;
 

@@ -507,14 +507,14 @@ namespace IXVEVO.CUE.Gallery.Backup
     private void OnMediaChanged( string drive, MediaEventKinds eventKind )
     {
       if(
-        eventKind == MediaEventKinds.MediaInserted ||
-        eventKind == MediaEventKinds.MediaReloaded )
+        eventKind == MediaEventKinds.MEDIA_INSERTION ||
+        eventKind == MediaEventKinds.MEDIA_INSERTION )
       {
         GetThumbnails();
       }
       else if(
-        eventKind == MediaEventKinds.MediaRemoved   ||
-        eventKind == MediaEventKinds.MediaUnloaded  )
+        eventKind == MediaEventKinds.MEDIA_REMOVAL   ||
+        eventKind == MediaEventKinds.MEDIA_REMOVAL  )
       {
         GetThumbnails();
       }

@@ -12,7 +12,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		PRIMO_SDK ,
 		XPBURN,
 		HARDDRIVE,
-		BOTH 
+		BOTH,
+		NERO
 }
 
 	/// <summary>
@@ -59,7 +60,10 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		NO_DISC_IN_THE_DEVICE  ,
 		DEVICE_IS_NOT_FOUND_OR_REMOVED  ,
 		DEVICE_NOTACCESSIBLE  ,
-		ACCESS_DENIED 
+		ACCESS_DENIED,
+		BlankMedia,
+		NoCartridge,
+		NoBlankMedia
 	}
 
 	/// <summary>
