@@ -5,6 +5,9 @@ using System.Threading;
 using IXVEVO.CUE.Gallery.BurnWrapper;
 using Xunit;
 
+// The tests share mounts, settings (environment variables) and Windows Forms: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace IXVEVO.CUE.Gallery.Tests
 {
 	/// <summary>
