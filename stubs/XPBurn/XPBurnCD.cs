@@ -1,5 +1,6 @@
 // Stand-in for the XPBurn component (a CD-RW recorder over Windows IMAPI): the recorder's drive is the
-// folder named by XPBURN_RECORDER; recording copies the staged files onto it, erasing empties it.
+// folder named by XPBURN_RECORDER; recording copies the staged files onto it at its write speed, erasing
+// empties it, ejecting leaves the recorder without a disc.
 using System;
 using System.Collections;
 using System.IO;
@@ -68,7 +69,7 @@ namespace IXVEVO.CUE.Gallery.XPburn
 		private const uint _UserAbort = 0x8004020D;
 		private ArrayList _Staged = new ArrayList();
 		private string _BurnerDrive = String.Empty;
-		private bool _IsBurning, _IsErasing;
+		private bool _IsBurning, _IsErasing, _Ejected;
 		#endregion
 
 		#region Public Members
@@ -113,7 +114,7 @@ namespace IXVEVO.CUE.Gallery.XPburn
 			get
 			{
 				Media media = new Media();
-				media.isUsable = Directory.Exists(_BurnerDrive);
+				media.isUsable = !_Ejected && Directory.Exists(_BurnerDrive);
 				if (!media.isUsable)
 					return media;
 				media.isBlank = Directory.GetFileSystemEntries(_BurnerDrive).Length == 0;
@@ -124,7 +125,10 @@ namespace IXVEVO.CUE.Gallery.XPburn
 			}
 		}
 
-		public void Eject() { }
+		/// <summary>
+		/// Opens the tray: the recorder has no disc from then on
+		/// </summary>
+		public void Eject() { _Ejected = true; }
 		public void CleanUpResources() { }
 		public void CloseFileSteam() { }
 
@@ -166,7 +170,7 @@ namespace IXVEVO.CUE.Gallery.XPburn
 		/// </summary>
 		public void RecordDiscEx(bool simulate, bool ejectAfterBurn)
 		{
-			if (!Directory.Exists(_BurnerDrive))
+			if (!MediaInfo.isUsable)
 				throw new XPBurnException(ErrorCode.XP_ERROR_NODISC);
 			if (_Staged.Count == 0)
 				throw new XPBurnException(ErrorCode.XP_ERROR_NO_IMAGE);
@@ -176,11 +180,11 @@ namespace IXVEVO.CUE.Gallery.XPburn
 		}
 
 		/// <summary>
-		/// Empties the disc
+		/// Empties the disc; an erase on a thread tells its end by EraseComplete
 		/// </summary>
 		public void Erase(EraseKind kind, bool synchronous)
 		{
-			if (!Directory.Exists(_BurnerDrive))
+			if (!MediaInfo.isUsable)
 				throw new XPBurnException(ErrorCode.XP_ERROR_NODISC);
 			_IsErasing = true;
 			ThreadStart erase = delegate()
@@ -190,7 +194,7 @@ namespace IXVEVO.CUE.Gallery.XPburn
 				foreach (string dir in Directory.GetDirectories(_BurnerDrive))
 					Directory.Delete(dir, true);
 				_IsErasing = false;
-				if (EraseComplete != null)
+				if (!synchronous && EraseComplete != null)
 					EraseComplete(0);
 			};
 			if (synchronous)
@@ -209,6 +213,24 @@ namespace IXVEVO.CUE.Gallery.XPburn
 			return used;
 		}
 
+		/// <summary>
+		/// Takes off what an aborted recording wrote: a session not closed is not on the disc
+		/// </summary>
+		private void Unrecord(ArrayList before)
+		{
+			string[] entries = Directory.GetFileSystemEntries(_BurnerDrive, "*", SearchOption.AllDirectories);
+			Array.Sort(entries);
+			Array.Reverse(entries);
+			foreach (string entry in entries)
+				if (!before.Contains(entry))
+				{
+					if (File.Exists(entry))
+						File.Delete(entry);
+					else
+						Directory.Delete(entry);
+				}
+		}
+
 		private void Record(bool simulate)
 		{
 			uint status = 0;
@@ -221,6 +243,7 @@ namespace IXVEVO.CUE.Gallery.XPburn
 					throw new XPBurnException(ErrorCode.XP_ERROR_NO_SPACE);
 				if (PreparingBurn != null)
 					PreparingBurn((int)(total / (WriteSpeed * 153600L)) + 1);
+				ArrayList before = new ArrayList(Directory.GetFileSystemEntries(_BurnerDrive, "*", SearchOption.AllDirectories));
 				for (int i = 0; i < _Staged.Count && !UserAborted; i++)
 				{
 					DictionaryEntry entry = (DictionaryEntry)_Staged[i];
@@ -232,11 +255,15 @@ namespace IXVEVO.CUE.Gallery.XPburn
 						Directory.CreateDirectory(Path.GetDirectoryName(destination));
 						File.Copy((string)entry.Key, destination, true);
 					}
+					Thread.Sleep((int)(new FileInfo((string)entry.Key).Length * 1000 / (WriteSpeed * 153600L)));
 					if (BlockProgress != null)
 						BlockProgress(i + 1, _Staged.Count);
 				}
 				if (UserAborted)
+				{
 					status = _UserAbort;
+					Unrecord(before);
+				}
 				else if (ClosingDisc != null)
 					ClosingDisc(0);
 			}

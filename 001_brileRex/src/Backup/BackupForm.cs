@@ -693,6 +693,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                     _RecoverImageSelectorControl.SaveSelection();
                     _RecoverSummaryControl = new RecoverSummaryControl(_RecoverImageSelectorControl.ItemsToRecover, _RecoverItemsControl.BackupItems, _BackupSession.Dwriter);
                     _RecoverSummaryControl.ButtonPressedEvent += new ButtonPressedEventHandler(OnNavigate);
+                    _RecoverSummaryControl.RecoverCompleteEvent += new BackupCompleteEventDelegate(OnRecoverCompleteEvent);
                     _WorkareaControl.AddContentPanel(_RecoverSummaryControl);
                     _RecoverSummaryControl.Size = _RecoverSummaryControl.Parent.Size;
                     _RecoverSummaryControl.Select();
@@ -819,6 +820,20 @@ namespace IXVEVO.CUE.Gallery.Backup
                 DisplayBackupIntro();
                 _LeftPanelControl.DisplayBackupSteps();
                 _LeftPanelControl.DisplayBackupSubTab();
+            }
+        }
+
+        /// <summary>
+        /// Fired when the recovery is over: back to the Recover intro
+        /// </summary>
+        /// <param name="complete"></param>
+        private void OnRecoverCompleteEvent(bool complete)
+        {
+            if (complete == true)
+            {
+                DisplayRecoverIntro();
+                _LeftPanelControl.DisplayRecoverSteps();
+                _LeftPanelControl.DisplayRecoverSubTab();
             }
         }
 

@@ -665,8 +665,8 @@ private void SendSelectionChangeNotification(ItemsSelectedEventArgs args)
             {
                 DirectoryInfo subDirInfo = new DirectoryInfo(Path.Combine(imapiDiscDir, dir));
 
-                if (File.Exists(Path.Combine(subDirInfo.FullName, "manifest.ini")) &&
-                    File.Exists(Path.Combine(subDirInfo.FullName, "assetlist.bin")))
+                if (File.Exists(Path.Combine(subDirInfo.FullName, "Manifest.ini")) &&
+                    File.Exists(Path.Combine(subDirInfo.FullName, "AssetList.bin")))
                 {
                     BackupItem item = new BackupItem();
                     item.SourcePath = dir;

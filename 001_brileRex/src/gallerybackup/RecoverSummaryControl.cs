@@ -66,9 +66,9 @@ namespace IXVEVO.CUE.Gallery.Backup
 			// 
 			this._RecoverSummaryHeadingLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			this._RecoverSummaryHeadingLabel.Font = new Font("Arial", 16F, FontStyle.Bold, GraphicsUnit.Pixel);
-			this._RecoverSummaryHeadingLabel.Location = new Point(10, 5);
+			this._RecoverSummaryHeadingLabel.Location = new Point(16, 0);
 			this._RecoverSummaryHeadingLabel.Name = "_RecoverSummaryHeadingLabel";
-			this._RecoverSummaryHeadingLabel.Size = new Size(580, 30);
+			this._RecoverSummaryHeadingLabel.Size = new Size(728, 36);
 			this._RecoverSummaryHeadingLabel.Text = strings.GetString(Resources.RecoverFromBackup);
 			this._RecoverSummaryHeadingLabel.TextAlign = ContentAlignment.BottomLeft;
 			// 
@@ -97,7 +97,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 			this._RecoverySourcesListView.FullRowSelect = true;
 			this._RecoverySourcesListView.Location = new Point(10, 90);
 			this._RecoverySourcesListView.Name = "_RecoverySourcesListView";
-			this._RecoverySourcesListView.Size = new Size(560, 245);
+			this._RecoverySourcesListView.Size = new Size(708, 324);
 			this._RecoverySourcesListView.TabIndex = 0;
 			this._RecoverySourcesListView.View = View.Details;
 			// 
@@ -108,17 +108,17 @@ namespace IXVEVO.CUE.Gallery.Backup
 			this._RecoverSummaryInnerPanel.Controls.Add(this._RecoverSizeLabel);
 			this._RecoverSummaryInnerPanel.Controls.Add(this._RecoverySourcesLabel);
 			this._RecoverSummaryInnerPanel.Controls.Add(this._RecoverySourcesListView);
-			this._RecoverSummaryInnerPanel.Location = new Point(10, 40);
+			this._RecoverSummaryInnerPanel.Location = new Point(16, 40);
 			this._RecoverSummaryInnerPanel.Name = "_RecoverSummaryInnerPanel";
-			this._RecoverSummaryInnerPanel.Size = new Size(580, 345);
+			this._RecoverSummaryInnerPanel.Size = new Size(728, 424);
 			// 
 			// _RecoverSummaryPreviousButton
 			// 
 			this._RecoverSummaryPreviousButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 			this._RecoverSummaryPreviousButton.CommandButtonStyle = CommandButtonStyleEnum.Medium;
-			this._RecoverSummaryPreviousButton.Location = new Point(10, 12);
+			this._RecoverSummaryPreviousButton.Location = new Point(560, 10);
 			this._RecoverSummaryPreviousButton.Name = "_RecoverSummaryPreviousButton";
-			this._RecoverSummaryPreviousButton.Size = new Size(90, 28);
+			this._RecoverSummaryPreviousButton.Size = new Size(88, 28);
 			this._RecoverSummaryPreviousButton.TabIndex = 1;
 			this._RecoverSummaryPreviousButton.Tag = "-1";
 			this._RecoverSummaryPreviousButton.Text = strings.GetString(Resources.Previous);
@@ -128,9 +128,9 @@ namespace IXVEVO.CUE.Gallery.Backup
 			// 
 			this._RecoverButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 			this._RecoverButton.CommandButtonStyle = CommandButtonStyleEnum.Medium;
-			this._RecoverButton.Location = new Point(110, 12);
+			this._RecoverButton.Location = new Point(656, 10);
 			this._RecoverButton.Name = "_RecoverButton";
-			this._RecoverButton.Size = new Size(90, 28);
+			this._RecoverButton.Size = new Size(88, 28);
 			this._RecoverButton.TabIndex = 2;
 			this._RecoverButton.Text = strings.GetString(Resources.Recover);
 			this._RecoverButton.Click += new EventHandler(this.RecoverButton_Click);
@@ -141,7 +141,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 			this._BottomPanel.Controls.Add(this._RecoverButton);
 			this._BottomPanel.Dock = DockStyle.Bottom;
 			this._BottomPanel.Name = "_BottomPanel";
-			this._BottomPanel.Size = new Size(600, 50);
+			this._BottomPanel.Size = new Size(760, 48);
 			// 
 			// RecoverSummaryControl
 			// 
@@ -150,7 +150,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 			this.Controls.Add(this._BottomPanel);
 			this.Font = new Font("Arial", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
 			this.Name = "RecoverSummaryControl";
-			this.Size = new Size(600, 440);
+			this.Size = new Size(760, 520);
 			this._RecoverSummaryInnerPanel.ResumeLayout(false);
 			this._BottomPanel.ResumeLayout(false);
 			this.ResumeLayout(false);
@@ -159,10 +159,14 @@ namespace IXVEVO.CUE.Gallery.Backup
 
 		#region Events
 		/// <summary>
-		/// Raised by the Previous button (-1), and with 0 when the recovery is over: the containing
-		/// form navigates.
+		/// Raised by the Previous button (-1): the containing form navigates.
 		/// </summary>
 		public event ButtonPressedEventHandler ButtonPressedEvent;
+
+		/// <summary>
+		/// Raised when the recovery is over, with false when it was cancelled or failed.
+		/// </summary>
+		public event BackupCompleteEventDelegate RecoverCompleteEvent;
 		#endregion
 
 		#region Public Methods
@@ -195,8 +199,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 
 		#region Recover
 		/// <summary>
-		/// Recovers the images, tells how it ended and how many were recovered, and goes back to the
-		/// first recover step.
+		/// Recovers the images, tells how it ended and how many were recovered, and raises
+		/// RecoverCompleteEvent.
 		/// </summary>
 		private void RecoverButton_Click(object sender, EventArgs e)
 		{
@@ -210,12 +214,13 @@ namespace IXVEVO.CUE.Gallery.Backup
 			}
 
 			int recovered;
-			string result = strings.GetString(RecoverItems(out recovered) ? Resources.RecoveryComplete : Resources.RecoveryAborted);
+			bool complete = RecoverItems(out recovered);
+			string result = strings.GetString(complete ? Resources.RecoveryComplete : Resources.RecoveryAborted);
 			result += Environment.NewLine + String.Format(strings.GetString(Resources.RecoverCountRef), recovered, _ItemsToRecover.Length);
 			MessageDialog.Show(this, result, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
-			if (ButtonPressedEvent != null)
+			if (RecoverCompleteEvent != null)
 			{
-				ButtonPressedEvent(this, new ButtonPressedEventArgs(0));
+				RecoverCompleteEvent(complete);
 			}
 		}
 

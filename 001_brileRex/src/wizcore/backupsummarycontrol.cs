@@ -1343,6 +1343,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                             else if (Equals(progressFormInvoker.Status, CloseStatus.Cancel))
                             {
                                 _BackupSession.BackupCancelled = true;
+                                _BackupSession.Dwriter.IsCancelDialogueDisplayed = false;
                                 return false;
                             }
                             else if (Equals(progressFormInvoker.Status, CloseStatus.Error))

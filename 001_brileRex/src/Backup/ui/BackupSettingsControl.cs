@@ -70,9 +70,9 @@ namespace IXVEVO.CUE.Gallery.Backup
 			// 
 			this._SettingsHeadingLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			this._SettingsHeadingLabel.Font = new Font("Arial", 16F, FontStyle.Bold, GraphicsUnit.Pixel);
-			this._SettingsHeadingLabel.Location = new Point(10, 5);
+			this._SettingsHeadingLabel.Location = new Point(16, 0);
 			this._SettingsHeadingLabel.Name = "_SettingsHeadingLabel";
-			this._SettingsHeadingLabel.Size = new Size(580, 30);
+			this._SettingsHeadingLabel.Size = new Size(728, 36);
 			this._SettingsHeadingLabel.Text = strings.GetString(Resources.BackupType);
 			this._SettingsHeadingLabel.TextAlign = ContentAlignment.BottomLeft;
 			// 
@@ -154,17 +154,17 @@ namespace IXVEVO.CUE.Gallery.Backup
 			this._SettingsInnerPanel.Controls.Add(this._NumberOfImagesLabel);
 			this._SettingsInnerPanel.Controls.Add(this._SizeLabel);
 			this._SettingsInnerPanel.Controls.Add(this._NoChangesLabel);
-			this._SettingsInnerPanel.Location = new Point(10, 40);
+			this._SettingsInnerPanel.Location = new Point(16, 40);
 			this._SettingsInnerPanel.Name = "_SettingsInnerPanel";
-			this._SettingsInnerPanel.Size = new Size(580, 345);
+			this._SettingsInnerPanel.Size = new Size(728, 424);
 			// 
 			// _BackupSettingsNextButton
 			// 
 			this._BackupSettingsNextButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 			this._BackupSettingsNextButton.CommandButtonStyle = CommandButtonStyleEnum.Medium;
-			this._BackupSettingsNextButton.Location = new Point(10, 12);
+			this._BackupSettingsNextButton.Location = new Point(656, 10);
 			this._BackupSettingsNextButton.Name = "_BackupSettingsNextButton";
-			this._BackupSettingsNextButton.Size = new Size(90, 28);
+			this._BackupSettingsNextButton.Size = new Size(88, 28);
 			this._BackupSettingsNextButton.TabIndex = 4;
 			this._BackupSettingsNextButton.Tag = "1";
 			this._BackupSettingsNextButton.Text = strings.GetString(Resources.Next);
@@ -175,7 +175,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 			this._BottomPanel.Controls.Add(this._BackupSettingsNextButton);
 			this._BottomPanel.Dock = DockStyle.Bottom;
 			this._BottomPanel.Name = "_BottomPanel";
-			this._BottomPanel.Size = new Size(600, 50);
+			this._BottomPanel.Size = new Size(760, 48);
 			// 
 			// BackupSettingsControl
 			// 
@@ -184,7 +184,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 			this.Controls.Add(this._BottomPanel);
 			this.Font = new Font("Arial", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
 			this.Name = "BackupSettingsControl";
-			this.Size = new Size(600, 440);
+			this.Size = new Size(760, 520);
 			this._SettingsInnerPanel.ResumeLayout(false);
 			this._BottomPanel.ResumeLayout(false);
 			this.ResumeLayout(false);

@@ -60,9 +60,10 @@ namespace IXVEVO.CUE.Gallery.Backup
 		/// automatically shows itself.
 		/// </summary>
 		/// <param name="dwriter">Contains the device writer object reference.</param>
-		public BackgroundThreadStatusDialog( IXVEVO.CUE.Gallery.BurnWrapper.DiscWriter dwriter ) : this( true )
+		public BackgroundThreadStatusDialog( IXVEVO.CUE.Gallery.BurnWrapper.DiscWriter dwriter ) : this( false )
 		{
 			_Dwriter = dwriter;
+			Show();
 		}
 
 		/// <summary>

@@ -45,6 +45,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
 			this.TopMost = true;
+			// the answer to CancelBackupQuery closes the dialog, not the button (being CancelButton gave it Cancel)
+			this._CancelButton.DialogResult = System.Windows.Forms.DialogResult.None;
 			this._CancelButton.Click += new EventHandler( this._CancelButton_Click );
 			this.Closing += new System.ComponentModel.CancelEventHandler(ProgressForm_Closing);
 		}

@@ -166,7 +166,7 @@ namespace IXVEVO.CUE.Gallery.Backup
             FullStillImageFileSize		= 0;
 
             ImageVaultFileCount					= ImageVault.ImageVault.Count;
-            ImageVaultFileSize					= ImageVault.ImageVault.Size(ImageVault.ImageVault.SizeUnitTypes.MBytes);
+            ImageVaultFileSize					= ImageVault.ImageVault.Size(ImageVault.ImageVault.SizeUnitTypes.MBytes) * ActualMegaByte;
             #endregion
             #region Get AssetInfoProxies and sizes for all assets, avis, stock...
             proxies				= GetAllAssets();
@@ -1029,7 +1029,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			get
 			{
-				return this.RequiredBytes / ActualMegaByte;
+				return (float)this.RequiredBytes / ActualMegaByte;
 			}
 		}
 

@@ -37,6 +37,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 		/// </summary>
 		public RecoverWarningForm()
 		{
+			_DialogResult = DlgResult.NONE;
 			InitializeComponent();
 			Initialize();
 			ThumbNailSize = _ExisitingPictureBox.Size;

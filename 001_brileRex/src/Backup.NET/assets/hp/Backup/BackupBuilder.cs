@@ -396,7 +396,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 									try
 									{
 										string thumbPath = pageGenerator.AddThumb(assetPlusSize.assetPath, assetPlusSize.HashName);
-										int pos = thumbPath.LastIndexOf("\\");
+										int pos = thumbPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 										string thumbFilename = thumbPath.Substring(pos + 1);
 										AddFile(thumbPath, System.IO.Path.Combine(_ThumbsTargetDir, thumbFilename));
 									}

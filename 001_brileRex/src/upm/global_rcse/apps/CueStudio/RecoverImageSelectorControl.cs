@@ -223,6 +223,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 
       if (_ThumbnailArea.Items.Count < 1)
       {
+        _NumOfSelectedLabel.Text = NoImagesFound;
         int buttonID = -1;
         ButtonPressedEventArgs ButtonPressedEventArgs = new ButtonPressedEventArgs( buttonID );
         ButtonPressedEvent( this, ButtonPressedEventArgs );
@@ -668,8 +669,8 @@ namespace IXVEVO.CUE.Gallery.Backup
         foreach( string sourceDrive in RecoverSources )
         {
           if(
-            Directory.Exists( ( IXVEVO.CUE.Gallery.BackupUtilities.DriveInfo.ToTwoLetterDrive( sourceDrive ) + _BackupBaseDir       ) ) ||
-            Directory.Exists( ( IXVEVO.CUE.Gallery.BackupUtilities.DriveInfo.ToTwoLetterDrive( sourceDrive ) + _BackupImagezoneBaseDir ) )  )
+            Directory.Exists( ( Utils.PathJoin( IXVEVO.CUE.Gallery.BackupUtilities.DriveInfo.ToTwoLetterDrive( sourceDrive ), _BackupBaseDir ) ) ) ||
+            Directory.Exists( ( Utils.PathJoin( IXVEVO.CUE.Gallery.BackupUtilities.DriveInfo.ToTwoLetterDrive( sourceDrive ), _BackupImagezoneBaseDir ) ) )  )
           {
             backupDisc = new BackupDiscInfo();
             backupDisc.IsMemoriesDisc = false;
@@ -692,7 +693,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                   backupDisc = new BackupDiscInfo();
                   backupDisc.IsMemoriesDisc = true;
                   backupDisc.DiscDrive = IXVEVO.CUE.Gallery.BackupUtilities.DriveInfo.ToTwoLetterDrive( sourceDrive );
-                  backupDisc.SourcePath = IXVEVO.CUE.Gallery.BackupUtilities.DriveInfo.ToTwoLetterDrive( sourceDrive ) + _MemDiscBackupDir;
+                  backupDisc.SourcePath = Utils.PathJoin( IXVEVO.CUE.Gallery.BackupUtilities.DriveInfo.ToTwoLetterDrive( sourceDrive ), _MemDiscBackupDir );
                   backupDiscList.Add( backupDisc );
                 }
               }
@@ -1056,7 +1057,7 @@ namespace IXVEVO.CUE.Gallery.Backup
       {
         foreach(AssetPlusSize curAssetPlusSize in assetPlusSize)
         {
-          curAssetPlusSize.recoverPath = recoverSourceInfo.FullName + "\\images";
+          curAssetPlusSize.recoverPath = Path.Combine( recoverSourceInfo.FullName, "images" );
           recoverImageFilesWithAssetTips.Add( curAssetPlusSize.RecoverFilePath + "|" + curAssetPlusSize.assetPath );
         }
       }
