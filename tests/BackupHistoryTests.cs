@@ -8,7 +8,7 @@ using Xunit;
 
 namespace IXVEVO.CUE.Gallery.Tests
 {
-	public class BackupHistoryTests
+	public class BackupHistoryTests : GalleryTest
 	{
 		/// <summary>
 		/// A full and an incremental backup, recorded as the summary records a finished backup
@@ -32,11 +32,9 @@ namespace IXVEVO.CUE.Gallery.Tests
 		[Fact]
 		public void ListsTheRecordedBackups()
 		{
-			string appData = ComponentStartTests.NewAppData();
-			string catalog = Environment.GetEnvironmentVariable("GALLERY_CATALOG");
-			Environment.SetEnvironmentVariable("GALLERY_CATALOG", Path.GetDirectoryName(MountedDrive.NewFile("a.jpg", "x")));
+			Set("GALLERY_CATALOG", Path.GetDirectoryName(MountedDrive.NewFile("a.jpg", "x")));
 			BackupHistoryControl screen = new BackupHistoryControl();
-			ListView list = ComponentStartTests.Find<ListView>(screen);
+			ListView list = Find<ListView>(screen);
 			screen.PopulateListView();
 			Assert.Empty(list.Items);
 			RecordTwoBackups();
@@ -50,8 +48,6 @@ namespace IXVEVO.CUE.Gallery.Tests
 			screen.PopulateListView();
 			Assert.Empty(list.Items);
 			Assert.False(File.Exists(file));
-			Environment.SetEnvironmentVariable("GALLERY_APPDATA", appData);
-			Environment.SetEnvironmentVariable("GALLERY_CATALOG", catalog);
 		}
 	}
 }

@@ -11,32 +11,24 @@ using Xunit;
 
 namespace IXVEVO.CUE.Gallery.Tests
 {
-	public class BackupToCdTests : IDisposable
+	public class BackupToCdTests : GalleryTest
 	{
-		private readonly string _AppData = ComponentStartTests.NewAppData();
 		private readonly MountedDrive _Disc = new MountedDrive();
-		private readonly string _Catalog = Path.GetDirectoryName(MountedDrive.NewFile("a.jpg", ""));
+		private readonly string _Catalog = MountedDrive.NewFolder();
 		private BackupSession _Session;
 
 		public BackupToCdTests()
 		{
 			new Bitmap(40, 30).Save(Path.Combine(_Catalog, "a.jpg"), ImageFormat.Jpeg);
-			Environment.SetEnvironmentVariable("GALLERY_CATALOG", _Catalog);
-			Environment.SetEnvironmentVariable("XPBURN_RECORDER", _Disc.Path);
-			Environment.SetEnvironmentVariable("temp", Path.GetDirectoryName(MountedDrive.NewFile("t", "")));
+			Set("GALLERY_CATALOG", _Catalog);
+			Set("XPBURN_RECORDER", _Disc.Path);
+			Set("temp", MountedDrive.NewFolder());
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			_Disc.Dispose();
-			Environment.SetEnvironmentVariable("GALLERY_APPDATA", _AppData);
-			foreach (string name in new[] { "GALLERY_CATALOG", "XPBURN_RECORDER", "temp" })
-				Environment.SetEnvironmentVariable(name, null);
-		}
-
-		private static T Find<T>(Control root, string name) where T : Control
-		{
-			return (T)root.Controls.Find(name, true)[0];
+			base.Dispose();
 		}
 
 		/// <summary>
@@ -126,12 +118,22 @@ namespace IXVEVO.CUE.Gallery.Tests
 		}
 
 		[Fact]
-		public void EraseEmptiesTheDiscAndEjectTakesItOut()
+		public void WritesErasesAndEjectsTheRecordersDisc()
 		{
-			File.WriteAllText(Path.Combine(_Disc.Path, "old.txt"), "old");
 			DiscWriter writer = new DiscWriter(BurnEngine.XPBURN);
-			writer.GetDrives();
-			writer.Recorder = _Disc.Path;
+			UnitInfo unit = writer.GetDrives().Cast<UnitInfo>().Single(u => u.DriveLetter == _Disc.Path);
+			Assert.Equal(UnitKind.CD, unit.Unit);
+			writer.Recorder = unit.DriveLetter;
+			Assert.True(writer.StartSession(MediaKind.CDRW));
+			Assert.True(writer.CreateNewImage("Backup"));
+			ManualResetEvent done = new ManualResetEvent(false);
+			uint status = 99;
+			writer.WriteComplete += delegate(uint s) { status = s; done.Set(); };
+			writer.AddFile(MountedDrive.NewFile("b.jpg", "image"), "/set/images/b.jpg");
+			writer.WriteDisc(false, 0);
+			Assert.True(done.WaitOne(10000));
+			Assert.Equal(0u, status);
+			Assert.Equal("image", File.ReadAllText(_Disc.Path + "/set/images/b.jpg"));
 			Assert.True(writer.Erase(true, true));
 			Assert.True(writer.GetMediaInfo(_Disc.Path).Blank);
 			Assert.True(writer.Eject(_Disc.Path));

@@ -9,28 +9,15 @@ using Catalog = IXVEVO.CUE.Gallery.ImageManager.ImageManager;
 
 namespace IXVEVO.CUE.Gallery.Tests
 {
-	public class BackupToHardDriveTests : IDisposable
+	public class BackupToHardDriveTests : GalleryTest
 	{
-		private readonly string _AppData = ComponentStartTests.NewAppData();
 		private readonly string _Catalog = Path.GetDirectoryName(MountedDrive.NewFile("a.jpg", "image a"));
 
 		public BackupToHardDriveTests()
 		{
 			File.WriteAllText(Path.Combine(_Catalog, "b.png"), "image b2");
-			Environment.SetEnvironmentVariable("GALLERY_CATALOG", _Catalog);
-			Environment.SetEnvironmentVariable("temp", Path.GetDirectoryName(MountedDrive.NewFile("t", "")));
-		}
-
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("GALLERY_APPDATA", _AppData);
-			foreach (string name in new[] { "GALLERY_CATALOG", "GALLERY_VAULT", "temp" })
-				Environment.SetEnvironmentVariable(name, null);
-		}
-
-		private static T Find<T>(Control root, string name) where T : Control
-		{
-			return (T)root.Controls.Find(name, true)[0];
+			Set("GALLERY_CATALOG", _Catalog);
+			Set("temp", MountedDrive.NewFolder());
 		}
 
 		[Fact]
@@ -69,10 +56,10 @@ namespace IXVEVO.CUE.Gallery.Tests
 		public void SettingsCountFullIncrementalAudioVideoAndVault()
 		{
 			File.WriteAllText(Path.Combine(_Catalog, "v.avi"), "video");
-			string vault = Path.GetDirectoryName(MountedDrive.NewFile("o1", ""));
+			string vault = MountedDrive.NewFolder();
 			File.WriteAllBytes(Path.Combine(vault, "o1"), new byte[BackupSession.ActualMegaByte]);
 			File.WriteAllText(Path.Combine(vault, "vaultFiles.settings"), "o1");
-			Environment.SetEnvironmentVariable("GALLERY_VAULT", vault);
+			Set("GALLERY_VAULT", vault);
 			File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("GALLERY_APPDATA"), "BackupHistory.dat"), "");
 			Catalog.SetCatalogActive();
 			int[] ids = (int[])Catalog.GetList(Catalog.ImageTagRead.Asset, 0);

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Threading;
+using System.Linq;
+using System.Windows.Forms;
 using IXVEVO.CUE.Gallery.BurnWrapper;
 using Xunit;
 
@@ -16,19 +18,24 @@ namespace IXVEVO.CUE.Gallery.Tests
 	public class MountedDrive : IDisposable
 	{
 		public readonly string Path = "/mnt/bw" + Guid.NewGuid().ToString("N").Substring(0, 8);
-		private readonly string _Source = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+		private readonly string _Source = NewFolder();
 
 		public MountedDrive()
 		{
-			Directory.CreateDirectory(_Source);
 			Directory.CreateDirectory(Path);
 			Run("mount", "--bind " + _Source + " " + Path);
 		}
 
+		public static string NewFolder()
+		{
+			string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
 		public static string NewFile(string name, string text)
 		{
-			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"), name);
-			Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+			string file = System.IO.Path.Combine(NewFolder(), name);
 			File.WriteAllText(file, text);
 			return file;
 		}
@@ -48,23 +55,63 @@ namespace IXVEVO.CUE.Gallery.Tests
 		}
 	}
 
-	public class BurnWrapperTests
+	/// <summary>
+	/// A test that sets settings (environment variables), GALLERY_APPDATA a new empty folder; Dispose restores them
+	/// </summary>
+	public class GalleryTest : IDisposable
 	{
-		private static UnitInfo FindDrive(DiscWriter writer, string path)
+		private readonly Dictionary<string, string> _Old = new Dictionary<string, string>();
+
+		public GalleryTest()
 		{
-			foreach (UnitInfo unit in writer.GetDrives())
-				if (unit.DriveLetter == path)
-					return unit;
+			Set("GALLERY_APPDATA", MountedDrive.NewFolder());
+		}
+
+		protected void Set(string name, string value)
+		{
+			if (!_Old.ContainsKey(name))
+				_Old[name] = Environment.GetEnvironmentVariable(name);
+			Environment.SetEnvironmentVariable(name, value);
+		}
+
+		public virtual void Dispose()
+		{
+			foreach (KeyValuePair<string, string> old in _Old)
+				Environment.SetEnvironmentVariable(old.Key, old.Value);
+		}
+
+		/// <summary>
+		/// The first control of type T under root, or null
+		/// </summary>
+		public static T Find<T>(Control root) where T : Control
+		{
+			foreach (Control child in root.Controls)
+			{
+				T found = child as T ?? Find<T>(child);
+				if (found != null)
+					return found;
+			}
 			return null;
 		}
 
+		/// <summary>
+		/// The control of that name under root
+		/// </summary>
+		public static T Find<T>(Control root, string name) where T : Control
+		{
+			return (T)root.Controls.Find(name, true)[0];
+		}
+	}
+
+	public class BurnWrapperTests
+	{
 		[Fact]
 		public void WritesFilesToAMountedHardDrive()
 		{
 			using (MountedDrive drive = new MountedDrive())
 			{
 				DiscWriter writer = new DiscWriter(BurnEngine.XPBURN);
-				UnitInfo unit = FindDrive(writer, drive.Path);
+				UnitInfo unit = writer.GetDrives().Cast<UnitInfo>().Single(u => u.DriveLetter == drive.Path);
 				Assert.Equal(UnitKind.FIXED, unit.Unit);
 				writer.Recorder = unit.DriveLetter;
 				Assert.True(writer.StartSession(MediaKind.FIXED));
@@ -78,31 +125,6 @@ namespace IXVEVO.CUE.Gallery.Tests
 				Assert.Equal(1u, status);
 				Assert.Equal("one", File.ReadAllText(drive.Path + "/set/a.txt"));
 				Assert.Equal("two", File.ReadAllText(drive.Path + "/set/a_2.txt"));
-			}
-		}
-
-		[Fact]
-		public void WritesFilesToTheRecordersDisc()
-		{
-			using (MountedDrive disc = new MountedDrive())
-			{
-				Environment.SetEnvironmentVariable("XPBURN_RECORDER", disc.Path);
-				DiscWriter writer = new DiscWriter(BurnEngine.XPBURN);
-				UnitInfo unit = FindDrive(writer, disc.Path);
-				Assert.Equal(UnitKind.CD, unit.Unit);
-				writer.Recorder = unit.DriveLetter;
-				Assert.True(writer.StartSession(MediaKind.CDRW));
-				Assert.True(writer.CreateNewImage("Backup"));
-				ManualResetEvent done = new ManualResetEvent(false);
-				uint status = 99;
-				writer.WriteComplete += delegate(uint s) { status = s; done.Set(); };
-				writer.AddFile(MountedDrive.NewFile("b.jpg", "image"), "/set/images/b.jpg");
-				writer.WriteDisc(false, 0);
-				Assert.True(done.WaitOne(10000));
-				Assert.Equal(0u, status);
-				Assert.Equal("image", File.ReadAllText(disc.Path + "/set/images/b.jpg"));
-				Assert.Equal(649, writer.GetMediaInfo(unit.DriveLetter).FreeSpace);
-				Environment.SetEnvironmentVariable("XPBURN_RECORDER", null);
 			}
 		}
 	}

@@ -8,9 +8,8 @@ using Xunit;
 
 namespace IXVEVO.CUE.Gallery.Tests
 {
-	public class RecoverTests : IDisposable
+	public class RecoverTests : GalleryTest
 	{
-		private readonly string _AppData = ComponentStartTests.NewAppData();
 		private readonly string _A = MountedDrive.NewFile("a.jpg", "image a");
 		private readonly string _B;
 
@@ -18,20 +17,8 @@ namespace IXVEVO.CUE.Gallery.Tests
 		{
 			_B = Path.Combine(Path.GetDirectoryName(_A), "b.png");
 			File.WriteAllText(_B, "image b");
-			Environment.SetEnvironmentVariable("GALLERY_CATALOG", Path.GetDirectoryName(_A));
-			Environment.SetEnvironmentVariable("temp", Path.GetDirectoryName(MountedDrive.NewFile("t", "")));
-		}
-
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("GALLERY_APPDATA", _AppData);
-			foreach (string name in new[] { "GALLERY_CATALOG", "XPBURN_RECORDER", "temp" })
-				Environment.SetEnvironmentVariable(name, null);
-		}
-
-		private static T Find<T>(Control root, string name) where T : Control
-		{
-			return (T)root.Controls.Find(name, true)[0];
+			Set("GALLERY_CATALOG", Path.GetDirectoryName(_A));
+			Set("temp", MountedDrive.NewFolder());
 		}
 
 		/// <summary>
@@ -126,7 +113,7 @@ namespace IXVEVO.CUE.Gallery.Tests
 		{
 			using (MountedDrive disc = new MountedDrive())
 			{
-				Environment.SetEnvironmentVariable("XPBURN_RECORDER", disc.Path);
+				Set("XPBURN_RECORDER", disc.Path);
 				DateTime time = new DateTime(2024, 5, 6, 7, 8, 9);
 				string sets = Path.Combine(disc.Path, "IXVEVO Photosmart Premier Backups");
 				foreach (string set in new[] { "full", "no asset list" })

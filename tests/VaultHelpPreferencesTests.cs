@@ -10,17 +10,8 @@ using Xunit;
 
 namespace IXVEVO.CUE.Gallery.Tests
 {
-	public class VaultHelpPreferencesTests : IDisposable
+	public class VaultHelpPreferencesTests : GalleryTest
 	{
-		private readonly string _AppData = ComponentStartTests.NewAppData();
-
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("GALLERY_APPDATA", _AppData);
-			foreach (string name in new[] { "GALLERY_VAULT", "GALLERY_VAULT_SETTING", "GALLERY_CATALOG" })
-				Environment.SetEnvironmentVariable(name, null);
-		}
-
 		[Fact]
 		public void RecoversTwoOriginalsFromTheVaultIntoTheCatalog()
 		{
@@ -29,9 +20,9 @@ namespace IXVEVO.CUE.Gallery.Tests
 			string a = MountedDrive.NewFile("a.jpg", "edited a"), b = Path.Combine(Path.GetDirectoryName(a), "b.jpg");
 			File.WriteAllLines(Path.Combine(vault, "vaultFiles.settings"), new[] { "va", "vb" });
 			File.WriteAllLines(Path.Combine(vault, "assetFiles.settings"), new[] { a, b });
-			Environment.SetEnvironmentVariable("GALLERY_VAULT", vault);
-			Environment.SetEnvironmentVariable("GALLERY_VAULT_SETTING", "AutomaticallySaveImagesToTheImageVault");
-			Environment.SetEnvironmentVariable("GALLERY_CATALOG", Path.GetDirectoryName(a));
+			Set("GALLERY_VAULT", vault);
+			Set("GALLERY_VAULT_SETTING", "AutomaticallySaveImagesToTheImageVault");
+			Set("GALLERY_CATALOG", Path.GetDirectoryName(a));
 			using (GalleryHost host = new GalleryHost(""))
 			using (Timer timer = new Timer())
 			{
@@ -47,7 +38,7 @@ namespace IXVEVO.CUE.Gallery.Tests
 				timer.Start();
 				host.Show();
 				((Button)host.Controls.Find("_RecoverTab", true)[0]).PerformClick();
-				ComponentStartTests.Find<RecoverSubTabControl>(host).RecoverFromVaultButton.PerformClick();
+				Find<RecoverSubTabControl>(host).RecoverFromVaultButton.PerformClick();
 			}
 			Assert.Equal("original a", File.ReadAllText(a));
 			Assert.Equal("original b", File.ReadAllText(b));

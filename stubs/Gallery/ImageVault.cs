@@ -97,6 +97,8 @@ namespace IXVEVO.CUE.Gallery.ImageVault
 	/// </summary>
 	public class DigitalNegative
 	{
+		private static readonly uint[] _CrcTable = CrcTable();
+
 		/// <summary>
 		/// The path of the original of the id in the vault.
 		/// </summary>
@@ -111,16 +113,29 @@ namespace IXVEVO.CUE.Gallery.ImageVault
 		public static uint CalcCPC_CRC32(string path)
 		{
 			uint crc = 0xFFFFFFFF;
+			byte[] block = new byte[65536];
 			using (FileStream stream = File.OpenRead(path))
 			{
-				for (int b = stream.ReadByte(); b >= 0; b = stream.ReadByte())
+				for (int n = stream.Read(block, 0, block.Length); n > 0; n = stream.Read(block, 0, block.Length))
 				{
-					crc ^= (uint)b;
-					for (int k = 0; k < 8; k++)
-						crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+					for (int i = 0; i < n; i++)
+						crc = _CrcTable[(crc ^ block[i]) & 0xFF] ^ (crc >> 8);
 				}
 			}
 			return ~crc;
+		}
+
+		private static uint[] CrcTable()
+		{
+			uint[] table = new uint[256];
+			for (uint i = 0; i < 256; i++)
+			{
+				uint crc = i;
+				for (int k = 0; k < 8; k++)
+					crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+				table[i] = crc;
+			}
+			return table;
 		}
 	}
 

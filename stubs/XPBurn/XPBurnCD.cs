@@ -143,7 +143,7 @@ namespace IXVEVO.CUE.Gallery.XPburn
 		public bool AddFilesEx(ArrayList sourceFileNames, string relativeFolderPath)
 		{
 			foreach (string file in sourceFileNames)
-				AddFileEx(file, Path.Combine(relativeFolderPath.Replace('\\', '/').TrimStart('/'), Path.GetFileName(file)));
+				AddFileEx(file, Path.Combine(relativeFolderPath, Path.GetFileName(file)));
 			return true;
 		}
 
@@ -157,7 +157,7 @@ namespace IXVEVO.CUE.Gallery.XPburn
 		/// </summary>
 		public bool AddFolderToDisc(string folderName, string relativeFolderPath)
 		{
-			string folder = Path.Combine(relativeFolderPath.Replace('\\', '/').TrimStart('/'), Path.GetFileName(folderName.TrimEnd('/')));
+			string folder = Path.Combine(relativeFolderPath, Path.GetFileName(folderName.TrimEnd('/')));
 			foreach (string file in Directory.GetFiles(folderName))
 				AddFileEx(file, Path.Combine(folder, Path.GetFileName(file)));
 			foreach (string sub in Directory.GetDirectories(folderName))

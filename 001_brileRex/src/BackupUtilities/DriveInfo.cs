@@ -47,7 +47,7 @@ namespace IXVEVO.CUE.Gallery.BackupUtilities
 		/// </summary>
 		public static string ToOneLetterDrive(string path)
 		{
-			return ToTwoLetterDrive(path.TrimEnd(':')).TrimEnd(':');
+			return ToTwoLetterDrive(path).TrimEnd(':');
 		}
 
 		/// <summary>
@@ -72,8 +72,7 @@ namespace IXVEVO.CUE.Gallery.BackupUtilities
 		/// </summary>
 		public static uint DriveType(string path)
 		{
-			string drive = LogicalDrive(path);
-			return BurnWrapper.DiscWriter.GetDriveType(drive == null ? ToThreeLetterDrive(path) : drive);
+			return BurnWrapper.DiscWriter.GetDriveType(ToThreeLetterDrive(path));
 		}
 		#endregion
 

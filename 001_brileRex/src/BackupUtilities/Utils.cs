@@ -19,11 +19,11 @@ namespace IXVEVO.CUE.Gallery.BackupUtilities
 
 		#region Public Functions
 		/// <summary>
-		/// True when the environment variable BACKUP_DEBUG is set.
+		/// True while a debugger is attached.
 		/// </summary>
 		public static bool Debugging
 		{
-			get { return Environment.GetEnvironmentVariable("BACKUP_DEBUG") != null; }
+			get { return Debugger.IsAttached; }
 		}
 
 		/// <summary>

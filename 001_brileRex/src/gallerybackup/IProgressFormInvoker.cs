@@ -11,7 +11,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 	}
 
 	/// <summary>
-	/// The owner of the burn progress dialog: learns how it closed, and gives its strings.
+	/// The owner of the burn progress dialog: learns how it closed.
 	/// </summary>
 	public interface IProgressFormInvoker
 	{
@@ -19,11 +19,6 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		/// How the dialog closed.
 		/// </summary>
 		CloseStatus Status { get; set; }
-
-		/// <summary>
-		/// The strings the dialog shows.
-		/// </summary>
-		IProgressFormInvokerResourceHandler ProgressFormResourceHandler { get; }
 	}
 
 	/// <summary>
@@ -31,17 +26,5 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 	/// </summary>
 	public interface IProgressFormInvokerResourceHandler
 	{
-		string BackupAborted { get; }
-		string DiscWriteErrorMessage { get; }
-		string Backup { get; }
-		string CancelBackupQuery { get; }
-		string ConfirmRecording { get; }
-		string RemainingTimeRef { get; }
-		string Seconds { get; }
-		string Second { get; }
-		string Minute { get; }
-		string Minutes { get; }
-		string FinishedWritingFiles { get; }
-		string ClosingDisc { get; }
 	}
 }

@@ -468,8 +468,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                 {
                     // this makes sure we don't throw up more than one backup selection dialog on top of
                     // another due to the condition that the user changes the media in the drive
-                    if ((MediaEventKinds.MEDIA_INSERTION == eventKind) ||
-                        (MediaEventKinds.MEDIA_INSERTION == eventKind))
+                    if (MediaEventKinds.MEDIA_INSERTION == eventKind)
                     {
                         if (_BackupSession.Dwriter.IsBurning) return;
                         _BackupSession.DriveIsValid = false;
@@ -511,7 +510,6 @@ namespace IXVEVO.CUE.Gallery.Backup
                                     string previousMedia = Convert.ToString(_BackupSession.CurrentMediaInfo.Disc);
                                     string newMedia = Convert.ToString(mediaInfo.Disc);
                                     if ((mediaInfo.Disc == MediaKind.Platform) ||
-                                        (mediaInfo.Disc == MediaKind.NONE) ||
                                         (mediaInfo.Disc == MediaKind.NONE))
                                         break;  // no media type to match against
                                     

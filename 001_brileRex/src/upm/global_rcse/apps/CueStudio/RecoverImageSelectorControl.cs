@@ -508,13 +508,11 @@ namespace IXVEVO.CUE.Gallery.Backup
     private void OnMediaChanged( string drive, MediaEventKinds eventKind )
     {
       if(
-        eventKind == MediaEventKinds.MEDIA_INSERTION ||
         eventKind == MediaEventKinds.MEDIA_INSERTION )
       {
         GetThumbnails();
       }
       else if(
-        eventKind == MediaEventKinds.MEDIA_REMOVAL   ||
         eventKind == MediaEventKinds.MEDIA_REMOVAL  )
       {
         GetThumbnails();
