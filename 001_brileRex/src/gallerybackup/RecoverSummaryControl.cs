@@ -277,7 +277,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 
 					if (File.Exists(destination) && !replaceAll)
 					{
-						RecoverWarningForm.DlgResult answer = skipAll ? RecoverWarningForm.DlgResult.LIMITEDRECOVERY : AskBeforeReplacing(asset.Source, ref destination);
+						RecoverWarningForm.DlgResult answer = skipAll ? RecoverWarningForm.DlgResult.LIMITEDRECOVERY : AskBeforeReplacing(status, asset.Source, ref destination);
 						replaceAll = (answer == RecoverWarningForm.DlgResult.REPLACEALL);
 						skipAll = (answer == RecoverWarningForm.DlgResult.LIMITEDRECOVERY);
 						aborted = (answer == RecoverWarningForm.DlgResult.CANCEL);
@@ -309,16 +309,19 @@ namespace IXVEVO.CUE.Gallery.Backup
 
 		/// <summary>
 		/// Asks what to do with the file already at the destination: the answer, and the path to
-		/// recover to (another one when saved as).
+		/// recover to (another one when saved as). The progress dialog's thread ends while the
+		/// warning asks and starts again after.
 		/// </summary>
-		private RecoverWarningForm.DlgResult AskBeforeReplacing(string source, ref string destination)
+		private RecoverWarningForm.DlgResult AskBeforeReplacing(BackgroundThreadStatusDialog status, string source, ref string destination)
 		{
+			status.Close();
 			using (RecoverWarningForm warning = new RecoverWarningForm())
 			{
 				warning.CurrentImage = destination;
 				warning.RecoveryImage = source;
 				RecoverWarningForm.DlgResult answer = warning.ShowDlg();
 				destination = warning.FileName;
+				status.Show();
 				return answer;
 			}
 		}

@@ -349,7 +349,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 			}
 
 			/// <summary>
-			/// Closes the progress dialog, which ends its thread.
+			/// Closes the progress dialog and waits for its thread to end (Mono's Windows Forms
+			/// can't have two threads showing windows at once).
 			/// </summary>
 			internal void Stop()
 			{
@@ -359,6 +360,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 					if ( _ProgressDialog != null && _ProgressDialog.IsHandleCreated )
 						_ProgressDialog.BeginInvoke( new MethodInvoker( _ProgressDialog.Close ) );
 				}
+				if ( Thread.CurrentThread != _Thread )
+					_Thread.Join();
 				_Parent._BackgroundThread = null;
 			}
 
