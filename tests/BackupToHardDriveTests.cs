@@ -45,7 +45,7 @@ namespace IXVEVO.CUE.Gallery.Tests
 
 				Assert.True(complete);
 				string set = Directory.GetDirectories(Path.Combine(drive.Path, "IXVEVO Photosmart Premier Backups")).Single();
-				Assert.Equal(new[] { "AssetData.bin", "AssetList.bin", "Manifest.ini" }, Directory.GetFiles(set).Select(Path.GetFileName).OrderBy(n => n));
+				Assert.Equal(new[] { "AssetData.bin", "AssetList.bin", "AssetList.txt", "Manifest.ini" }, Directory.GetFiles(set).Select(Path.GetFileName).OrderBy(n => n));
 				Assert.Equal(new[] { "image a", "image b2" }, Directory.GetFiles(Path.Combine(set, "images")).Select(File.ReadAllText).OrderBy(t => t));
 				Assert.All((int[])Catalog.GetList(Catalog.ImageTagRead.Asset, 0), id => Assert.True(new AssetInfoProxy(id).Archive));
 				Assert.True(File.Exists(Path.Combine(Environment.GetEnvironmentVariable("GALLERY_APPDATA"), "BackupHistory.dat")));
@@ -103,13 +103,47 @@ namespace IXVEVO.CUE.Gallery.Tests
 			Assert.Single(builder.AssetsToBackup);
 
 			session.DriveTypeCD = true;
-			session.Capacity = 2 * BackupSession.ActualMegaByte;
+			session.Capacity = 2 * BackupSession.ActualMegaByte + session.PaddingBytes;
 			session.FullStillImageFileSize = 3 * BackupSession.ActualMegaByte;
 			Assert.Equal(2, session.GetOpticalDiscsRequired());
-			session.Capacity = BackupSession.ActualMegaByte;
+			session.Capacity = BackupSession.ActualMegaByte + session.PaddingBytes;
 			Assert.Equal(-1, session.GetOpticalDiscsRequired());
 			session.DriveTypeFixed = true;
 			Assert.Equal(-1, session.GetOpticalDiscsRequired());
+		}
+
+		[Fact]
+		public void CancellingTheCollectionWithVaultFilesIncludedCollectsNothing()
+		{
+			string vault = MountedDrive.NewFolder();
+			File.WriteAllText(Path.Combine(vault, "o1"), "original");
+			File.WriteAllText(Path.Combine(vault, "vaultFiles.settings"), "o1");
+			Set("GALLERY_VAULT", vault);
+			BackupSession session = new BackupSession();
+			session.IncludeImageVaultFiles = true;
+			BackupBuilder builder = new BackupBuilder(session);
+			builder.FileRejectedEvent += delegate { builder.Canceled = true; };
+			builder.AssetBackupSizeLimitInBytes = 8;
+			Assert.False(builder.CollectAssetsToBackup());
+			Assert.Null(builder.AssetsToBackup);
+		}
+
+		[Fact]
+		public void FilesTheWriterDoesNotTakeAreNeitherListedNorMarkedArchived()
+		{
+			BackupSession session = new BackupSession();
+			session.CountAssetsToBackup();
+			session.DriveTypeFixed = true;
+			session.Dwriter = new IXVEVO.CUE.Gallery.BurnWrapper.DiscWriter(IXVEVO.CUE.Gallery.BurnWrapper.BurnEngine.PRIMO_SDK);
+			BackupBuilder builder = new BackupBuilder(session);
+			builder.AssetBackupSizeLimitInBytes = BackupSession.ActualMegaByte;
+			builder.BytesFree = 2 * BackupSession.ActualMegaByte;
+			Assert.True(builder.CollectAssetsToBackup());
+			builder.AddCurrentAssets();
+			Assert.Empty(builder.AssetsBackingUp);
+			builder.MarkCurrentCollectionAsBackedUp();
+			Assert.Equal(2, builder.AssetsToBackup.Count);
+			Assert.All((int[])Catalog.GetList(Catalog.ImageTagRead.Asset, 0), id => Assert.False(new AssetInfoProxy(id).Archive));
 		}
 	}
 }

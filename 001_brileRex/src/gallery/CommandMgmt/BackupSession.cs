@@ -289,9 +289,9 @@ namespace IXVEVO.CUE.Gallery.Backup
             {
                 zlBackupSize += this._ImageVaultFileSize;
             }
-            if(this.Capacity > this._MinimumCapacityCD)
+            if(this.Capacity - this.PaddingBytes > this._MinimumCapacityCD)
             {
-                return (int)(zlBackupSize / this.Capacity + 1);
+                return (int)((zlBackupSize - 1) / (this.Capacity - this.PaddingBytes) + 1);
             }
             else
             {
@@ -317,9 +317,9 @@ namespace IXVEVO.CUE.Gallery.Backup
                 zlBackupSize += this._ImageVaultFileSize;
             }
 
-            if(this.Capacity > this._MinimumCapacityCD)
+            if(this.Capacity - this.PaddingBytes > this._MinimumCapacityCD)
             {
-                return (int)(zlBackupSize / this.Capacity + 1);
+                return (int)((zlBackupSize - 1) / (this.Capacity - this.PaddingBytes) + 1);
             }
             else
             {
@@ -518,8 +518,15 @@ namespace IXVEVO.CUE.Gallery.Backup
             }
             else
             {
-                // there is no golden Key, so use Primo without it
-                _Dwriter		= new DiscWriter(BurnEngine.PRIMO_SDK);
+                try
+                {
+                    // there is no golden Key, so use Primo without it
+                    _Dwriter		= new DiscWriter(BurnEngine.PRIMO_SDK);
+                }
+                catch
+                {
+                    System.Diagnostics.Trace.WriteLine("Primo Failed");
+                }
             }
             
             // if the kernel library is not initialized... because it failed to load

@@ -137,7 +137,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 					}
 					catch
 					{
-						System.Diagnostics.Trace.WriteLine("Error deleting {0}.", _TempDir);
+						System.Diagnostics.Trace.WriteLine(String.Format("Error deleting {0}.", _TempDir));
 					}
 				}
 
@@ -263,7 +263,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 					}
 				}
 
-				if(_BackupSession.IncludeImageVaultFiles)
+				if(_BackupSession.IncludeImageVaultFiles && _AssetsToBackup != null)
 				{
 					string[] ids, paths;
 					ImageVault.ImageVault.AssetMapping(out ids, out paths);
@@ -361,7 +361,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 				FileInfo fileInfoLastAssetList = new FileInfo(listFilePath);
 				if(!fileInfoLastAssetList.Directory.Exists)
 					fileInfoLastAssetList.Directory.Create();
-				StreamWriter writer = new StreamWriter (fileInfoLastAssetList.OpenWrite());
+				StreamWriter writer = new StreamWriter (fileInfoLastAssetList.Open(FileMode.Create));
 			
 				int  i;
 				AssetPlusSize assetPlusSize;
@@ -383,13 +383,12 @@ namespace IXVEVO.CUE.Gallery.Backup
 							
 						// add 10% to the burn because the burn list has a habit of
 						// exceeding the actual data size of the assets.
-						if( BytesFree  - padding > System.Convert.ToInt32(assetPlusSize.size * 1.1f ) )
+						if( BytesFree  - padding > System.Convert.ToInt64(assetPlusSize.size * 1.1f ) )
 						{
-							// add assets whose files still exist
-							if(System.IO.File.Exists(assetPlusSize.assetPath))
+							// add assets whose files still exist and that the writer takes
+							if(System.IO.File.Exists(assetPlusSize.assetPath) &&
+								AddFile(assetPlusSize.assetPath, System.IO.Path.Combine(destAssetDirectoryPath, assetPlusSize.HashName)))
 							{
-								AddFile(assetPlusSize.assetPath, System.IO.Path.Combine(destAssetDirectoryPath, assetPlusSize.HashName));
-
 								// generate a thumbnail for the picture browser
 								if(!_BackupSession.DriveTypeFixedRemovable && pageGenerator.LanguageSupported())
 								{
@@ -452,7 +451,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 				}
 				else
 				{
-					AddFile(fileInfoLastAssetList.FullName, null);
+					AddFile(fileInfoLastAssetList.FullName, System.IO.Path.Combine(_MetaDataDir, fileInfoLastAssetList.Name));
 				
 					
 					AssetData [] assetData = (AssetData[]) assetInfoArrayList.ToArray(typeof(AssetData));
@@ -610,7 +609,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 							}
 							catch(Exception exc)
 							{
-								System.Diagnostics.Trace.WriteLine("Error saving version info: {0}", exc.Message);
+								System.Diagnostics.Trace.WriteLine(String.Format("Error saving version info: {0}", exc.Message));
 							}
 							#endregion
 						}
@@ -625,7 +624,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 					}
 					catch(Exception exc)
 					{
-						System.Diagnostics.Trace.WriteLine("Error setting a value in the manifest: {0}", exc.Message);
+						System.Diagnostics.Trace.WriteLine(String.Format("Error setting a value in the manifest: {0}", exc.Message));
 					}
 					
 					// move the item into its final destination
@@ -634,7 +633,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 			}
 			catch(Exception exc)
 			{
-				System.Diagnostics.Trace.WriteLine("Failed to create or add the manifest.ini file.! {0}", exc.Message);
+				System.Diagnostics.Trace.WriteLine(String.Format("Failed to create or add the manifest.ini file.! {0}", exc.Message));
 			}
 		}
 
