@@ -65,6 +65,8 @@ namespace IXVEVO.CUE.Gallery.Tests
 		{
 			BackupPreferences preferences = new BackupPreferences();
 			Control page = preferences.GetPageData(preferences.GetPreferences()[0].PageID);
+			Assert.Equal(BackupPreferences.Unit.Month, ((PreferencesBackupControl)page).Unit);
+			Assert.Equal(3, ((PreferencesBackupControl)page).Amount);
 			((RadioButton)page.Controls["_RemindRadioButton"]).Checked = true;
 			((ComboBox)page.Controls["_AmountComboBox"]).SelectedIndex = 1;
 			((ComboBox)page.Controls["_UnitComboBox"]).SelectedIndex = (int)BackupPreferences.Unit.Week;

@@ -42,7 +42,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 			}
 
 			int nReminderEnabled = (int)IXVEVO.CUE.Gallery.BackupUtilities.Utils.GetHkcuValue(_BackupReminderEnabledRegKey, 1);
-			if(nReminderEnabled == 1)
+			if(nReminderEnabled == 0)
 				_Unit = BackupPreferences.Unit.Never;			
 		}
 		
@@ -80,6 +80,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 				{
 					if(this.NextBackupIsNever())
 					{
+						this.CopyData(prefss);
 						this._Unit=BackupPreferences.Unit.Never;
 						this._Amount=0;
 					}
