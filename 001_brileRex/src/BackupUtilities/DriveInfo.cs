@@ -86,7 +86,7 @@ namespace IXVEVO.CUE.Gallery.BackupUtilities
 			foreach (string drive in Environment.GetLogicalDrives())
 			{
 				string root = drive.TrimEnd(Path.DirectorySeparatorChar);
-				if (path.StartsWith(root) && (path.Length == root.Length || path[root.Length] == Path.DirectorySeparatorChar)
+				if (path.StartsWith(root, StringComparison.OrdinalIgnoreCase) && (path.Length == root.Length || path[root.Length] == Path.DirectorySeparatorChar)
 					&& (found == null || drive.Length > found.Length))
 				{
 					found = drive;

@@ -28,10 +28,10 @@ namespace IXVEVO.CUE.Gallery.Backup
 			
             if (descendingSort)
             {
-                return assetPlusSize1.size.CompareTo(assetPlusSize2.size);
+                return assetPlusSize2.size.CompareTo(assetPlusSize1.size);
             }
 
-            return assetPlusSize2.size.CompareTo(assetPlusSize1.size);
+            return assetPlusSize1.size.CompareTo(assetPlusSize2.size);
         }
     }
 }

@@ -24,11 +24,11 @@ namespace IXVEVO.CUE.Gallery.Backup
 
 			if (descendingSort)
 			{
-				return infoX.FileSize.CompareTo(infoY.FileSize);
+				return infoY.FileSize.CompareTo(infoX.FileSize);
 			}
 			else
 			{
-				return infoY.FileSize.CompareTo(infoX.FileSize);
+				return infoX.FileSize.CompareTo(infoY.FileSize);
 			}
 
 		}

@@ -23,7 +23,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 									25,		// ignore date/time stamp
 									csY,
 									25,		// ignore date/time stamp
-									csX.Length - 25, // length of filename w/ ignore
+									Math.Max(csX.Length, csY.Length) - 25, // length of the longer filename w/ ignore
 									true,  // case insensitive
 									CultureInfo.CurrentCulture );
 		}

@@ -258,11 +258,11 @@ namespace IXVEVO.CUE.Gallery.Backup
 
 			if (descendingSort)
 			{
-				return xInfo.Length.CompareTo(yInfo.Length);
+				return yInfo.Length.CompareTo(xInfo.Length);
 			}
 			else
 			{
-				return yInfo.Length.CompareTo(xInfo.Length);
+				return xInfo.Length.CompareTo(yInfo.Length);
 			}
 		}
 	}
