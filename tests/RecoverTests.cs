@@ -109,6 +109,29 @@ namespace IXVEVO.CUE.Gallery.Tests
 		}
 
 		[Fact]
+		public void WarnsWhenNoBackupIsChosenBeforeAnyIsFound()
+		{
+			RecoverItemsControl backups = new RecoverItemsControl(new DiscWriter(BurnEngine.XPBURN));
+			int warnings = 0;
+			using (Timer answer = new Timer())
+			{
+				answer.Tick += delegate
+				{
+					foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+						if (form.GetType().Name == "MessageBoxForm")
+						{
+							warnings++;
+							form.Close();
+						}
+				};
+				answer.Start();
+				backups.VerifySelection();
+			}
+			Assert.Equal(1, warnings);
+			Assert.Empty(backups.RecoverSources);
+		}
+
+		[Fact]
 		public void FindsBackupsWithManifestAndAssetListOnTheRecordersDisc()
 		{
 			using (MountedDrive disc = new MountedDrive())

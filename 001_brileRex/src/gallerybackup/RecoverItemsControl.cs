@@ -489,6 +489,11 @@ private void SendSelectionChangeNotification(ItemsSelectedEventArgs args)
         // now check to see if there are no chosen items
         // then bring up a message
         // and give them a chance to correct things
+        if (_BackupItems == null)
+        {
+            // no drives to look on, or not looked yet: no backups to choose
+            _BackupItems = new BackupItem[0];
+        }
         UpdateBackupItemsFromListView(_RecoverItemsListView, _BackupItems);
 
         bool HasChosenItems = false;
