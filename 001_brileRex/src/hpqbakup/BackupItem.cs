@@ -387,7 +387,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 			if (assemblyName == oldAssemblyName && typeName == oldTypeName)
 			{
 				assemblyName = assemblyName.Replace ("1.0.0.0", this.CurrentVersion()); 
-				assemblyName = assemblyName.Replace ("AssetManagement", "hpqasmgt"); 
+				assemblyName = assemblyName.Replace ("ProtectTab", "hpqasmgt"); 
 				typeName = "IXVEVO.CUE.Gallery.AssetManagement.AssetData";
 			}
 			
