@@ -445,12 +445,13 @@ namespace IXVEVO.CUE.Gallery.Backup
 					else
 					{
 						// If not replacing the selected file extension with default extension.
-						FileName = saveFileDialog1.FileName.Replace(strSelectedExtension,strExtension);
+						FileName = Path.ChangeExtension(saveFileDialog1.FileName,strExtension);
 					}
 				}
 				catch(Exception pe)
 				{
 					MessageBox.Show(pe.Message);
+					_DialogResult = DlgResult.NONE;
 					Close();
 					return;
 				}
@@ -484,6 +485,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 						// scale the image to the PictureBox size
 						System.Drawing.Image SizedImage = GetThumbnailImage(Img, Img.Size);
 						this._ExisitingPictureBox.Image = SizedImage;
+						Img.Dispose();
 					}
 				}
 				catch
@@ -512,6 +514,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 						// scale the image to the PictureBox size
 						System.Drawing.Image SizedImage = GetThumbnailImage(Img, Img.Size);
 						this._BackupPictureBox.Image = SizedImage;
+						Img.Dispose();
 					}
 				}
 				catch
@@ -639,6 +642,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 				size = new Size(width, (int)TargetHeight);
 			}
 
+			g.Dispose();
 			return bitmap;
 		}
 
