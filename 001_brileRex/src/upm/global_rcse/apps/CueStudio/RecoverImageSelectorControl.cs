@@ -203,7 +203,7 @@ namespace IXVEVO.CUE.Gallery.Backup
     /// </summary>
     public void GetThumbnails()
     {
-      _VaultOn = (ImageVault.ImageVault.VaultSettingTypes.AutomaticallySaveImagesToTheImageVault != ImageVault.ImageVault.VaultSetting);
+      _VaultOn = (ImageVault.ImageVault.VaultSettingTypes.AutomaticallySaveImagesToTheImageVault == ImageVault.ImageVault.VaultSetting);
       _VaultDir = ImageVault.ImageVault.VaultLocation;
 
       SaveSelection();
@@ -765,7 +765,7 @@ namespace IXVEVO.CUE.Gallery.Backup
       {
         if( _NumberOfSelectedItems > 0 )
         {
-          for(int i = 0; i < _AssetFilesWithTips.Length; i++)
+          for(int i = 0; i < _ThumbnailArea.Items.Count; i++)
           {
             if( _ThumbnailArea.Items[ i ].Checked )
             {
@@ -1089,7 +1089,7 @@ namespace IXVEVO.CUE.Gallery.Backup
     /// <returns></returns>
     private ArrayList LoadAssetArrayFromPvm(string filename)
     { 
-      ArrayList recoverImageFilesWithAssetTips = null;
+      ArrayList recoverImageFilesWithAssetTips = new ArrayList();
       if( File.Exists(filename) )
       {
         recoverImageFilesWithAssetTips = new ArrayList();
