@@ -147,6 +147,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 				}
 				catch
 				{
+					fs.Position = 0;
 					_Serializer.Binder = new BackupHistoryDeserializationBinder();
 					return (BackupHistory)_Serializer.Deserialize(fs);
 				}
