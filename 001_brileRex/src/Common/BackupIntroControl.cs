@@ -69,9 +69,12 @@ namespace IXVEVO.CUE.Gallery.Backup
                 {
                     history = BackupHistory.DeserializeFromFile(wrapped_backupHistoryPath);
                 }
-                catch
+                catch (System.Runtime.Serialization.SerializationException)
                 {
                     File.Delete(wrapped_backupHistoryPath);
+                }
+                catch
+                {
                 }
 
                 if(history != null && history.Count > 0)
