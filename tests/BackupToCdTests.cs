@@ -121,11 +121,23 @@ namespace IXVEVO.CUE.Gallery.Tests
 		public void WritesErasesAndEjectsTheRecordersDisc()
 		{
 			DiscWriter writer = new DiscWriter(BurnEngine.XPBURN);
-			UnitInfo unit = writer.GetDrives().Cast<UnitInfo>().Single(u => u.DriveLetter == _Disc.Path);
+			UnitInfoCollection drives = writer.GetDrives();
+			UnitInfo unit = drives.Cast<UnitInfo>().Single(u => u.DriveLetter == _Disc.Path);
 			Assert.Equal(UnitKind.CD, unit.Unit);
+			Assert.Equal(new[] { _Disc.Path }, writer.GetRecorders().Cast<UnitInfo>().Select(u => u.DriveLetter));
+			Assert.Contains(drives.Cast<UnitInfo>(), u => u.Unit == UnitKind.FIXED);
 			writer.Recorder = unit.DriveLetter;
+			// errors with no one subscribed to them: a write before the session, a file too large for the disc
+			writer.WriteDisc(false, 0);
+			Assert.Equal(ErrorCode.SESSION_NOT_STARTED, writer.GetErrorCode());
 			Assert.True(writer.StartSession(MediaKind.CDRW));
 			Assert.True(writer.CreateNewImage("Backup"));
+			string tooLarge = MountedDrive.NewFile("large.jpg", "");
+			using (FileStream file = File.OpenWrite(tooLarge))
+				file.SetLength(700L << 20);
+			writer.AddFile(tooLarge, "/set/images/large.jpg");
+			writer.WriteDisc(false, 0);
+			Assert.True(SpinWait.SpinUntil(() => writer.GetErrorCode() == ErrorCode.NO_SPACE, 5000));
 			ManualResetEvent done = new ManualResetEvent(false);
 			uint status = 99;
 			writer.WriteComplete += delegate(uint s) { status = s; done.Set(); };
@@ -134,10 +146,27 @@ namespace IXVEVO.CUE.Gallery.Tests
 			Assert.True(done.WaitOne(10000));
 			Assert.Equal(0u, status);
 			Assert.Equal("image", File.ReadAllText(_Disc.Path + "/set/images/b.jpg"));
+			// a simulated write over several discs writes nothing
+			done.Reset();
+			writer.MultipleDiscs = true;
+			writer.AddFile(MountedDrive.NewFile("c.jpg", "image"), "/set/images/c.jpg");
+			writer.WriteDisc(true, 0);
+			Assert.True(done.WaitOne(10000));
+			Assert.False(File.Exists(_Disc.Path + "/set/images/c.jpg"));
+
+			// an erase that ends on its own: its end comes a minute later, with the recorder's status
+			ManualResetEvent erased = new ManualResetEvent(false);
+			writer.EraseComplete += delegate(uint s) { status = s; erased.Set(); };
+			Assert.True(writer.Erase(true, false));
+			Assert.True(erased.WaitOne(90000));
+			Assert.Equal(0u, status);
+			Assert.True(writer.GetMediaInfo(_Disc.Path).Blank);
 			Assert.True(writer.Erase(true, true));
 			Assert.True(writer.GetMediaInfo(_Disc.Path).Blank);
 			Assert.True(writer.Eject(_Disc.Path));
 			Assert.False(writer.GetMediaInfo(_Disc.Path).Usable);
+			Assert.False(writer.Erase(true, true));
+			Assert.Equal(ErrorCode.NO_DISC_IN_THE_DEVICE, writer.GetErrorCode());
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -38,6 +39,14 @@ namespace IXVEVO.CUE.Gallery.Tests
 			string file = System.IO.Path.Combine(NewFolder(), name);
 			File.WriteAllText(file, text);
 			return file;
+		}
+
+		/// <summary>
+		/// Makes the drive read-only, as a write-protected drive
+		/// </summary>
+		public void WriteProtect()
+		{
+			Run("mount", "-o remount,ro,bind " + Path);
 		}
 
 		private static void Run(string cmd, string args)
@@ -105,26 +114,96 @@ namespace IXVEVO.CUE.Gallery.Tests
 
 	public class BurnWrapperTests
 	{
-		[Fact]
-		public void WritesFilesToAMountedHardDrive()
+		/// <summary>
+		/// A writer made for that engine (null: by the default constructor), which ends a session before any drive
+		/// is asked for, then starts one on the drive
+		/// </summary>
+		private static DiscWriter StartHardDriveSession(BurnEngine? engine, MountedDrive drive)
+		{
+			DiscWriter writer = engine.HasValue ? new DiscWriter(engine.Value) : new DiscWriter();
+			Assert.True(writer.EndSession());
+			UnitInfo unit = writer.GetDrives().Cast<UnitInfo>().Single(u => u.DriveLetter == drive.Path);
+			Assert.Equal(UnitKind.FIXED, unit.Unit);
+			writer.Recorder = unit.DriveLetter;
+			Assert.True(writer.StartSession(MediaKind.FIXED));
+			return writer;
+		}
+
+		[Theory]
+		[InlineData(BurnEngine.XPBURN)]
+		[InlineData(BurnEngine.BOTH)]
+		[InlineData(null)]
+		public void WritesFilesToAMountedHardDrive(BurnEngine? engine)
 		{
 			using (MountedDrive drive = new MountedDrive())
 			{
-				DiscWriter writer = new DiscWriter(BurnEngine.XPBURN);
-				UnitInfo unit = writer.GetDrives().Cast<UnitInfo>().Single(u => u.DriveLetter == drive.Path);
-				Assert.Equal(UnitKind.FIXED, unit.Unit);
-				writer.Recorder = unit.DriveLetter;
-				Assert.True(writer.StartSession(MediaKind.FIXED));
+				DiscWriter writer = StartHardDriveSession(engine, drive);
 				uint status = 0;
-				writer.TrackProgress += delegate(int percent, int file) { };
+				List<bool> burning = new List<bool>();
+				writer.TrackProgress += delegate(int percent, int file) { burning.Add(writer.IsBurning); };
 				writer.WriteComplete += delegate(uint s) { status = s; };
 				Assert.True(writer.AddFile(MountedDrive.NewFile("a.txt", "one"), "/set/a.txt"));
 				Assert.True(writer.AddFile(MountedDrive.NewFile("a.txt", "two"), "/set/a.txt"));
 				Assert.False(writer.AddFile("/no/such/file", "/set/c.txt"));
+				Assert.False(writer.AddFiles(new ArrayList { "/no/such/file" }, new ArrayList { "/set/c.txt" }));
 				writer.WriteDisc(false, 0);
 				Assert.Equal(1u, status);
+				Assert.All(burning, Assert.True);
+				Assert.False(writer.IsBurning);
 				Assert.Equal("one", File.ReadAllText(drive.Path + "/set/a.txt"));
 				Assert.Equal("two", File.ReadAllText(drive.Path + "/set/a_2.txt"));
+			}
+		}
+
+		[Fact]
+		public void EndsEveryWriteToAHardDrive()
+		{
+			using (MountedDrive drive = new MountedDrive())
+			{
+				DiscWriter writer = StartHardDriveSession(BurnEngine.XPBURN, drive);
+				List<uint> ends = new List<uint>();
+				List<ErrorCode> errors = new List<ErrorCode>();
+				writer.WriteComplete += delegate(uint s) { ends.Add(s); };
+				writer.WriteError += delegate(ErrorCode e) { errors.Add(e); };
+				// a backup cancelled before its write; the next one has nothing to write and nobody watching its progress
+				Assert.True(writer.Abort(false, false));
+				Assert.True(writer.StartSession(MediaKind.FIXED));
+				writer.WriteDisc(false, 0);
+				Assert.Equal(new uint[] { 1 }, ends);
+				Assert.False(writer.IsBurning);
+
+				// the file can't be copied under any name
+				File.WriteAllText(drive.Path + "/set", "a file where the folder goes");
+				Assert.True(writer.AddFile(MountedDrive.NewFile("a.txt", "one"), "/set/a.txt"));
+				writer.WriteDisc(false, 0);
+				Assert.Equal(ErrorCode.ACCESS_DENIED, Assert.Single(errors));
+				Assert.Equal(new uint[] { 1 }, ends);
+				Assert.False(writer.IsBurning);
+			}
+		}
+
+		[Fact]
+		public void WritesFoldersToAMountedHardDrive()
+		{
+			using (MountedDrive drive = new MountedDrive())
+			{
+				DiscWriter writer = StartHardDriveSession(BurnEngine.XPBURN, drive);
+				List<uint> ends = new List<uint>();
+				List<ErrorCode> errors = new List<ErrorCode>();
+				writer.WriteComplete += delegate(uint s) { ends.Add(s); };
+				writer.WriteError += delegate(ErrorCode e) { errors.Add(e); };
+				string folder = Path.GetDirectoryName(MountedDrive.NewFile("a.txt", "one"));
+				Assert.True(writer.AddFolder(folder, "set/"));
+				writer.WriteDisc(false, 0);
+				Assert.Equal(new uint[] { 1 }, ends);
+				Assert.Equal("one", File.ReadAllText(drive.Path + "/set/" + Path.GetFileName(folder) + "/a.txt"));
+
+				drive.WriteProtect();
+				Assert.True(writer.AddFolder(Path.GetDirectoryName(MountedDrive.NewFile("b.txt", "two")), "set/"));
+				writer.WriteDisc(false, 0);
+				Assert.Single(errors);
+				Assert.Equal(new uint[] { 1 }, ends);
+				Assert.False(writer.IsBurning);
 			}
 		}
 	}

@@ -28,6 +28,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         private IDiscWriter diskWriter;
         private string _Recorder;
         private bool _MultipleDisc;
+        private bool _SimulateWrite;
+        private int _WriteSpeed;
         private UnitInfoCollection _UnitCollections = new UnitInfoCollection();
         private string _GoldenKey = null;
         private bool _CheckForDuplicates = true;
@@ -42,6 +44,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
         public DiscWriter()
         {
+            _HardDiscWrapper = new HardDiscWrapper();
             _PrimoCDWriter = new PrimoSDKWrapper(_GoldenKey);
             if (_PrimoCDWriter.Initialized == false)
             { 
@@ -49,6 +52,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 _XPBurner = new XPBurnWrapper();
                 diskWriter = _XPBurner;
                 _Initialized = _XPBurner.Initialized;
+                _SelectedEngine = BurnEngine.XPBURN;
+                _InitializedEngine = _SelectedEngine;
                     
                 }
                 catch(Exception)
@@ -181,6 +186,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                             _SelectedEngine = BurnEngine.XPBURN;
                         else
                             _SelectedEngine = BurnEngine.PRIMO_SDK;
+                        diskWriter = isInitializedPrimo ? (IDiscWriter)_PrimoCDWriter : _XPBurner;
                         _Initialized = true;
                         break;
                     }
@@ -364,7 +370,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         {
             UnitInfo unit = null;
             _SelectedEngine = _InitializedEngine;
-            _Drives = GetRecorders();
+            foreach (UnitInfo recorder in GetRecorders())
+                _Drives.Add(recorder);
             char separateChar = Path.DirectorySeparatorChar;
             foreach (string drive in Environment.GetLogicalDrives())
             {
@@ -475,7 +482,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             }
             for (int nFile = 0; nFile < sourceFileNames.Count; nFile++)
             {
-                AddFile(sourceFileNames[nFile].ToString(), destinationFileNames[nFile].ToString());
+                if (!AddFile(sourceFileNames[nFile].ToString(), destinationFileNames[nFile].ToString()))
+                    return false;
             }
             return true;
         }
@@ -492,9 +500,12 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
 
                 if (relativeFolderPath != Path.DirectorySeparatorChar.ToString())
-                    AddFile(sourceFileNames[nFile].ToString(), relativeFolderPath + Path.DirectorySeparatorChar + fileName);
-                else
-                    AddFile(sourceFileNames[nFile].ToString(), relativeFolderPath + fileName);
+                {
+                    if (!AddFile(sourceFileNames[nFile].ToString(), relativeFolderPath + Path.DirectorySeparatorChar + fileName))
+                        return false;
+                }
+                else if (!AddFile(sourceFileNames[nFile].ToString(), relativeFolderPath + fileName))
+                    return false;
             }
             return true;
         }
@@ -603,6 +614,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             }
             else
             {
+                _SimulateWrite = simulateWrite;
+                _WriteSpeed = speed;
                 Thread burnThread = new Thread(new ThreadStart(WriteMultipleDiscThread));
                 if (burnThread == null)
                     return;
@@ -657,7 +670,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 MultipleDiscs = false;
                 _BurnFiles.Clear();
             }
-            diskWriter.WriteDisc(false, 10);
+            diskWriter.WriteDisc(_SimulateWrite, _WriteSpeed);
         }
         private bool FilesExistsToBurn()
         {
@@ -1093,18 +1106,16 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             if (MediaChanged != null)
             {
 
-                mediaEventKindArg = eventKind;
-                driveLetterArg = driveLetter;
-                Thread invokeEvent = new Thread(new ThreadStart(RaiseEventThread));
+                Thread invokeEvent = new Thread(delegate() { RaiseEventThread(driveLetter, eventKind); });
                 invokeEvent.Start();
             }
         }
-        private string driveLetterArg;
-        private MediaEventKinds mediaEventKindArg;
-        private void RaiseEventThread()
+        private void RaiseEventThread(string driveLetterArg, MediaEventKinds mediaEventKindArg)
         {
             Thread.Sleep(1000);
-            MediaChanged(driveLetterArg + ':', mediaEventKindArg);
+            NotifyMediaChange mediaChanged = MediaChanged;
+            if (mediaChanged != null)
+                mediaChanged(driveLetterArg + ':', mediaEventKindArg);
         }
 
         public int GetNumberOfDaysRemaining()

@@ -30,6 +30,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
 		public bool StartSession(MediaKind media)
 		{
+			_Aborted = false;
 			return true;
 		}
 
@@ -88,7 +89,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		{
 			for (int i = 0; i < sourceFileNames.Count; i++)
 			{
-				AddFile(sourceFileNames[i].ToString(), destinationFileNames[i].ToString());
+				if (!AddFile(sourceFileNames[i].ToString(), destinationFileNames[i].ToString()))
+					return false;
 			}
 			return true;
 		}
@@ -211,27 +213,28 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 					percent = percent * 100;
 
 					if (TrackProgress != null)
-					{
 						TrackProgress(System.Convert.ToInt32(percent), System.Convert.ToInt32(copiedFiles));
-						_IsWriting = false;
-						if (percent == 100 && WriteComplete != null)
-							WriteComplete(1);
-					}
 
 					if (TrackTime != null)
 						TrackTime(-1);
 				}
 
+				_IsWriting = false;
 				if (_Aborted)
 				{
 					_Aborted = false;
-					_IsWriting = false;
 					if (WriteComplete != null)
 						WriteComplete(2);
 				}
+				else if (WriteComplete != null)
+					WriteComplete(1);
 			}
 			catch (Exception)
 			{
+				_ErrorCode = ErrorCode.UNEXPECTED_ERROR;
+				_IsWriting = false;
+				if (WriteError != null)
+					WriteError(_ErrorCode);
 			}
 			finally
 			{
@@ -304,6 +307,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 							attempts++;
 						}
 					} while (!copied && attempts < 50);
+					if (!copied)
+						return ACCESS_DENIED;
 				}
 				else
 				{
@@ -321,6 +326,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 					}
 					catch (Exception)
 					{
+						return ACCESS_DENIED;
 					}
 				}
 			}
@@ -534,10 +540,10 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		}
 		else
 		{
-			if (relativeFolderPath.IndexOf(":") != -1)
+			if (relativeFolderPath.IndexOf(":") == -1)
 			{
 				if (relativeFolderPath[0] != System.IO.Path.DirectorySeparatorChar)
-					absolutePath = _Recorder + "\\" + relativeFolderPath;
+					absolutePath = _Recorder + System.IO.Path.DirectorySeparatorChar + relativeFolderPath;
 				else
 					absolutePath = _Recorder + relativeFolderPath;
 			}
@@ -548,8 +554,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
 			if (absolutePath[absolutePath.Length - 1] != System.IO.Path.DirectorySeparatorChar)
 			{
-				absolutePath = _Recorder + System.IO.Path.DirectorySeparatorChar + absolutePath +
-					System.IO.Path.DirectorySeparatorChar.ToString() +
+				absolutePath = absolutePath +
 					sourceFolderName.Substring(sourceFolderName.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 			}
 			else
@@ -582,6 +587,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		}
 		catch (Exception)
 		{
+			throw;
 		}
 	}
 

@@ -67,6 +67,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 String chrDirName = Path.GetDirectoryName(chrPath);
                 if (chrDirName == Path.DirectorySeparatorChar.ToString())
                     chrDirName = "";
+                else if (chrDirName.Length == 0)
+                    chrDirName = ".";
                 else
                     chrDirName = chrDirName.TrimEnd(Path.DirectorySeparatorChar);
 
@@ -122,6 +124,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 String chrDirName = Path.GetDirectoryName(chrPath);
                 if (chrDirName == Path.DirectorySeparatorChar.ToString())
                     chrDirName = "";
+                else if (chrDirName.Length == 0)
+                    chrDirName = ".";
                 else
                     chrDirName = chrDirName.TrimEnd(Path.DirectorySeparatorChar);
 

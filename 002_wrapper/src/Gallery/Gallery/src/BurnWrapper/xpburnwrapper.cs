@@ -18,6 +18,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 	bool _NewImageInitialized = false;
 	bool _SessionStarted = false;
 	Timer _Timer;
+	uint _EraseStatus;
 	private const int WRITEABORT = 2;
 
 	#region Events
@@ -392,7 +393,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 	{
 		if(!ValidateForWrite())
 		{
-			WriteError(_ErrorCode);
+			if (WriteError != null)
+				WriteError(_ErrorCode);
 			return;
 		}
 		_XPBurn.BurnerDrive = _Recorder;
@@ -433,7 +435,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		catch(XPBurnException ex)
 		{
 			SetWrapperError(ex.Message);
-			WriteError(_ErrorCode);
+			if (WriteError != null)
+				WriteError(_ErrorCode);
 		}
 	}
 	
@@ -475,6 +478,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		catch(Exception)
 		{
 			_NewImageInitialized = false;
+			_ErrorCode = ErrorCode.UNEXPECTED_ERROR;
 			return false;
 		}
 	}
@@ -700,7 +704,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		catch(XPBurnException ex)
 		{
 			SetWrapperError(ex.Message);
-			EraseError(_ErrorCode);
+			if (EraseError != null)
+				EraseError(_ErrorCode);
 			return false;
 		}
 		if(!synchronous)
@@ -734,6 +739,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 	{ 
 		ArrayList recorderList = _XPBurn.RecorderDrives;
 		string unit = String.Empty;
+		_recorders.Clear();
 		for(int ndx = 0; ndx < recorderList.Count; ndx ++)
 		{
 			unit = recorderList[ndx].ToString();
@@ -941,7 +947,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 	private void _XPBurn_RecordingError(String error)
 	{
 		SetWrapperError(error);
-		this.WriteError(_ErrorCode);
+		if (this.WriteError != null)
+			this.WriteError(_ErrorCode);
 	}
 	/// <summary>
 	/// Callback for track progress notification
@@ -999,17 +1006,19 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		
 		private void RaiseEvents()
 		{
-			EraseProgress(0);
+			if(EraseProgress != null)
+				EraseProgress(0);
 			for(int ndx = 0; ndx < 600; ndx++)
 			{
 				Thread.Sleep(100);
-				EraseProgress(0);
+				if(EraseProgress != null)
+					EraseProgress(0);
 			}
 			if(EraseProgress != null)
 				EraseProgress(1);
 			
 			if(EraseComplete != null)
-				EraseComplete(1);
+				EraseComplete(_EraseStatus);
 		}
 	/// <summary>
 	/// Callback for erase complete notification
@@ -1021,6 +1030,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		{
 			_Timer.Dispose();
 		}
+		_EraseStatus = status;
 		Thread eraseEvents = new Thread(new ThreadStart(this.RaiseEvents));
 		eraseEvents.Start();
 	}
