@@ -495,9 +495,9 @@ namespace	IXVEVO.CUE.Gallery.BurnWrapper
 			ref int Cache);	//[out]int *Cache);
 
 		[DllImport("PrimoSDK.dll")]
-		public static extern long	PrimoSDK_StreamPutBlocks( long Handle, 
-			long Last,	//[in] long Last,
-			long Cache);	//[out] long *Cache);
+		public static extern int	PrimoSDK_StreamPutBlocks( Int32 Handle, 
+			int Last,	//[in] long Last,
+			ref int Cache);	//[out] long *Cache);
 		
 	}
 

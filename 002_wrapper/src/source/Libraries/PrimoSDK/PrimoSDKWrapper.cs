@@ -100,7 +100,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         /// <summary>
         /// The size of the files added to the burn image, used to check for DVD full
         /// </summary>
-        private int _SizeOfFilesAndFoldersAdded = 0;
+        private long _SizeOfFilesAndFoldersAdded = 0;
 
         /// <summary>
         /// The free space in a disc after a disk is found
@@ -369,6 +369,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         public PrimoSDKWrapper(int type)
         {
             _Type = type;
+            _Recorders = new UnitInfoCollection();
         }
 
         #endregion
@@ -421,7 +422,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                     int target = (int)(unit & 0x000000FF);/* target id */
 
                     bool isChar = false;
-                    if (target != 0 || target != 20)
+                    if (target != 0 && target != 20)
                     {
                         isChar = true;
                     }
@@ -494,7 +495,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                         int target = (int)(unit & 0x000000FF);/* target id */
 
                         bool isChar = false;
-                        if (target != 0 || target != 20)
+                        if (target != 0 && target != 20)
                         {
                             isChar = true;
                         }
@@ -578,9 +579,12 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                     _ErrorCode = ErrorCode.NO_SPACE;
                     return false;
                 }
-                _SizeOfFilesAndFoldersAdded = 0;
+                _SizeOfFilesAndFoldersAdded += directorySize;
                 _FolderPathToRemove = "";
-                EnumerateAndProcessDirectory(folderName);
+                if (!EnumerateAndProcessDirectory(folderName))
+                {
+                    return false;
+                }
             }
             else
             {
@@ -599,7 +603,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         /// Iterates directory and files within the folder with the class PrimoSDK
         /// </summary>
         /// <param name="directoryPath"></param>
-        private void EnumerateAndProcessDirectory(string directoryPath)
+        private bool EnumerateAndProcessDirectory(string directoryPath)
         {
             string name = directoryPath;
             if (_FolderPathToRemove == "")
@@ -629,22 +633,29 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             if (retVal != SDK_OK)
             {
                 SetErrorCode(retVal);
-                return;
+                return false;
             }
             string[] fileNames = Directory.GetFiles(directoryPath);
             string fileOnCD;
             foreach (string fileName in fileNames)
             {
                 fileOnCD = name + Path.DirectorySeparatorChar + Path.GetFileName(fileName);
-                AddFileTodiscImage(fileOnCD, fileName);
+                if (!AddFileTodiscImage(fileOnCD, fileName))
+                {
+                    return false;
+                }
             }
 
             string[] subdirectoryEntries = Directory.GetDirectories(directoryPath);
             // Recursion 
             foreach (string subdirectory in subdirectoryEntries)
             {
-                EnumerateAndProcessDirectory(subdirectory);
+                if (!EnumerateAndProcessDirectory(subdirectory))
+                {
+                    return false;
+                }
             }
+            return true;
         }
 
         /// <summary>
@@ -765,7 +776,10 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             }
             for (int i = 0; i < sourceFileNames.Count; i++)
             {
-                AddFile(sourceFileNames[i].ToString(), destinationFileNames[i].ToString());
+                if (!AddFile(sourceFileNames[i].ToString(), destinationFileNames[i].ToString()))
+                {
+                    return false;
+                }
             }
 
             _ErrorCode = ErrorCode.SUCCESS;
@@ -1101,6 +1115,12 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                         }
                         return;
                     }
+                    SetErrorCode(retVal);
+                    if (WriteError != null)
+                    {
+                        WriteError.Invoke(_ErrorCode);
+                    }
+                    return;
                 }
 
                 //Start a timer to monitor progress of the burn procedure
@@ -1697,9 +1717,10 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             retVal = PrimoSDK.PrimoSDK_EraseMedium(_Handle, ref device_ID, eraseMode);
             if (retVal != 0)
             {
-                if (EraseComplete != null)
+                SetErrorCode(retVal);
+                if (EraseError != null)
                 {
-                    EraseComplete.Invoke(1);
+                    EraseError.Invoke(ErrorCode.CANNOT_PROCEED);
                 }
                 _EraseInProgress = false;
                 return;
@@ -1950,7 +1971,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                     _ErrorCode = ErrorCode.TRACK_LOADING_ERROR;
                     break;
                 default:
-                    _ErrorCode = ErrorCode.SUCCESS;
+                    _ErrorCode = ErrorCode.UNEXPECTED_ERROR;
                     break;
             }
         }
@@ -1987,9 +2008,12 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 {
                     return false;
                 }
-                _SizeOfFilesAndFoldersAdded = 0;
+                _SizeOfFilesAndFoldersAdded += directorySize;
                 _FolderPathToRemove = "";
-                EnumerateAndProcessDirectory(folderName, relativeFolderPath);
+                if (!EnumerateAndProcessDirectory(folderName, relativeFolderPath))
+                {
+                    return false;
+                }
             }
             else
             {
@@ -2008,7 +2032,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         /// </summary>
         /// <param name="directoryPath"></param>
         /// <param name="relativeFolderPath"></param>
-        private void EnumerateAndProcessDirectory(string directoryPath,string relativeFolderPath)
+        private bool EnumerateAndProcessDirectory(string directoryPath,string relativeFolderPath)
         {
             string name = directoryPath;
             if (_FolderPathToRemove == "")
@@ -2040,22 +2064,30 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             long retVal = PrimoSDK.PrimoSDK_AddFolderWCS(_Handle, name);
             if (retVal != SDK_OK)
             {
-                return;
+                SetErrorCode(retVal);
+                return false;
             }
             string[] fileNames = Directory.GetFiles(directoryPath);
             string fileOnCD;
             foreach (string fileName in fileNames)
             {
                 fileOnCD = name + Path.DirectorySeparatorChar + Path.GetFileName(fileName);
-                AddFileTodiscImage(fileOnCD, fileName);
+                if (!AddFileTodiscImage(fileOnCD, fileName))
+                {
+                    return false;
+                }
             }
 
             string[] subdirectoryEntries = Directory.GetDirectories(directoryPath);
             // Recursion 
             foreach (string subdirectory in subdirectoryEntries)
             {
-                EnumerateAndProcessDirectory(subdirectory,relativeFolderPath);
+                if (!EnumerateAndProcessDirectory(subdirectory,relativeFolderPath))
+                {
+                    return false;
+                }
             }
+            return true;
         }
 
         /// <summary>
