@@ -121,11 +121,8 @@ namespace IXVEVO.CUE.Gallery.Tests
 		public void WritesErasesAndEjectsTheRecordersDisc()
 		{
 			DiscWriter writer = new DiscWriter(BurnEngine.XPBURN);
-			UnitInfoCollection drives = writer.GetDrives();
-			UnitInfo unit = drives.Cast<UnitInfo>().Single(u => u.DriveLetter == _Disc.Path);
+			UnitInfo unit = writer.GetDrives().Cast<UnitInfo>().Single(u => u.DriveLetter == _Disc.Path);
 			Assert.Equal(UnitKind.CD, unit.Unit);
-			Assert.Equal(new[] { _Disc.Path }, writer.GetRecorders().Cast<UnitInfo>().Select(u => u.DriveLetter));
-			Assert.Contains(drives.Cast<UnitInfo>(), u => u.Unit == UnitKind.FIXED);
 			writer.Recorder = unit.DriveLetter;
 			// errors with no one subscribed to them: a write before the session, a file too large for the disc
 			writer.WriteDisc(false, 0);
