@@ -129,6 +129,17 @@ namespace IXVEVO.CUE.Gallery.Tests
 			return writer;
 		}
 
+		/// <summary>
+		/// An XPBurn writer's session on the drive whose write ends and errors are recorded
+		/// </summary>
+		private static DiscWriter StartWatchedSession(MountedDrive drive, List<uint> ends, List<ErrorCode> errors)
+		{
+			DiscWriter writer = StartHardDriveSession(BurnEngine.XPBURN, drive);
+			writer.WriteComplete += delegate(uint s) { ends.Add(s); };
+			writer.WriteError += delegate(ErrorCode e) { errors.Add(e); };
+			return writer;
+		}
+
 		[Theory]
 		[InlineData(BurnEngine.XPBURN)]
 		[InlineData(BurnEngine.BOTH)]
@@ -160,11 +171,9 @@ namespace IXVEVO.CUE.Gallery.Tests
 		{
 			using (MountedDrive drive = new MountedDrive())
 			{
-				DiscWriter writer = StartHardDriveSession(BurnEngine.XPBURN, drive);
 				List<uint> ends = new List<uint>();
 				List<ErrorCode> errors = new List<ErrorCode>();
-				writer.WriteComplete += delegate(uint s) { ends.Add(s); };
-				writer.WriteError += delegate(ErrorCode e) { errors.Add(e); };
+				DiscWriter writer = StartWatchedSession(drive, ends, errors);
 				// a backup cancelled before its write; the next one has nothing to write and nobody watching its progress
 				Assert.True(writer.Abort(false, false));
 				Assert.True(writer.StartSession(MediaKind.FIXED));
@@ -187,11 +196,9 @@ namespace IXVEVO.CUE.Gallery.Tests
 		{
 			using (MountedDrive drive = new MountedDrive())
 			{
-				DiscWriter writer = StartHardDriveSession(BurnEngine.XPBURN, drive);
 				List<uint> ends = new List<uint>();
 				List<ErrorCode> errors = new List<ErrorCode>();
-				writer.WriteComplete += delegate(uint s) { ends.Add(s); };
-				writer.WriteError += delegate(ErrorCode e) { errors.Add(e); };
+				DiscWriter writer = StartWatchedSession(drive, ends, errors);
 				string folder = Path.GetDirectoryName(MountedDrive.NewFile("a.txt", "one"));
 				Assert.True(writer.AddFolder(folder, "set/"));
 				writer.WriteDisc(false, 0);
