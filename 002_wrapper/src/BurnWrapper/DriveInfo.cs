@@ -28,8 +28,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
         public void GetDiscSpaceDetails(String drive,ref ulong  freeSpace, ref ulong  totalSpace)
         {
-            ulong bytesavailabletocaller = 0;
-            GetDiskFreeSpaceEx(drive, ref freeSpace, ref totalSpace, ref bytesavailabletocaller);
+            ulong totalFreeBytes = 0;
+            GetDiskFreeSpaceEx(drive, ref freeSpace, ref totalSpace, ref totalFreeBytes);
             freeSpace = freeSpace / 1048576;
             totalSpace = totalSpace / 1048576;
         }
@@ -86,20 +86,16 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             uint maxCompLenght = 0;
             uint sysFlags = 0;
 
-            StringBuilder y = new StringBuilder(256),
-                          z = new StringBuilder(256);
+            StringBuilder volumeNameBuffer = new StringBuilder(256),
+                          fileSystemNameBuffer = new StringBuilder(256);
 
-            GetVolumeInformation(drive, y, (uint)y.Capacity,
+            GetVolumeInformation(drive, volumeNameBuffer, (uint)volumeNameBuffer.Capacity,
                 ref serialNumber,
                 ref maxCompLenght,
                 ref sysFlags,
-                z, (uint)z.Capacity);
+                fileSystemNameBuffer, (uint)fileSystemNameBuffer.Capacity);
 
-            //Volume name extracted from y.ToString() 
-            string volumeName;
-            
-            volumeName = Convert.ToString(y);
-            return volumeName;
+            return Convert.ToString(volumeNameBuffer);
         }
 
            }
