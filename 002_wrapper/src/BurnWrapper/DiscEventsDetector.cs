@@ -16,9 +16,9 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		{
 			if (((message.Msg == WM_DEVICECHANGE) && ((int)message.WParam == DBT_DEVICEARRIVAL)) || ((message.Msg == WM_DEVICECHANGE) && ((int)message.WParam == DBT_DEVICEREMOVECOMPLETE)))
 			{
-				int devType = Marshal.ReadInt32((IntPtr)message.LParam, 4);
+				int devType = Marshal.ReadInt32(message.LParam, 4);
 
-				if (devType == (int)DBT_DEVTYP_VOLUME)
+				if (devType == DBT_DEVTYP_VOLUME)
 				{
 					// Then interpret LParam as a structure of type DEV_BROADCAST_VOLUME
 					DEV_BROADCAST_VOLUME devVolume = (DEV_BROADCAST_VOLUME)Marshal.PtrToStructure(message.LParam, typeof(DEV_BROADCAST_VOLUME));
@@ -85,7 +85,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 			}
 
 			// Offset the drive letter by ASCII value of A 
-			return (char)(((int)cDriveLetter) + 65);
+			return (char)(cDriveLetter + 65);
 		}
 	}
 
