@@ -1154,25 +1154,25 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
         public long GetEstimatedTime()
         {
-            double toreturn = -1;
+            double estimatedSeconds = -1;
            
             if (_BurnFiles.Count > 0)
             {
-                double accurate = 2.002716064453125E-06;
-                ulong mytotal =0;
+                double secondsPerByte = 2.002716064453125E-06;
+                ulong totalBytes =0;
                 foreach (BurnFile file in _BurnFiles)
                 {
-                    mytotal += (UInt64)file.FileSize;
+                    totalBytes += (UInt64)file.FileSize;
                 }
-                toreturn = mytotal * accurate;
+                estimatedSeconds = totalBytes * secondsPerByte;
             }
             
 
-            if (toreturn < 60)
-                toreturn = 60;
-            toreturn += 30;
+            if (estimatedSeconds < 60)
+                estimatedSeconds = 60;
+            estimatedSeconds += 30;
             
-            return (long)(toreturn);
+            return (long)(estimatedSeconds);
         }
        
         public bool MultipleDiscs 
