@@ -436,8 +436,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             bool error = ((_SelectedEngine == BurnEngine.BOTH) && ((_XPBurner == null) || (_PrimoCDWriter == null)));
             if ((_Initialized == false) || (error))
             {
-                UnitInfoCollection info = new UnitInfoCollection();
-                return info;
+                return new UnitInfoCollection();
             }
             if (_SelectedEngine != BurnEngine.BOTH)
             {
@@ -453,22 +452,22 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
                 return _UnitCollections;
             }
-            UnitInfoCollection col = null;
+            UnitInfoCollection recorders = null;
             if (_SelectedEngine == BurnEngine.BOTH)
             {
-                col = _XPBurner.GetRecorders();
-                UnitInfoCollection col2 = _PrimoCDWriter.GetRecorders();
-                foreach (UnitInfo unit in col)
+                recorders = _XPBurner.GetRecorders();
+                UnitInfoCollection primoRecorders = _PrimoCDWriter.GetRecorders();
+                foreach (UnitInfo unit in recorders)
                 {
-                    foreach (UnitInfo primoUnits in col2)
+                    foreach (UnitInfo primoUnit in primoRecorders)
                     {
-                        if (unit.DriveLetter.StartsWith(primoUnits.DriveLetter))
+                        if (unit.DriveLetter.StartsWith(primoUnit.DriveLetter))
                             unit.Unit = UnitKind.DVD;
                     }
                 }
 
             }
-            _UnitCollections = col;
+            _UnitCollections = recorders;
             return _UnitCollections;
 
         }
