@@ -530,14 +530,12 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             {
                 int count = 0;
                 bool exist = true;
-                string newName = destinationFileName;
                 do
                 {
                     exist = _BurnFiles.Contains(destinationFileName);
                     if (exist)
                     {
-                        newName = Helper.GetNewFileName(destinationFileName);
-                        destinationFileName = newName;
+                        destinationFileName = Helper.GetNewFileName(destinationFileName);
                     }
                 }
                 while ((exist) && (count < _BURN_FILES_LIMIT));
