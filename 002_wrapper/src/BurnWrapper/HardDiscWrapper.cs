@@ -185,7 +185,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 				foreach (BurnFile burnFile in _BurnFiles)
 				{
 					if (copiedFiles == 0 && TrackProgress != null)
-						TrackProgress(System.Convert.ToInt32(1), System.Convert.ToInt32(0));
+						TrackProgress(1, 0);
 
 					int result = CopyFile(burnFile);
 					if (result == DRIVE_NOT_FOUND)
@@ -534,7 +534,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
 		if (relativeFolderPath.Length == 0 || relativeFolderPath.Equals("\\\\") || relativeFolderPath.Equals("\\"))
 		{
-			absolutePath = _Recorder.ToString() + System.IO.Path.DirectorySeparatorChar.ToString();
+			absolutePath = _Recorder + System.IO.Path.DirectorySeparatorChar.ToString();
 			if (sourceFolderName.Length != 0)
 				absolutePath += sourceFolderName.Substring(sourceFolderName.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 		}
