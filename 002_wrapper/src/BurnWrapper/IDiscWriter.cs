@@ -119,17 +119,17 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		/// <summary>
 		/// Add a file to teh list of files to be written to the medium
 		/// </summary>
-		/// <param name="srcFileName">File name to be added with full path name</param>
+		/// <param name="sourceFileName">File name to be added with full path name</param>
 		/// <param name="relativeFileName">Relative path of the file from the root</param>
 		/// <returns>True if successful false otherwise</returns>
 		bool AddFile(String sourceFileName, 
-			String relativeFolderPath);
+			String relativeFileName);
 		/// <summary>
 		/// Add a number of files to the list files to be written to the medium. The source file name is 
 		/// specified as array lists. All files specified in the array will be added to 
 		/// the same folder male
 		/// </summary>
-		/// <param name="srcFileNames">Array list containing names of the files to be added</param>
+		/// <param name="sourceFileNames">Array list containing names of the files to be added</param>
 		/// <param name="relativeFolderPath">Destination folder to be added with the root path</param>
 		/// <returns>True if the operation was successful, false otherwise</returns>
 		bool AddFiles(ArrayList sourceFileNames,
@@ -167,9 +167,9 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		/// <summary>
 		/// Write the image to the disc
 		/// </summary>
-		/// <param name="simulateWriteint">Indicates if this is a simulated write</param>
+		/// <param name="simulateWrite">Indicates if this is a simulated write</param>
 		/// <param name="speed">Speed at which to write</param>
-		void WriteDisc(bool simulateWriteint, int speed); 
+		void WriteDisc(bool simulateWrite, int speed); 
 
 		/// <summary>
 		/// Abort a write or an erase operation

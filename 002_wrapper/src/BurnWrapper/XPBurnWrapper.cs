@@ -386,7 +386,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 	/// <summary>
 	/// Write the image to the disc
 	/// </summary>
-	/// <param name="simulateWriteint">Indicates if this is a simulated write</param>
+	/// <param name="simulateWrite">Indicates if this is a simulated write</param>
 	/// <param name="speed">Speed at which to write</param>
 	public void WriteDisc(bool simulateWrite,
 		int speed)
