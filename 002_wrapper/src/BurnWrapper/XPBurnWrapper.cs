@@ -509,14 +509,14 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		try
 		{
 			_XPBurn.BurnerDrive = media;
-			XPburn.Media media1 = _XPBurn.MediaInfo;
-			mediaInfo.Blank = media1.isBlank;
-			mediaInfo.Erasable = media1.isReadWrite;
-			mediaInfo.ReadWrite = media1.isReadWrite;
-			mediaInfo.Writable= media1.isWritable;
-			mediaInfo.Usable = media1.isUsable;
-			mediaInfo.FreeSpace = media1.FreeSpace;
-			mediaInfo.TotalSpace = media1.TotalSpace;
+			XPburn.Media xpMedia = _XPBurn.MediaInfo;
+			mediaInfo.Blank = xpMedia.isBlank;
+			mediaInfo.Erasable = xpMedia.isReadWrite;
+			mediaInfo.ReadWrite = xpMedia.isReadWrite;
+			mediaInfo.Writable= xpMedia.isWritable;
+			mediaInfo.Usable = xpMedia.isUsable;
+			mediaInfo.FreeSpace = xpMedia.FreeSpace;
+			mediaInfo.TotalSpace = xpMedia.TotalSpace;
 			mediaInfo.UsedSpace = mediaInfo.TotalSpace- mediaInfo.FreeSpace;	
 			if(_XPBurn.RecorderType == XPburn.RecorderType.CDR)
 			{
