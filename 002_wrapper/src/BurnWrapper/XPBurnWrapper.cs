@@ -270,20 +270,20 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		}
 
 		String fileName = String.Empty;
-		String sFileName = String.Empty;
+		String destinationFileName = String.Empty;
 		try
 		{
 			for(int ndx =0; ndx < sourceFileNames.Count; ndx++)
 			{
-				sFileName = destinationFileNames[ndx].ToString();
-				if(Path.GetPathRoot(sFileName).Length > 1)
+				destinationFileName = destinationFileNames[ndx].ToString();
+				if(Path.GetPathRoot(destinationFileName).Length > 1)
 				{
-					fileName =  Path.GetFileName(sFileName);
+					fileName =  Path.GetFileName(destinationFileName);
 				}
 				try
 				{
 					_XPBurn.AddFileEx(sourceFileNames[ndx].ToString(),
-						sFileName);
+						destinationFileName);
 				}
 				catch(FileNotFoundException ex)
 				{
