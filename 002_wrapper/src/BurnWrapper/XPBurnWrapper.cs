@@ -711,8 +711,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		if(!synchronous)
 		{
 			TimerCallback timerDelegate = new TimerCallback(CheckEraseStatus);
-			Timer timer = new Timer(timerDelegate,this,100, 100);	
-			_Timer = timer;
+			_Timer = new Timer(timerDelegate,this,100, 100);	
 		}
 		else
 		{
@@ -976,7 +975,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 		if(0x8004020D == status)
 		{
 			if(this.WriteComplete != null)
-				this.WriteComplete((uint)WRITEABORT);
+				this.WriteComplete(WRITEABORT);
 		}
 		if(status ==0)
 		{
