@@ -1037,8 +1037,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 	/// <summary>
 	/// Timer callback raising erase progress while the erase is running
 	/// </summary>
-	/// <param name="status">State object passed by the timer</param>
-	private  void CheckEraseStatus(Object status)
+	/// <param name="state">State object passed by the timer</param>
+	private  void CheckEraseStatus(Object state)
 	{
 		if(_XPBurn.IsErasing)
 		{
