@@ -1939,35 +1939,35 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         {
             switch (errorCode)
             {
-                case 1:
+                case PrimoSDK.PRIMOSDK_CMDSEQUENCE:
                     _ErrorCode = ErrorCode.NOT_INITIALIZED;
                     break;
-                case 3:
-                case 25:
+                case PrimoSDK.PRIMOSDK_INTERR:
+                case PrimoSDK.PRIMOSDK_BADHANDLE:
                     _ErrorCode = ErrorCode.UNEXPECTED_ERROR;
                     break;
-                case 4:
+                case PrimoSDK.PRIMOSDK_BADPARAM:
                     _ErrorCode = ErrorCode.INVALID_ARGUMENT;
                     break;
-                case 6:
+                case PrimoSDK.PRIMOSDK_ALREADYEXIST:
                     _ErrorCode = ErrorCode.ALREADY_EXIST;
                     break;
-                case 7:
+                case PrimoSDK.PRIMOSDK_NOTREADABLE:
                     _ErrorCode = ErrorCode.NOT_READABLE;
                     break;
-                case 8:
+                case PrimoSDK.PRIMOSDK_NOSPACE:
                     _ErrorCode = ErrorCode.NO_SPACE;
                     break;
-                case 13:
+                case PrimoSDK.PRIMOSDK_UNITERROR:
                     _ErrorCode = ErrorCode.MEDIA_READ_ERROR;
                     break;
-                case 14:
+                case PrimoSDK.PRIMOSDK_NOTREADY:
                     _ErrorCode = ErrorCode.UNIT_NOT_READY;
                     break;
-                case 26:
+                case PrimoSDK.PRIMOSDK_BADUNIT:
                     _ErrorCode = ErrorCode.BAD_UNIT;
                     break;
-                case 27:
+                case PrimoSDK.PRIMOSDK_ERRORLOADING:
                     _ErrorCode = ErrorCode.TRACK_LOADING_ERROR;
                     break;
                 default:
