@@ -1235,7 +1235,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                     WriteError.Invoke(ErrorCode.UNEXPECTED_ERROR);
                     if (WriteComplete != null)
                     {
-                        WriteComplete.Invoke(0);
+                        WriteComplete.Invoke(WRITEERROR);
                     }
                 }
             }
@@ -1258,7 +1258,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 {
                     //reset state variables
                     _NewImageInitialized = false;
-                    WriteComplete.Invoke(1);
+                    WriteComplete.Invoke(WRITECOMPLETE);
                 }
                 _RecorderMediaKind = MediaKind.NONE;
                 _WriteSpeed = -1;
@@ -1631,7 +1631,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 {
                     if (WriteComplete != null)
                     {
-                        WriteComplete(2);
+                        WriteComplete(WRITEABORT);
                     }                    
                     Eject(_SelectedRecorder);
                 }
