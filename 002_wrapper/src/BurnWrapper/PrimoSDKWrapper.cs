@@ -1832,7 +1832,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             }
             _ErrorCode = ErrorCode.SUCCESS;
             MediaInfo mediaDrive = GetMediaInfo(_Recorder);
-            if (GetErrorCode() != 0)
+            if (GetErrorCode() != ErrorCode.SUCCESS)
             {
                 return false;
             }
