@@ -1138,11 +1138,11 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         /// <param name="e"></param>
         private void CheckErasingStatus(Object state, EventArgs e)
         {
-            int jobType = 0;
-            int nowPosition = 0;
+            int currentSector = 0;
+            int totalSectors = 0;
             long returnValue = PrimoSDK.PrimoSDK_RunningStatus(_Handle, (_Abort) ? (int)BurnerRunStatisticsKind.RS_ERASE :
                 (int)BurnerRunStatisticsKind.RS_BURN,
-                ref jobType, ref nowPosition);
+                ref currentSector, ref totalSectors);
 
             if (returnValue == SDK_CONTINUE)
             {
@@ -1185,12 +1185,12 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         /// <param name="e"></param>
         private void CheckStatus(Object state, EventArgs e)
         {
-            int jobType = 0;
-            int lastPosition = 0;
+            int currentSector = 0;
+            int totalSectors = 0;
             //Get the current progress
             long returnValue = PrimoSDK.PrimoSDK_RunningStatus(_Handle, (_Abort) ? (int)BurnerRunStatisticsKind.RS_ERASE :
                                                              (int)BurnerRunStatisticsKind.RS_BURN,
-                                                              ref jobType, ref lastPosition);
+                                                              ref currentSector, ref totalSectors);
 
             if (returnValue == SDK_CONTINUE)
             {
@@ -1198,22 +1198,22 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 {
                     if (PreparingBurn != null)
                     {
-                        PreparingBurn.Invoke(100, jobType);
+                        PreparingBurn.Invoke(100, currentSector);
                     }
                     _TriggeredPreparingBurn = true;
                 }
                 if (TrackTime != null)
                 {
-                    TrackTime.Invoke((int)EstimateWriteTimes(_RecorderMediaKind, _WriteSpeed, lastPosition - jobType));
+                    TrackTime.Invoke((int)EstimateWriteTimes(_RecorderMediaKind, _WriteSpeed, totalSectors - currentSector));
                 }
                 double fraction = 0;
-                if (lastPosition > 0 && TrackProgress != null)
+                if (totalSectors > 0 && TrackProgress != null)
                 {
-                    fraction = (double)jobType / (double)lastPosition;
+                    fraction = (double)currentSector / (double)totalSectors;
                     fraction *= 100;
-                    TrackProgress.Invoke((int)fraction, jobType);
+                    TrackProgress.Invoke((int)fraction, currentSector);
                 }
-                if (jobType != 0 && jobType == lastPosition && ClosingDisc != null)
+                if (currentSector != 0 && currentSector == totalSectors && ClosingDisc != null)
                 {
                     ClosingDisc.Invoke(_LeadOutTime);
                 }
@@ -1607,13 +1607,13 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             _Timer = null;
             _Abort = true;
             
-            int jobType = 0;
-            int nowPosition = 0;
+            int currentSector = 0;
+            int totalSectors = 0;
             long retVal;
             
             retVal = PrimoSDK.PrimoSDK_RunningStatus(_Handle, (_Abort) ? (int)BurnerRunStatisticsKind.RS_ERASE :
                                                             (int)BurnerRunStatisticsKind.RS_BURN,
-                                                            ref jobType, ref nowPosition);
+                                                            ref currentSector, ref totalSectors);
             
             if (_Abort)
             {
@@ -1621,7 +1621,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 {
                     retVal = PrimoSDK.PrimoSDK_RunningStatus(_Handle, (_Abort) ? (int)BurnerRunStatisticsKind.RS_ERASE :
                                                             (int)BurnerRunStatisticsKind.RS_BURN,
-                                                            ref jobType, ref nowPosition);
+                                                            ref currentSector, ref totalSectors);
                 }
                 PrimoSDK.PrimoSDK_CloseImage(_Handle);
                 LockAndBlock(ref _SelectedRecorder, false);
@@ -1734,16 +1734,16 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             }
             else
             {
-                int jobType = 0;
+                int currentSector = 0;
                 //Check till erase is complete 
                 retVal = PrimoSDK.PrimoSDK_RunningStatus(_Handle, (_Abort) ? (int)BurnerRunStatisticsKind.RS_ERASE :
                                                                 (int)BurnerRunStatisticsKind.RS_BURN,
-                                                                 ref jobType, ref discKind);
+                                                                 ref currentSector, ref discKind);
                 while (retVal == SDK_CONTINUE)
                 {
                     retVal = PrimoSDK.PrimoSDK_RunningStatus(_Handle, (_Abort) ? (int)BurnerRunStatisticsKind.RS_ERASE :
                                                     (int)BurnerRunStatisticsKind.RS_BURN,
-                                                     ref jobType, ref discKind);
+                                                     ref currentSector, ref discKind);
                 }
                 if (EraseProgress != null)
                 {
