@@ -393,7 +393,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         {
             int unit = 0;
             int unitKind = 0;
-            int driveLetter = 0;
+            int ready = 0;
             long retVal = 0;
             StringBuilder unitName = new StringBuilder(64);
 
@@ -407,7 +407,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                                      ref unit,        /* unit id */
                                      ref unitKind,    /* unit type */
                                      unitName,           /* unit name */
-                                     ref driveLetter  /* drive letter */
+                                     ref ready  /* unit ready */
                                       );
                 if (retVal == SDK_OK)
                 {
@@ -464,7 +464,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         {
             int unit = 0;
             int unitKind = 0;
-            int driveLetter = 0;
+            int ready = 0;
             long retVal = 0;
             StringBuilder unitName = new StringBuilder(64);
 
@@ -479,7 +479,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                                      ref unit,        /* unit id */
                                      ref unitKind,    /* unit type */
                                      unitName,           /* unit name */
-                                     ref driveLetter  /* drive letter */
+                                     ref ready  /* unit ready */
                                       );
                 if (retVal == SDK_OK)
                 {
@@ -1495,7 +1495,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             int unitKind;
             StringBuilder unitName;
             long retVal;
-            int driveLetter;
+            int ready;
             int[] compatibleDevices;
             int versionMajor;
             int versionMinor;
@@ -1516,10 +1516,10 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             driveInfo.DriveID = driveInfo.DriveLetter;
 
             unitKind = 0;
-            driveLetter = 0;
+            ready = 0;
             unitName = new StringBuilder(65);
             //Get unit status information
-            retVal = PrimoSDK.PrimoSDK_UnitInfo(_Handle, ref unitID, ref unitKind, unitName, ref driveLetter);
+            retVal = PrimoSDK.PrimoSDK_UnitInfo(_Handle, ref unitID, ref unitKind, unitName, ref ready);
             if (retVal != SDK_OK)
             {
                 return driveInfo;
