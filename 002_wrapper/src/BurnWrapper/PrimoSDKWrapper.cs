@@ -418,8 +418,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                         continue;
                     }
                     long slot = unit / 0x01000000; /* slot number, 1 based */
-                    long channel = (int)(unit / 0x00010000) & 0x000000FF;
-                    int target = (int)(unit & 0x000000FF);/* target id */
+                    long channel = (unit / 0x00010000) & 0x000000FF;
+                    int target = (unit & 0x000000FF);/* target id */
 
                     bool isChar = false;
                     if (target != 0 && target != 20)
@@ -431,8 +431,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                     // then show the drive letter
                     if (isChar)
                     {
-                        char letter1 = Convert.ToChar(target);
-                        drivePosition = Convert.ToString(letter1);
+                        char targetLetter = Convert.ToChar(target);
+                        drivePosition = Convert.ToString(targetLetter);
 
                     }
                     else
@@ -491,8 +491,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                         (unitKind == (int)Unit_Type.UNIT_DVDPRW))
                     {
                         long slot = unit / 0x01000000; /* slot number, 1 based */
-                        long channel = (int)(unit / 0x00010000) & 0x000000FF;
-                        int target = (int)(unit & 0x000000FF);/* target id */
+                        long channel = (unit / 0x00010000) & 0x000000FF;
+                        int target = (unit & 0x000000FF);/* target id */
 
                         bool isChar = false;
                         if (target != 0 && target != 20)
@@ -504,8 +504,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                         // then show the drive letter
                         if (isChar)
                         {
-                            char letter1 = Convert.ToChar(target);
-                            drivePosition = Convert.ToString(letter1);
+                            char targetLetter = Convert.ToChar(target);
+                            drivePosition = Convert.ToString(targetLetter);
 
                         }
                         else
