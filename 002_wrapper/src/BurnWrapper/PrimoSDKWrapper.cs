@@ -915,21 +915,21 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 return true;
             }
 
-            int subKind1 = 0;
-            int subKind2 = 0;
+            int medium = 0;
+            int protectedDVD = 0;
             int trackKind = 0;
             int numOfTrack = 0;
             int lastSession = 0;
             int recordAppendable = appendable;
 
             retVal = PrimoSDK.PrimoSDK_DiscInfo2(_Handle, ref _SelectedRecorder,
-                                          ref subKind1, ref subKind2,
+                                          ref medium, ref protectedDVD,
                                           ref trackKind, ref numOfTrack, ref lastSession);
 
             if (retVal == SDK_OK)
             {
-                if ((subKind1 == (int)Unit_Type.UNIT_DVDRW) ||
-                    (subKind1 == (int)Unit_Type.UNIT_DVDPRW))
+                if ((medium == (int)Unit_Type.UNIT_DVDRW) ||
+                    (medium == (int)Unit_Type.UNIT_DVDPRW))
                 {
                     if (appendable == 0)
                         recordAppendable = 0;
@@ -1275,8 +1275,8 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             int mediaState = 0;
             int mediaKind = 0;
             int mediaClosed = 0;
-            int subKind1 = 0;
-            int subKind2 = 0;
+            int medium = 0;
+            int protectedDVD = 0;
             int trackKind = 0;
             int freeSector = 0;
             int usedSector = 0;
@@ -1348,13 +1348,13 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             }
 
             int pRecordingType = 0;
-            retVal = PrimoSDK.PrimoSDK_DiscInfo2(_Handle, ref device_ID, ref subKind1, ref subKind2,
+            retVal = PrimoSDK.PrimoSDK_DiscInfo2(_Handle, ref device_ID, ref medium, ref protectedDVD,
                 ref trackKind, ref trackMode, ref pRecordingType);
             if (retVal != SDK_OK)
             {
                 return discInfo;
             }
-            switch (subKind1)
+            switch (medium)
             {
                 case (int)Unit_Type.UNIT_CDROM:
                     discInfo.Disc = MediaKind.CDROM;
@@ -1390,7 +1390,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                     discInfo.Disc = MediaKind.OTHER;
                     break;
             }
-            switch (subKind1)
+            switch (medium)
             {
                 case (int)Unit_Type.UNIT_CDRW:
                 case (int)Unit_Type.UNIT_DVDRW:
@@ -1401,7 +1401,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                     discInfo.ReadWrite = false;
                     break;
             }
-            if (subKind2 == 1)
+            if (protectedDVD == 1)
             {
                 discInfo.Protected = true;
             }
