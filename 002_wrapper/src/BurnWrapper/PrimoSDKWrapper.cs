@@ -896,7 +896,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
 
             retVal = PrimoSDK.PrimoSDK_DiscInfo(_Handle, ref _SelectedRecorder,
                                          ref discKind, ref discMode, ref discStatus,
-                                         ref appendable, ref freeSector, ref usedSector);
+                                         ref appendable, ref usedSector, ref freeSector);
             if (retVal != SDK_OK)
             {
                 SetErrorCode(retVal);
