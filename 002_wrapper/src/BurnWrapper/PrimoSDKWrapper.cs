@@ -1274,7 +1274,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             int device_ID;
             int mediaState = 0;
             int mediaKind = 0;
-            int mediaClosed = 0;
+            int erasable = 0;
             int medium = 0;
             int protectedDVD = 0;
             int trackKind = 0;
@@ -1298,7 +1298,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             device_ID = Convert.ToInt16(Convert.ToChar(media));
 
             retVal = PrimoSDK.PrimoSDK_DiscInfo(_Handle, ref device_ID, ref mediaState, ref mediaKind,
-                ref mediaClosed, ref totalTracks, ref usedSector, ref freeSector);
+                ref erasable, ref totalTracks, ref usedSector, ref freeSector);
             if (retVal != SDK_OK)
             {
                 discInfo.Usable = false;
@@ -1326,7 +1326,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 {
                     discInfo.Blank = false;
                 }
-                if (mediaClosed == 0)
+                if (erasable == 0)
                 {
                     discInfo.Erasable = false;
                 }
