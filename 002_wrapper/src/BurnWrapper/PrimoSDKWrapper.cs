@@ -938,22 +938,22 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 }
             }
 
-            int pNotSendCommandFlag = IMAGE_OPTIONS;
+            int imageFlags = IMAGE_OPTIONS;
             if (_CheckForDuplicates)
             {
                 // we want duplicate checking
-                pNotSendCommandFlag |= IMAGE_OPTION_CHECK_DUPLICATES;
+                imageFlags |= IMAGE_OPTION_CHECK_DUPLICATES;
             }
 
             uint[] pWriteUnits = new uint[16];
             pWriteUnits[0] = (uint)_SelectedRecorder;
             pWriteUnits[1] = NO_DISC;
-            StringBuilder source = new StringBuilder("C:\\");
+            StringBuilder tempFolder = new StringBuilder("C:\\");
 
             retVal = PrimoSDK.PrimoSDK_NewImage(_Handle, pWriteUnits, imageName,
-                                 recordAppendable, pNotSendCommandFlag,
+                                 recordAppendable, imageFlags,
                                  0, // no iso level
-                                 source);
+                                 tempFolder);
 
             if (retVal == SDK_OK)
             {
