@@ -687,8 +687,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         private bool AddFileTodiscImage(string fileOnCD, string fileOnDrive)
         {
 
-            string cmpCD = fileOnCD;
-            if (!cmpCD.StartsWith(Path.DirectorySeparatorChar.ToString()))
+            if (!fileOnCD.StartsWith(Path.DirectorySeparatorChar.ToString()))
             {
                 fileOnCD = Path.DirectorySeparatorChar + fileOnCD;
             }
@@ -697,11 +696,9 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             if (retVal == SDK_ALREADY_EXISTS)
             {
                 int fileExistsCount = 0;
-                string newFileName;
                 do
                 {
-                    newFileName = Helper.GetNewFileName(fileOnCD);
-                    fileOnCD = newFileName;
+                    fileOnCD = Helper.GetNewFileName(fileOnCD);
                     fileExistsCount++;
                     retVal = PrimoSDK.PrimoSDK_AddFileWCS(_Handle, fileOnCD, fileOnDrive);
                 } while ((retVal == SDK_ALREADY_EXISTS) && (fileExistsCount < 50));
