@@ -842,24 +842,23 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
         /// <param name="folderPath"></param>
         private bool CreateSubFolder(string folderPath)
         {
-            string tmpStr = Convert.ToString(Path.DirectorySeparatorChar);
-            char[] delimiter = tmpStr.ToCharArray();
+            char[] delimiter = Convert.ToString(Path.DirectorySeparatorChar).ToCharArray();
             string[] folders = folderPath.Split(delimiter);
-            string path2 = Convert.ToString(Path.DirectorySeparatorChar);
+            string folderOnCD = Convert.ToString(Path.DirectorySeparatorChar);
             long retVal;
 
             foreach (string folder in folders)
             {
                 if (folder.Length > 0)
                 {
-                    path2 += folder;
-                    retVal = PrimoSDK.PrimoSDK_AddFolderWCS(_Handle, path2);
+                    folderOnCD += folder;
+                    retVal = PrimoSDK.PrimoSDK_AddFolderWCS(_Handle, folderOnCD);
                     if (retVal != SDK_OK && retVal != SDK_ALREADY_EXISTS)
                     {
                         SetErrorCode(retVal);
                         return false;
                     }
-                    path2 += Path.DirectorySeparatorChar;
+                    folderOnCD += Path.DirectorySeparatorChar;
                 }
             }
             _ErrorCode = ErrorCode.SUCCESS;
