@@ -59,12 +59,10 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             string strRetFileName = path;
             try
             {
-                string chrPath = path;
-
-                String chrFileName = Path.GetFileName(chrPath);
-                String chrExtName = Path.GetExtension(chrPath);
+                String chrFileName = Path.GetFileName(path);
+                String chrExtName = Path.GetExtension(path);
                 String chrFileNameWithoutExt = chrFileName.Substring(0, chrFileName.Length - chrExtName.Length);
-                String chrDirName = Path.GetDirectoryName(chrPath);
+                String chrDirName = Path.GetDirectoryName(path);
                 if (chrDirName == Path.DirectorySeparatorChar.ToString())
                     chrDirName = "";
                 else if (chrDirName.Length == 0)
@@ -116,12 +114,10 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             string strRetFileName = path;
             try
             {
-                string chrPath = path;
-
-                String chrFileName = Path.GetFileName(chrPath);
-                String chrExtName = Path.GetExtension(chrPath);
+                String chrFileName = Path.GetFileName(path);
+                String chrExtName = Path.GetExtension(path);
                 String chrFileNameWithoutExt = chrFileName.Substring(0, chrFileName.Length - chrExtName.Length);
-                String chrDirName = Path.GetDirectoryName(chrPath);
+                String chrDirName = Path.GetDirectoryName(path);
                 if (chrDirName == Path.DirectorySeparatorChar.ToString())
                     chrDirName = "";
                 else if (chrDirName.Length == 0)
@@ -168,7 +164,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                     strRetName = name + "_2";
                 }
             }
-            return strRetName.ToString();
+            return strRetName;
         }
 
 
