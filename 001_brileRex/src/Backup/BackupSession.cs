@@ -347,11 +347,7 @@ namespace IXVEVO.CUE.Gallery.Backup
         /// </summary>
         public float GetCurrentTotalFileSizeInMegaBytes()
         {
-            float zlBackupSize;
-
-            zlBackupSize		= (float)this.GetCurrentTotalFileSize() / ActualMegaByte;
-
-            return zlBackupSize;
+            return (float)this.GetCurrentTotalFileSize() / ActualMegaByte;
         }
 
         /// <summary>
@@ -417,13 +413,9 @@ namespace IXVEVO.CUE.Gallery.Backup
         /// </summary>
         public long GetCurrentImageVaultFileSize()
         {
-            long	zlFileSize	= 0;
-
-            zlFileSize			= this.ImageVaultFileSize;
-
             if (this.IncludeImageVaultFiles == true)
             {
-                return zlFileSize;
+                return this.ImageVaultFileSize;
             }
             else
             {
@@ -480,13 +472,9 @@ namespace IXVEVO.CUE.Gallery.Backup
         /// </summary>
         public int GetCurrentImageVaultFileCount()
         {
-            int	zlFileCount		= 0;
-
-            zlFileCount			= this.ImageVaultFileCount;
-
             if (this.IncludeImageVaultFiles == true)
             {
-                return zlFileCount;
+                return this.ImageVaultFileCount;
             }
             else
             {
@@ -631,8 +619,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			ImageManager.ImageManager.ClearSearch(ImageManager.ImageManager.ImageTagSearch.List);
 
-			long [] lengths = ImageManager.ImageManager.GetList(ImageManager.ImageManager.ImageTagRead.FileSize, ImageManager.ImageManager.ImageTagExtended.Integer) as long[];
-			return lengths;
+			return ImageManager.ImageManager.GetList(ImageManager.ImageManager.ImageTagRead.FileSize, ImageManager.ImageManager.ImageTagExtended.Integer) as long[];
 		}
 
 		private string Trace(string msg, params object[] things)
