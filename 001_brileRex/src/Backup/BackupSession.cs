@@ -592,19 +592,19 @@ namespace IXVEVO.CUE.Gallery.Backup
 		/// </summary>
 		private AssetInfoProxy[] GetAllAssets()
 		{
-			int[] proxies;
+			int[] assetIds;
 
 			ImageManager.ImageManager.ClearSearch(ImageManager.ImageManager.ImageTagSearch.List);
 
-			proxies = ImageManager.ImageManager.GetList(ImageManager.ImageManager.ImageTagRead.Asset, 
+			assetIds = ImageManager.ImageManager.GetList(ImageManager.ImageManager.ImageTagRead.Asset, 
 				ImageManager.ImageManager.ImageTagExtended.Integer) as int[];
 
-			if(proxies != null && proxies.Length > 0)
+			if(assetIds != null && assetIds.Length > 0)
 			{
-				AssetInfoProxy[] assets = new AssetInfoProxy[proxies.Length];
-				for(int i = 0; i < proxies.Length; i++)
+				AssetInfoProxy[] assets = new AssetInfoProxy[assetIds.Length];
+				for(int i = 0; i < assetIds.Length; i++)
 				{
-					assets[i] = new AssetInfoProxy(proxies[i]);
+					assets[i] = new AssetInfoProxy(assetIds[i]);
 				}
 				return assets;
 			}
