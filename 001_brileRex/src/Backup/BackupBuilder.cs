@@ -83,7 +83,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			bool retVal = false;
 			double percent = 0;
-			long temp = 0;
+			long bytesForDisc = 0;
 			try
 			{
 				if(System.IO.File.Exists(sourceFilename) &&
@@ -94,9 +94,9 @@ namespace IXVEVO.CUE.Gallery.Backup
 					BytesUsed += sourceFileLength;
 					BytesFree -= sourceFileLength;
 					_BytesAdded += sourceFileLength;
-					temp = (_BytesRequired > BytesFree + _BytesAdded) ? BytesFree + _BytesAdded : _BytesRequired;
+					bytesForDisc = (_BytesRequired > BytesFree + _BytesAdded) ? BytesFree + _BytesAdded : _BytesRequired;
 
-					percent = (double)_BytesAdded/(double)(temp);
+					percent = (double)_BytesAdded/bytesForDisc;
 					_TimeCurrent = System.Environment.TickCount;
 					if((_TimeCurrent - (_TimeElapsed + _TimeStart)) > 100 && percent > 0)
 					{
