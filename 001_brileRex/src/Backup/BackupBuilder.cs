@@ -726,13 +726,13 @@ namespace IXVEVO.CUE.Gallery.Backup
 				if(_BackupSession.DriveTypeFixedRemovable)
 					return 0;
 
-				long temp = 0;
+				long bytesRemaining = 0;
 				foreach(AssetPlusSize asset in _AssetsToBackup)
-					temp += asset.size;
+					bytesRemaining += asset.size;
 
-				int remainingDiscs = (int) (temp / Capacity);
+				int remainingDiscs = (int) (bytesRemaining / Capacity);
 
-				if( temp % Capacity != 0)
+				if( bytesRemaining % Capacity != 0)
 					remainingDiscs ++;
 
 				return remainingDiscs;
