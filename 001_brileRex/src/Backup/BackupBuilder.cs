@@ -475,14 +475,14 @@ namespace IXVEVO.CUE.Gallery.Backup
 							}
 						}
 
-						string [] turk = System.IO.Directory.GetFiles(System.IO.Path.Combine(TempDir, _TargetDir));
-						foreach(string filename in turk)
+						string [] stagedFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(TempDir, _TargetDir));
+						foreach(string filename in stagedFiles)
 						{
 							AddFile(filename, System.IO.Path.Combine(_TargetDir, System.IO.Path.GetFileName(filename)));
 						}
 						
-						turk = System.IO.Directory.GetFiles(TempDir);
-						foreach(string filename in turk)
+						stagedFiles = System.IO.Directory.GetFiles(TempDir);
+						foreach(string filename in stagedFiles)
 						{
 							AddFile(filename, System.IO.Path.GetFileName(filename));
 						}
