@@ -566,11 +566,11 @@ namespace IXVEVO.CUE.Gallery.Backup
 			try
 			{
 				string manifest = "Manifest.ini";
-				string tsp =BackupUtilities.Utils.PathJoin( System.Environment.GetEnvironmentVariable("temp"), manifest);
-				string dsp = System.IO.Path.Combine(_MetaDataDir, manifest);
+				string tempManifestPath =BackupUtilities.Utils.PathJoin( System.Environment.GetEnvironmentVariable("temp"), manifest);
+				string destManifestPath = System.IO.Path.Combine(_MetaDataDir, manifest);
 			
 				// Built item from which to collect data
-				using( IniFile iniFile = new IniFile(tsp) )
+				using( IniFile iniFile = new IniFile(tempManifestPath) )
 				{
 					try
 					{
@@ -628,7 +628,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 					}
 					
 					// move the item into its final destination
-					AddFile(tsp, dsp);
+					AddFile(tempManifestPath, destManifestPath);
 				}
 			}
 			catch(Exception exc)
