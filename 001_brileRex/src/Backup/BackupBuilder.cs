@@ -214,7 +214,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 					_NotCollectedCount = 0;
 
 					bool bIsAudioVideo ;
-					bool bIsIncremental = false;
+					bool bIsInBackup = false;
 					for(int i = 0; i < _AssetInfos.Length && !_BackupSession.BackupCancelled; i++)
 					{
 						// files over the size limit are not backed up.
@@ -222,8 +222,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 						string filePath = _AssetInfos[i].Filename;
 						string fileExtension = System.IO.Path.GetExtension(_AssetInfos[i].Filename); 
 						bIsAudioVideo = (FileType.IsAudio(filePath) || FileType.IsVideo(filePath));
-						bIsIncremental = (!_AssetInfos[i].Archive) || !_BackupSession.IncrementalBackup;
-						if(bIsIncremental)
+						bIsInBackup = (!_AssetInfos[i].Archive) || !_BackupSession.IncrementalBackup;
+						if(bIsInBackup)
 						{
 							if( !_AssetInfos[i].Archive )
 							{
