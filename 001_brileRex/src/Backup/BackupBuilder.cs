@@ -713,8 +713,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			get
 			{
-				string extOldBackupString = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Backup);
-				_BackupName = System.Environment.UserName + " " + extOldBackupString + " " + BackupTime.ToString();
+				string backupWord = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Backup);
+				_BackupName = System.Environment.UserName + " " + backupWord + " " + BackupTime.ToString();
 				return _BackupName;
 			}
 		}
