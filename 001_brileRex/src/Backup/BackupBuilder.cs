@@ -601,10 +601,10 @@ namespace IXVEVO.CUE.Gallery.Backup
 										new VerInfoStruct( directory, "hpqbakup.dll", "FileVersion",							"Backup and Restore Version" ) 
 									};
 
-								foreach(VerInfoStruct ext in list)
+								foreach(VerInfoStruct versionFile in list)
 								{
-									string verInfo = BackupUtilities.Utils.GetFileVersionInfo(BackupUtilities.Utils.PathJoin(ext.dir, ext.file));
-									iniFile.SetValue(section, ext.description, verInfo);
+									string verInfo = BackupUtilities.Utils.GetFileVersionInfo(BackupUtilities.Utils.PathJoin(versionFile.dir, versionFile.file));
+									iniFile.SetValue(section, versionFile.description, verInfo);
 								}
 							}
 							catch(Exception exc)
