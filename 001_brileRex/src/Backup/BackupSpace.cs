@@ -261,20 +261,19 @@ namespace IXVEVO.CUE.Gallery.Backup
 			IXVEVO.CUE.Utilities.InteropServices.ContextManager.ContextManager cnt = new IXVEVO.CUE.Utilities.InteropServices.ContextManager.ContextManager();
 			cnt.ContextID = null;
 			string userPath = cnt.GetPath(IXVEVO.CUE.Utilities.InteropServices.ContextManager.MacroStrings.UserLocalAppDataDir);
-			string _BackupLogFile = Path.Combine(userPath, "BackupHistory.dat");
-			_BackupLogFile=_BackupLogFile;
+			string backupLogFile = Path.Combine(userPath, "BackupHistory.dat");
 
-			if(File.Exists(_BackupLogFile))
+			if(File.Exists(backupLogFile))
 			{
 				// Deserialize the Backup Log file -
 					try
 					{
-						backuphistory = BackupHistory.DeserializeFromFile(_BackupLogFile);
+						backuphistory = BackupHistory.DeserializeFromFile(backupLogFile);
 					}
 					catch
 					{
 						// the history file is is not existing or invalid, delete it
-						File.Delete(_BackupLogFile);
+						File.Delete(backupLogFile);
 					}
 				
 				if(backuphistory.Count >= 1)
