@@ -53,7 +53,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			long startTimeTicks = DateTime.Now.Ticks;
 			Stream sRead=null;
-			BackupPreferencesData prefss = null;
+			BackupPreferencesData storedPrefs = null;
 			bool exceptionHappened=false;
 			bool savePrefs=false;
 
@@ -69,24 +69,24 @@ namespace IXVEVO.CUE.Gallery.Backup
 					IFormatter deserializer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 					deserializer.Binder = new PreferencesSerializationBinder();
 					sRead  = new FileStream(dataFile,FileMode.Open,FileAccess.Read,FileShare.Read);
-					prefss=(BackupPreferencesData)deserializer.Deserialize(sRead);
+					storedPrefs=(BackupPreferencesData)deserializer.Deserialize(sRead);
 				}
 				else
 				{
 					CheckRegSettings();
 					savePrefs = true;
 				}
-				if(prefss!=null)
+				if(storedPrefs!=null)
 				{
 					if(this.NextBackupIsNever())
 					{
-						this.CopyData(prefss);
+						this.CopyData(storedPrefs);
 						this._Unit=BackupPreferences.Unit.Never;
 						this._Amount=0;
 					}
 					else
 					{
-						this.CopyData(prefss);
+						this.CopyData(storedPrefs);
 					}
 				}
 				if(this._Unit!=BackupPreferences.Unit.Day && 

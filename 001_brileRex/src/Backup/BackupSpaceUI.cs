@@ -135,11 +135,11 @@ namespace IXVEVO.CUE.Gallery.Backup
 			{
 				IFormatter deserializer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 				deserializer.Binder = new PreferencesSerializationBinder();
-				BackupPreferencesData  prefss=(BackupPreferencesData)deserializer.Deserialize(sRead);
-				if(prefss._Version	== CurrentVersion)
+				BackupPreferencesData  storedPrefs=(BackupPreferencesData)deserializer.Deserialize(sRead);
+				if(storedPrefs._Version	== CurrentVersion)
 				{
 					// reading preferences was a success!
-					prefss.CopyDataTo(this);
+					storedPrefs.CopyDataTo(this);
 				}
 			}
 			catch (Exception e)
