@@ -230,125 +230,123 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			get
 			{
-				string str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Include);
-				string str2 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupName);
-				string str3 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupType);
-				string str4 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.DateCreated);
-				string str5 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Drive);
-				string str6 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.NumberOfImages);
-				string str7 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Discs);
-				return(new string[7]{str1, str2, str3, str4, str6, str5, str7});
+				string include = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Include);
+				string backupName = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupName);
+				string backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupType);
+				string dateCreated = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.DateCreated);
+				string drive = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Drive);
+				string numberOfImages = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.NumberOfImages);
+				string discs = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Discs);
+				return(new string[7]{include, backupName, backupType, dateCreated, numberOfImages, drive, discs});
 			}
 		}
 		public static string[] ItemTitles
 		{
 			get
 			{
-				string str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Include);
-				string str2 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupName);
-				string str3 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupType);
-				string str4 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.DateCreated);
-				return(new string[4]{str1, str2, str3, str4});
+				string include = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Include);
+				string backupName = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupName);
+				string backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupType);
+				string dateCreated = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.DateCreated);
+				return(new string[4]{include, backupName, backupType, dateCreated});
 			}
 		}
 		public string[] RecoverItemStrings
 		{
 			get
 			{
-				string str1;
+				string backupType;
 				if(_Full)
 				{
-					str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Full);
+					backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Full);
 				}
 				else
 				{
-					str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Incremental);
+					backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Incremental);
 				}
-				string str2, str4;
-				int num;
+				string numberOfImages, discSequence;
 				if(NumberOfImages == 0)
 				{
-					str2 = "";
+					numberOfImages = "";
 				}
 				else
 				{
-					num = NumberOfImages;
-					str2 = num.ToString();
+					numberOfImages = NumberOfImages.ToString();
 				}
-				str4 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.DiscXofYRef);
-				str4 = string.Format(str4,_CurrentDiscCount,_DiscCount);
-				return(new string[7]{"", _Label, str1, _DateCreated.ToShortDateString(), str2, _SourcePath, str4});
+				discSequence = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.DiscXofYRef);
+				discSequence = string.Format(discSequence,_CurrentDiscCount,_DiscCount);
+				return(new string[7]{"", _Label, backupType, _DateCreated.ToShortDateString(), numberOfImages, _SourcePath, discSequence});
 			}
 		}
 		public string[] ItemStrings
 		{
 			get
 			{
-				string str1;
+				string backupType;
 				if(_Full)
 				{
-					str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Full);
+					backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Full);
 				}
 				else
 				{
-					str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Incremental);
+					backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Incremental);
 				}
-				return(new string[5]{"", _Label, str1, _DateCreated.ToShortDateString(), _SourcePath});
+				return(new string[5]{"", _Label, backupType, _DateCreated.ToShortDateString(), _SourcePath});
 			}
 		}
 		public static string[] RecoverSummaryHeaders
 		{
 			get
 			{
-				string str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupName);
-				string str2 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupType);
-				string str3 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.DateCreated);
-				string str4 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Drive);
-				return (new string[4]{str1, str2, str3, str4});
+				string backupName = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupName);
+				string backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupType);
+				string dateCreated = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.DateCreated);
+				string drive = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Drive);
+				return (new string[4]{backupName, backupType, dateCreated, drive});
 			}
 		}
 		public string[] RecoverSummaryStrings
 		{
 			get
 			{
-				string str1;
+				string backupType;
 				if(_Full)
 				{
-					str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Full);
+					backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Full);
 				}
 				else
 				{
-					str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Incremental);
+					backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Incremental);
 				}
-				return(new string[4]{_Label, str1, _DateCreated.ToShortDateString(), _SourcePath});
+				return(new string[4]{_Label, backupType, _DateCreated.ToShortDateString(), _SourcePath});
 			}
 		}
 		public static string[] ItemHistoryHeaders
 		{
 			get
 			{
-				string str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupName);
-				string str2 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupType);
-				string str3 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.DateCreated);
-				string str4 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.NumberOfImages);
-				string str5 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Drive);
-				return(new string[5]{str1, str2, str3, str4, str5});
+				string backupName = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupName);
+				string backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.BackupType);
+				string dateCreated = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.DateCreated);
+				string numberOfImages = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.NumberOfImages);
+				string drive = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Drive);
+				return(new string[5]{backupName, backupType, dateCreated, numberOfImages, drive});
 			}
 		}
 		public string[] ItemHistoryInfo
 		{
 			get
 			{
-				string str1;
+				string backupType;
 				if(_Full)
 				{
-					str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Full);
+					backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Full);
 				}
 				else
 				{
-					str1 = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Incremental);
+					backupType = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Incremental);
 				}
-				return(new string[5]{_Label, str1, _DateCreated.ToShortDateString(), _NumOfImages.ToString(), _SourcePath});
+				return(new string[5]{_Label, backupType, _DateCreated.ToShortDateString(), _NumOfImages.ToString(), _SourcePath});
 			}
 		}
 		#endregion
