@@ -356,10 +356,10 @@ namespace IXVEVO.CUE.Gallery.Backup
 		public int CompareTo(object obj)
 		{
 
-			BackupItem i = obj as BackupItem;
-			if(i != null)
+			BackupItem other = obj as BackupItem;
+			if(other != null)
 			{
-				return (DateCreated.CompareTo(i.DateCreated));
+				return (DateCreated.CompareTo(other.DateCreated));
 			}
 			return -1;
 		}
