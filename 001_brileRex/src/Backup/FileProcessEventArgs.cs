@@ -83,8 +83,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 				if (_TotalFileCount >= 1)
 				{
 					double dPercentDone = ((double)(_TotalFileCount - _TotalFileCountRemaining) / _TotalFileCount) *100;
-					int retVal = Convert.ToInt32(dPercentDone);
-					return retVal;
+					return Convert.ToInt32(dPercentDone);
 				}
 				else
 					return 100;
