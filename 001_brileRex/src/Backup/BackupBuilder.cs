@@ -83,7 +83,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			bool retVal = false;
 			double percent = 0;
-			long temp = 0;
+			long bytesForDisc = 0;
 			try
 			{
 				if(System.IO.File.Exists(sourceFilename) &&
@@ -94,9 +94,9 @@ namespace IXVEVO.CUE.Gallery.Backup
 					BytesUsed += sourceFileLength;
 					BytesFree -= sourceFileLength;
 					_BytesAdded += sourceFileLength;
-					temp = (_BytesRequired > BytesFree + _BytesAdded) ? BytesFree + _BytesAdded : _BytesRequired;
+					bytesForDisc = (_BytesRequired > BytesFree + _BytesAdded) ? BytesFree + _BytesAdded : _BytesRequired;
 
-					percent = (double)_BytesAdded/(double)(temp);
+					percent = (double)_BytesAdded/bytesForDisc;
 					_TimeCurrent = System.Environment.TickCount;
 					if((_TimeCurrent - (_TimeElapsed + _TimeStart)) > 100 && percent > 0)
 					{
@@ -214,7 +214,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 					_NotCollectedCount = 0;
 
 					bool bIsAudioVideo ;
-					bool bIsIncremental = false;
+					bool bIsInBackup = false;
 					for(int i = 0; i < _AssetInfos.Length && !_BackupSession.BackupCancelled; i++)
 					{
 						// files over the size limit are not backed up.
@@ -222,8 +222,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 						string filePath = _AssetInfos[i].Filename;
 						string fileExtension = System.IO.Path.GetExtension(_AssetInfos[i].Filename); 
 						bIsAudioVideo = (FileType.IsAudio(filePath) || FileType.IsVideo(filePath));
-						bIsIncremental = (!_AssetInfos[i].Archive) || !_BackupSession.IncrementalBackup;
-						if(bIsIncremental)
+						bIsInBackup = (!_AssetInfos[i].Archive) || !_BackupSession.IncrementalBackup;
+						if(bIsInBackup)
 						{
 							if( !_AssetInfos[i].Archive )
 							{
@@ -475,14 +475,14 @@ namespace IXVEVO.CUE.Gallery.Backup
 							}
 						}
 
-						string [] turk = System.IO.Directory.GetFiles(System.IO.Path.Combine(TempDir, _TargetDir));
-						foreach(string filename in turk)
+						string [] stagedFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(TempDir, _TargetDir));
+						foreach(string filename in stagedFiles)
 						{
 							AddFile(filename, System.IO.Path.Combine(_TargetDir, System.IO.Path.GetFileName(filename)));
 						}
 						
-						turk = System.IO.Directory.GetFiles(TempDir);
-						foreach(string filename in turk)
+						stagedFiles = System.IO.Directory.GetFiles(TempDir);
+						foreach(string filename in stagedFiles)
 						{
 							AddFile(filename, System.IO.Path.GetFileName(filename));
 						}
@@ -566,11 +566,11 @@ namespace IXVEVO.CUE.Gallery.Backup
 			try
 			{
 				string manifest = "Manifest.ini";
-				string tsp =BackupUtilities.Utils.PathJoin( System.Environment.GetEnvironmentVariable("temp"), manifest);
-				string dsp = System.IO.Path.Combine(_MetaDataDir, manifest);
+				string tempManifestPath =BackupUtilities.Utils.PathJoin( System.Environment.GetEnvironmentVariable("temp"), manifest);
+				string destManifestPath = System.IO.Path.Combine(_MetaDataDir, manifest);
 			
 				// Built item from which to collect data
-				using( IniFile iniFile = new IniFile(tsp) )
+				using( IniFile iniFile = new IniFile(tempManifestPath) )
 				{
 					try
 					{
@@ -601,10 +601,10 @@ namespace IXVEVO.CUE.Gallery.Backup
 										new VerInfoStruct( directory, "hpqbakup.dll", "FileVersion",							"Backup and Restore Version" ) 
 									};
 
-								foreach(VerInfoStruct ext in list)
+								foreach(VerInfoStruct versionFile in list)
 								{
-									string verInfo = BackupUtilities.Utils.GetFileVersionInfo(BackupUtilities.Utils.PathJoin(ext.dir, ext.file));
-									iniFile.SetValue(section, ext.description, verInfo);
+									string verInfo = BackupUtilities.Utils.GetFileVersionInfo(BackupUtilities.Utils.PathJoin(versionFile.dir, versionFile.file));
+									iniFile.SetValue(section, versionFile.description, verInfo);
 								}
 							}
 							catch(Exception exc)
@@ -628,7 +628,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 					}
 					
 					// move the item into its final destination
-					AddFile(tsp, dsp);
+					AddFile(tempManifestPath, destManifestPath);
 				}
 			}
 			catch(Exception exc)
@@ -713,8 +713,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			get
 			{
-				string extOldBackupString = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Backup);
-				_BackupName = System.Environment.UserName + " " + extOldBackupString + " " + BackupTime.ToString();
+				string backupWord = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Backup);
+				_BackupName = System.Environment.UserName + " " + backupWord + " " + BackupTime.ToString();
 				return _BackupName;
 			}
 		}
@@ -726,13 +726,13 @@ namespace IXVEVO.CUE.Gallery.Backup
 				if(_BackupSession.DriveTypeFixedRemovable)
 					return 0;
 
-				long temp = 0;
+				long bytesRemaining = 0;
 				foreach(AssetPlusSize asset in _AssetsToBackup)
-					temp += asset.size;
+					bytesRemaining += asset.size;
 
-				int remainingDiscs = (int) (temp / Capacity);
+				int remainingDiscs = (int) (bytesRemaining / Capacity);
 
-				if( temp % Capacity != 0)
+				if( bytesRemaining % Capacity != 0)
 					remainingDiscs ++;
 
 				return remainingDiscs;
