@@ -255,19 +255,19 @@ namespace IXVEVO.CUE.Gallery.Backup
 
         private void DisplayStatus()
         {
-            Resources rezoman = ResourcesFactory.Resources;
-            string vaultOnOffFormat = rezoman.StringResourceManager.GetString(Resources.VaultOnOffRef);
-            string numberOfVaultImagesFormat = rezoman.StringResourceManager.GetString(Resources.NumberOfVaultImagesRef);
-            string noBackupLogged = rezoman.StringResourceManager.GetString(Resources.NoBackupLogged);
-            rezoman.StringResourceManager.GetString(Resources.ImagesNeedBackupRef);
-            string backupOnDate = rezoman.StringResourceManager.GetString(Resources.LastBackupOnRef);
-            string imagesNeedBackup = rezoman.StringResourceManager.GetString(Resources.ImagesNeedBackupRef);
-            string noChangesFound = rezoman.StringResourceManager.GetString(Resources.NoChangesFound);
-            string useInstantShare = rezoman.StringResourceManager.GetString(Resources.UseInstantShare);
-            string backupPreferences = rezoman.StringResourceManager.GetString(Resources.BackupPreferencesPrompt);
+            Resources resources = ResourcesFactory.Resources;
+            string vaultOnOffFormat = resources.StringResourceManager.GetString(Resources.VaultOnOffRef);
+            string numberOfVaultImagesFormat = resources.StringResourceManager.GetString(Resources.NumberOfVaultImagesRef);
+            string noBackupLogged = resources.StringResourceManager.GetString(Resources.NoBackupLogged);
+            resources.StringResourceManager.GetString(Resources.ImagesNeedBackupRef);
+            string backupOnDate = resources.StringResourceManager.GetString(Resources.LastBackupOnRef);
+            string imagesNeedBackup = resources.StringResourceManager.GetString(Resources.ImagesNeedBackupRef);
+            string noChangesFound = resources.StringResourceManager.GetString(Resources.NoChangesFound);
+            string useInstantShare = resources.StringResourceManager.GetString(Resources.UseInstantShare);
+            string backupPreferences = resources.StringResourceManager.GetString(Resources.BackupPreferencesPrompt);
 
-            string OnString = rezoman.StringResourceManager.GetString(Resources.On);
-            string OffString = rezoman.StringResourceManager.GetString(Resources.Off);
+            string OnString = resources.StringResourceManager.GetString(Resources.On);
+            string OffString = resources.StringResourceManager.GetString(Resources.Off);
 
             if (_DateOfLastBackup != DateTime.MinValue)
             {
