@@ -61,17 +61,15 @@ namespace IXVEVO.CUE.Gallery.Backup
 
             _DateOfLastBackup = DateTime.MinValue; // Empty date signals no history was found.
 
-            string wrapped_backupHistoryPath = backupHistoryPath;
-			
-            if(File.Exists(wrapped_backupHistoryPath))
+            if(File.Exists(backupHistoryPath))
             {
                 try
                 {
-                    history = BackupHistory.DeserializeFromFile(wrapped_backupHistoryPath);
+                    history = BackupHistory.DeserializeFromFile(backupHistoryPath);
                 }
                 catch (System.Runtime.Serialization.SerializationException)
                 {
-                    File.Delete(wrapped_backupHistoryPath);
+                    File.Delete(backupHistoryPath);
                 }
                 catch
                 {
