@@ -303,7 +303,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 
         private void LoadOVBitmaps()
         {
-            _BackupGraphic.Image = (Image)Skin.GetBitmapByID("br\\br-backupgraphic.png",true);
+            _BackupGraphic.Image = Skin.GetBitmapByID("br\\br-backupgraphic.png",true);
         }
 
         private void LoadOVColors()
