@@ -63,7 +63,7 @@ namespace IXVEVO.CUE.Gallery.Backup
         private System.Windows.Forms.StatusBar _ParentStatusBar;
         private string _Args;
 
-        private Resources _Brsx;
+        private Resources _Resources;
 
         // Work Area User Controls
         private WorkareaControl _WorkareaControl;
@@ -151,8 +151,8 @@ namespace IXVEVO.CUE.Gallery.Backup
             _WorkAreaPanel.Visible = true;
 
             {
-                _Brsx = ResourcesFactory.Resources;
-                string appTitle = _Brsx.StringResourceManager.GetString(Resources.TabText);
+                _Resources = ResourcesFactory.Resources;
+                string appTitle = _Resources.StringResourceManager.GetString(Resources.TabText);
                 ((IXVEVO.CUE.Gallery.Interfaces.IGalleryFramework)framework).SetTitleBar(appTitle);
             }
 
@@ -271,7 +271,7 @@ namespace IXVEVO.CUE.Gallery.Backup
         /// <returns></returns>
         public string HelpMenuItemLabel()
         {
-            return (_Brsx.StringResourceManager.GetString(Resources.BackupTabHelp));
+            return (_Resources.StringResourceManager.GetString(Resources.BackupTabHelp));
         }
 
         /// <summary>
@@ -865,12 +865,12 @@ namespace IXVEVO.CUE.Gallery.Backup
                     _RecoverImageSelectorControl.UnCheckRecoverImages();
                 }
 
-                _WorkareaControl.Title = _Brsx.StringResourceManager.GetString(Resources.RecoverImages); 
+                _WorkareaControl.Title = _Resources.StringResourceManager.GetString(Resources.RecoverImages); 
             }
             else if (e.CurrentMode == ButtonPressedEventArgs.Mode.Backup)
             {
                 DisplayBackupIntro();
-                _WorkareaControl.Title = _Brsx.StringResourceManager.GetString(Resources.BackupImages); ;
+                _WorkareaControl.Title = _Resources.StringResourceManager.GetString(Resources.BackupImages); ;
             }
         }
 
