@@ -130,7 +130,7 @@ namespace IXVEVO.CUE.Gallery.Backup
             _ControlAreaParentControl = controlParent;
             _WorkAreaParentControl = workareaParent;
 
-            _ParentStatusBar = ((IGalleryFramework) framework).GalleryStatusBar();
+            _ParentStatusBar = framework.GalleryStatusBar();
 
             try
             {
@@ -153,7 +153,7 @@ namespace IXVEVO.CUE.Gallery.Backup
             {
                 _Resources = ResourcesFactory.Resources;
                 string appTitle = _Resources.StringResourceManager.GetString(Resources.TabText);
-                ((IXVEVO.CUE.Gallery.Interfaces.IGalleryFramework)framework).SetTitleBar(appTitle);
+                framework.SetTitleBar(appTitle);
             }
 
             _ControlAreaPanel.Dock = DockStyle.None;
