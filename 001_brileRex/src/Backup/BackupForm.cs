@@ -999,11 +999,11 @@ namespace IXVEVO.CUE.Gallery.Backup
                         }
                         else
                         {
-                            Resources r = ResourcesFactory.Resources;
-                            string vaultDisabledMsg = r.StringResourceManager.GetString(Resources.CannotRocoverFromVault) +
+                            Resources resources = ResourcesFactory.Resources;
+                            string vaultDisabledMsg = resources.StringResourceManager.GetString(Resources.CannotRocoverFromVault) +
                                 Environment.NewLine +
-                                r.StringResourceManager.GetString(Resources.EnableVault);
-                            string vaultDisabledTitle = r.StringResourceManager.GetString(Resources.RecoverFromVault);
+                                resources.StringResourceManager.GetString(Resources.EnableVault);
+                            string vaultDisabledTitle = resources.StringResourceManager.GetString(Resources.RecoverFromVault);
                             MessageDialog.Show(this, vaultDisabledMsg, vaultDisabledTitle, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                         }
                         _LeftPanelControl.RefreshButtons();
