@@ -870,7 +870,7 @@ namespace IXVEVO.CUE.Gallery.Backup
             else if (e.CurrentMode == ButtonPressedEventArgs.Mode.Backup)
             {
                 DisplayBackupIntro();
-                _WorkareaControl.Title = _Resources.StringResourceManager.GetString(Resources.BackupImages); ;
+                _WorkareaControl.Title = _Resources.StringResourceManager.GetString(Resources.BackupImages);
             }
         }
 
