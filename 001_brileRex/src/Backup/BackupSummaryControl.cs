@@ -723,8 +723,8 @@ namespace IXVEVO.CUE.Gallery.Backup
  
         private void OnFileRejected(long sizelimit, int filesize, string filename)
         {
-            int limit = Convert.ToInt32(sizelimit / (1000000));
-            int large = Convert.ToInt32(filesize / (1000000));
+            int limit = Convert.ToInt32(sizelimit / BackupSession.ApproxMegaByte);
+            int large = Convert.ToInt32(filesize / BackupSession.ApproxMegaByte);
             string MB = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.MB);
             string strMaxFileSize = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.MaxFileSizeRef);
             string strCaption = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Backup);
