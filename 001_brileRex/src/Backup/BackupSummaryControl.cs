@@ -965,7 +965,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 
                 if (status == 0)
                     return;
-                if (2 == status)
+                if (WRITEABORT == status)
                 {
                     _BackupSession.BackupCancelled = true;
                     _BackupSession.Dwriter.IsCancelDialogueDisplayed = false;
