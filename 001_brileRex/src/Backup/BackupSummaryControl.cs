@@ -704,7 +704,6 @@ namespace IXVEVO.CUE.Gallery.Backup
                     }
                     if (!_BackupSession.Dwriter.IsCancelled)
                     {
-                        Resources resources = ResourcesFactory.Resources;
                         DialogResult result = DialogResult.No;
                         string message = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.ConfirmRecording);
                         string caption = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Backup);
