@@ -1055,8 +1055,7 @@ namespace IXVEVO.CUE.Gallery.Backup
             string createNowQuery = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.CreateLabelNowQuery);
             string insertAnotherDisc = String.Format(ResourcesFactory.Resources.StringResourceManager.GetString(Resources.InsertBlankThisDriveRef), _BackupSession.CurrentUnitInfo.DriveLetter);
             //Launch a messagebox
-            DialogResult result = MessageDialog.Show(this, _WriteCompleteMessage + Environment.NewLine + insertAnotherDisc, caption, MessageBoxButtons.OKCancel);
-			return result;
+            return MessageDialog.Show(this, _WriteCompleteMessage + Environment.NewLine + insertAnotherDisc, caption, MessageBoxButtons.OKCancel);
         }
  
         #region Event Handler Methods
