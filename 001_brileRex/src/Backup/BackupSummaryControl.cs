@@ -1535,8 +1535,8 @@ namespace IXVEVO.CUE.Gallery.Backup
             writer.Close();
             xWriter.Close();
 
-            DateTime timeToSet = (DateTime)newItem.DateCreated;
-            switch ((string)userData._Unit.ToString())
+            DateTime timeToSet = newItem.DateCreated;
+            switch (userData._Unit.ToString())
             {
                 default:
                     {
@@ -1544,17 +1544,17 @@ namespace IXVEVO.CUE.Gallery.Backup
                     }
                 case "Day":
                     {
-                        timeToSet = newItem.DateCreated.AddDays((int)userData._Amount);
+                        timeToSet = newItem.DateCreated.AddDays(userData._Amount);
                         break;
                     }
                 case "Week":
                     {
-                        timeToSet = newItem.DateCreated.AddDays((int)userData._Amount * 7);
+                        timeToSet = newItem.DateCreated.AddDays(userData._Amount * 7);
                         break;
                     }
                 case "Month":
                     {
-                        timeToSet = newItem.DateCreated.AddMonths((int)userData._Amount);
+                        timeToSet = newItem.DateCreated.AddMonths(userData._Amount);
                         break;
                     }
             }
