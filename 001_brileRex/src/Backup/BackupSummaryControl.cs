@@ -1477,14 +1477,14 @@ namespace IXVEVO.CUE.Gallery.Backup
 
         private void SetReminderDate(string path, BackupItem newItem, BackupHistory backupLog)
         {
-            string historyPath = Path.Combine(path, "NextBackup.xml");
+            string nextBackupFile = Path.Combine(path, "NextBackup.xml");
             // this checks to see if the attribute has been changed.
             bool timeChanged = false;
             BackupPreferencesData userData = new BackupPreferencesData();
             userData.ReadFromFileorCreate();
-            if (File.Exists(historyPath))
+            if (File.Exists(nextBackupFile))
             {
-                DateTime currentTime = File.GetLastWriteTime(historyPath);
+                DateTime currentTime = File.GetLastWriteTime(nextBackupFile);
                 DateTime earlyNever = new DateTime(2049, 12, 31);
                 DateTime lateNever = new DateTime(2050, 1, 2);
                 if ((currentTime > earlyNever) && (currentTime < lateNever))
@@ -1505,7 +1505,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                 userData._Amount = 0;
                 userData.WriteToFile();
             }
-            TextWriter writer = new StreamWriter(historyPath);
+            TextWriter writer = new StreamWriter(nextBackupFile);
             XmlTextWriter xWriter = new XmlTextWriter(writer);
             xWriter.Formatting = Formatting.Indented;
             xWriter.WriteStartElement("BackupReminderData");
@@ -1562,9 +1562,9 @@ namespace IXVEVO.CUE.Gallery.Backup
             try
             {
                 if (timeChanged)
-                    File.SetLastWriteTime(historyPath, new DateTime(2050, 1, 1)); // "never" has occurred
+                    File.SetLastWriteTime(nextBackupFile, new DateTime(2050, 1, 1)); // "never" has occurred
                 else
-                    File.SetLastWriteTime(historyPath, timeToSet);
+                    File.SetLastWriteTime(nextBackupFile, timeToSet);
             }
             catch (Exception e)
             {
