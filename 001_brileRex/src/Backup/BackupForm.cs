@@ -63,7 +63,7 @@ namespace IXVEVO.CUE.Gallery.Backup
         private System.Windows.Forms.StatusBar _ParentStatusBar;
         private string _Args;
 
-        private Resources _Brsx;
+        private Resources _Resources;
 
         // Work Area User Controls
         private WorkareaControl _WorkareaControl;
@@ -130,7 +130,7 @@ namespace IXVEVO.CUE.Gallery.Backup
             _ControlAreaParentControl = controlParent;
             _WorkAreaParentControl = workareaParent;
 
-            _ParentStatusBar = ((IGalleryFramework) framework).GalleryStatusBar();
+            _ParentStatusBar = framework.GalleryStatusBar();
 
             try
             {
@@ -151,9 +151,9 @@ namespace IXVEVO.CUE.Gallery.Backup
             _WorkAreaPanel.Visible = true;
 
             {
-                _Brsx = ResourcesFactory.Resources;
-                string appTitle = _Brsx.StringResourceManager.GetString(Resources.TabText);
-                ((IXVEVO.CUE.Gallery.Interfaces.IGalleryFramework)framework).SetTitleBar(appTitle);
+                _Resources = ResourcesFactory.Resources;
+                string appTitle = _Resources.StringResourceManager.GetString(Resources.TabText);
+                framework.SetTitleBar(appTitle);
             }
 
             _ControlAreaPanel.Dock = DockStyle.None;
@@ -271,7 +271,7 @@ namespace IXVEVO.CUE.Gallery.Backup
         /// <returns></returns>
         public string HelpMenuItemLabel()
         {
-            return (_Brsx.StringResourceManager.GetString(Resources.BackupTabHelp));
+            return (_Resources.StringResourceManager.GetString(Resources.BackupTabHelp));
         }
 
         /// <summary>
@@ -865,12 +865,12 @@ namespace IXVEVO.CUE.Gallery.Backup
                     _RecoverImageSelectorControl.UnCheckRecoverImages();
                 }
 
-                _WorkareaControl.Title = _Brsx.StringResourceManager.GetString(Resources.RecoverImages); 
+                _WorkareaControl.Title = _Resources.StringResourceManager.GetString(Resources.RecoverImages); 
             }
             else if (e.CurrentMode == ButtonPressedEventArgs.Mode.Backup)
             {
                 DisplayBackupIntro();
-                _WorkareaControl.Title = _Brsx.StringResourceManager.GetString(Resources.BackupImages); ;
+                _WorkareaControl.Title = _Resources.StringResourceManager.GetString(Resources.BackupImages);
             }
         }
 
@@ -999,11 +999,11 @@ namespace IXVEVO.CUE.Gallery.Backup
                         }
                         else
                         {
-                            Resources r = ResourcesFactory.Resources;
-                            string vaultDisabledMsg = r.StringResourceManager.GetString(Resources.CannotRocoverFromVault) +
+                            Resources resources = ResourcesFactory.Resources;
+                            string vaultDisabledMsg = resources.StringResourceManager.GetString(Resources.CannotRocoverFromVault) +
                                 Environment.NewLine +
-                                r.StringResourceManager.GetString(Resources.EnableVault);
-                            string vaultDisabledTitle = r.StringResourceManager.GetString(Resources.RecoverFromVault);
+                                resources.StringResourceManager.GetString(Resources.EnableVault);
+                            string vaultDisabledTitle = resources.StringResourceManager.GetString(Resources.RecoverFromVault);
                             MessageDialog.Show(this, vaultDisabledMsg, vaultDisabledTitle, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                         }
                         _LeftPanelControl.RefreshButtons();

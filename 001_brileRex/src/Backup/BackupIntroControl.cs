@@ -61,17 +61,15 @@ namespace IXVEVO.CUE.Gallery.Backup
 
             _DateOfLastBackup = DateTime.MinValue; // Empty date signals no history was found.
 
-            string wrapped_backupHistoryPath = backupHistoryPath;
-			
-            if(File.Exists(wrapped_backupHistoryPath))
+            if(File.Exists(backupHistoryPath))
             {
                 try
                 {
-                    history = BackupHistory.DeserializeFromFile(wrapped_backupHistoryPath);
+                    history = BackupHistory.DeserializeFromFile(backupHistoryPath);
                 }
                 catch (System.Runtime.Serialization.SerializationException)
                 {
-                    File.Delete(wrapped_backupHistoryPath);
+                    File.Delete(backupHistoryPath);
                 }
                 catch
                 {
@@ -255,19 +253,19 @@ namespace IXVEVO.CUE.Gallery.Backup
 
         private void DisplayStatus()
         {
-            Resources rezoman = ResourcesFactory.Resources;
-            string vaultOnOffFormat = rezoman.StringResourceManager.GetString(Resources.VaultOnOffRef);
-            string numberOfVaultImagesFormat = rezoman.StringResourceManager.GetString(Resources.NumberOfVaultImagesRef);
-            string noBackupLogged = rezoman.StringResourceManager.GetString(Resources.NoBackupLogged);
-            rezoman.StringResourceManager.GetString(Resources.ImagesNeedBackupRef);
-            string backupOnDate = rezoman.StringResourceManager.GetString(Resources.LastBackupOnRef);
-            string imagesNeedBackup = rezoman.StringResourceManager.GetString(Resources.ImagesNeedBackupRef);
-            string noChangesFound = rezoman.StringResourceManager.GetString(Resources.NoChangesFound);
-            string useInstantShare = rezoman.StringResourceManager.GetString(Resources.UseInstantShare);
-            string backupPreferences = rezoman.StringResourceManager.GetString(Resources.BackupPreferencesPrompt);
+            Resources resources = ResourcesFactory.Resources;
+            string vaultOnOffFormat = resources.StringResourceManager.GetString(Resources.VaultOnOffRef);
+            string numberOfVaultImagesFormat = resources.StringResourceManager.GetString(Resources.NumberOfVaultImagesRef);
+            string noBackupLogged = resources.StringResourceManager.GetString(Resources.NoBackupLogged);
+            resources.StringResourceManager.GetString(Resources.ImagesNeedBackupRef);
+            string backupOnDate = resources.StringResourceManager.GetString(Resources.LastBackupOnRef);
+            string imagesNeedBackup = resources.StringResourceManager.GetString(Resources.ImagesNeedBackupRef);
+            string noChangesFound = resources.StringResourceManager.GetString(Resources.NoChangesFound);
+            string useInstantShare = resources.StringResourceManager.GetString(Resources.UseInstantShare);
+            string backupPreferences = resources.StringResourceManager.GetString(Resources.BackupPreferencesPrompt);
 
-            string OnString = rezoman.StringResourceManager.GetString(Resources.On);
-            string OffString = rezoman.StringResourceManager.GetString(Resources.Off);
+            string OnString = resources.StringResourceManager.GetString(Resources.On);
+            string OffString = resources.StringResourceManager.GetString(Resources.Off);
 
             if (_DateOfLastBackup != DateTime.MinValue)
             {
@@ -305,7 +303,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 
         private void LoadOVBitmaps()
         {
-            _BackupGraphic.Image = (Image)Skin.GetBitmapByID("br\\br-backupgraphic.png",true);
+            _BackupGraphic.Image = Skin.GetBitmapByID("br\\br-backupgraphic.png",true);
         }
 
         private void LoadOVColors()

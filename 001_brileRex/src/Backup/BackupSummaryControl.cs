@@ -704,7 +704,6 @@ namespace IXVEVO.CUE.Gallery.Backup
                     }
                     if (!_BackupSession.Dwriter.IsCancelled)
                     {
-                        Resources resources = ResourcesFactory.Resources;
                         DialogResult result = DialogResult.No;
                         string message = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.ConfirmRecording);
                         string caption = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Backup);
@@ -723,8 +722,8 @@ namespace IXVEVO.CUE.Gallery.Backup
  
         private void OnFileRejected(long sizelimit, int filesize, string filename)
         {
-            int limit = Convert.ToInt32(sizelimit / (1000000));
-            int large = Convert.ToInt32(filesize / (1000000));
+            int limit = Convert.ToInt32(sizelimit / BackupSession.ApproxMegaByte);
+            int large = Convert.ToInt32(filesize / BackupSession.ApproxMegaByte);
             string MB = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.MB);
             string strMaxFileSize = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.MaxFileSizeRef);
             string strCaption = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.Backup);
@@ -965,7 +964,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 
                 if (status == 0)
                     return;
-                if (2 == status)
+                if (WRITEABORT == status)
                 {
                     _BackupSession.BackupCancelled = true;
                     _BackupSession.Dwriter.IsCancelDialogueDisplayed = false;
@@ -1056,8 +1055,7 @@ namespace IXVEVO.CUE.Gallery.Backup
             string createNowQuery = ResourcesFactory.Resources.StringResourceManager.GetString(Resources.CreateLabelNowQuery);
             string insertAnotherDisc = String.Format(ResourcesFactory.Resources.StringResourceManager.GetString(Resources.InsertBlankThisDriveRef), _BackupSession.CurrentUnitInfo.DriveLetter);
             //Launch a messagebox
-            DialogResult result = MessageDialog.Show(this, _WriteCompleteMessage + Environment.NewLine + insertAnotherDisc, caption, MessageBoxButtons.OKCancel);
-			return result;
+            return MessageDialog.Show(this, _WriteCompleteMessage + Environment.NewLine + insertAnotherDisc, caption, MessageBoxButtons.OKCancel);
         }
  
         #region Event Handler Methods
@@ -1479,14 +1477,14 @@ namespace IXVEVO.CUE.Gallery.Backup
 
         private void SetReminderDate(string path, BackupItem newItem, BackupHistory backupLog)
         {
-            string historyPath = Path.Combine(path, "NextBackup.xml");
+            string nextBackupFile = Path.Combine(path, "NextBackup.xml");
             // this checks to see if the attribute has been changed.
             bool timeChanged = false;
             BackupPreferencesData userData = new BackupPreferencesData();
             userData.ReadFromFileorCreate();
-            if (File.Exists(historyPath))
+            if (File.Exists(nextBackupFile))
             {
-                DateTime currentTime = File.GetLastWriteTime(historyPath);
+                DateTime currentTime = File.GetLastWriteTime(nextBackupFile);
                 DateTime earlyNever = new DateTime(2049, 12, 31);
                 DateTime lateNever = new DateTime(2050, 1, 2);
                 if ((currentTime > earlyNever) && (currentTime < lateNever))
@@ -1507,7 +1505,7 @@ namespace IXVEVO.CUE.Gallery.Backup
                 userData._Amount = 0;
                 userData.WriteToFile();
             }
-            TextWriter writer = new StreamWriter(historyPath);
+            TextWriter writer = new StreamWriter(nextBackupFile);
             XmlTextWriter xWriter = new XmlTextWriter(writer);
             xWriter.Formatting = Formatting.Indented;
             xWriter.WriteStartElement("BackupReminderData");
@@ -1537,8 +1535,8 @@ namespace IXVEVO.CUE.Gallery.Backup
             writer.Close();
             xWriter.Close();
 
-            DateTime timeToSet = (DateTime)newItem.DateCreated;
-            switch ((string)userData._Unit.ToString())
+            DateTime timeToSet = newItem.DateCreated;
+            switch (userData._Unit.ToString())
             {
                 default:
                     {
@@ -1546,17 +1544,17 @@ namespace IXVEVO.CUE.Gallery.Backup
                     }
                 case "Day":
                     {
-                        timeToSet = newItem.DateCreated.AddDays((int)userData._Amount);
+                        timeToSet = newItem.DateCreated.AddDays(userData._Amount);
                         break;
                     }
                 case "Week":
                     {
-                        timeToSet = newItem.DateCreated.AddDays((int)userData._Amount * 7);
+                        timeToSet = newItem.DateCreated.AddDays(userData._Amount * 7);
                         break;
                     }
                 case "Month":
                     {
-                        timeToSet = newItem.DateCreated.AddMonths((int)userData._Amount);
+                        timeToSet = newItem.DateCreated.AddMonths(userData._Amount);
                         break;
                     }
             }
@@ -1564,9 +1562,9 @@ namespace IXVEVO.CUE.Gallery.Backup
             try
             {
                 if (timeChanged)
-                    File.SetLastWriteTime(historyPath, new DateTime(2050, 1, 1)); // "never" has occurred
+                    File.SetLastWriteTime(nextBackupFile, new DateTime(2050, 1, 1)); // "never" has occurred
                 else
-                    File.SetLastWriteTime(historyPath, timeToSet);
+                    File.SetLastWriteTime(nextBackupFile, timeToSet);
             }
             catch (Exception e)
             {
