@@ -1001,17 +1001,17 @@ namespace IXVEVO.CUE.Gallery.Backup
     private void LoadOVColors()
     {
       // get colors
-      Color saddleBrown = Skin.GetColor( "White" );
+      Color white = Skin.GetColor( "White" );
 
       // update controls
-      this.BackColor = saddleBrown;
-      _SelectAllCheckBox.BackColor = saddleBrown;
-      _InformSelectLabel.BackColor = saddleBrown;
-      _NumOfSelectedLabel.BackColor = saddleBrown;
-      _SelectImagesHeadingLabel.BackColor = saddleBrown;
-      this._SelectImagesNavigationPanel.BackColor = saddleBrown;
-      this._SelectImagesInnerPanel.BackColor = saddleBrown;
-      this._SelectImagesOuterPanel.BackColor = saddleBrown;
+      this.BackColor = white;
+      _SelectAllCheckBox.BackColor = white;
+      _InformSelectLabel.BackColor = white;
+      _NumOfSelectedLabel.BackColor = white;
+      _SelectImagesHeadingLabel.BackColor = white;
+      this._SelectImagesNavigationPanel.BackColor = white;
+      this._SelectImagesInnerPanel.BackColor = white;
+      this._SelectImagesOuterPanel.BackColor = white;
     }
 
     /// <summary>
