@@ -786,7 +786,7 @@ namespace IXVEVO.CUE.Gallery.Backup
     {
       try
       {
-        ArrayList backupDiscList = null;
+        ArrayList assetFilesWithTips = null;
 
         if( RecoverSources != null && RecoverSources.Length > 0 )
         {
@@ -794,32 +794,32 @@ namespace IXVEVO.CUE.Gallery.Backup
           {
             if (backupDisc.IsMemoriesDisc)
             {
-              if (backupDiscList == null)
+              if (assetFilesWithTips == null)
               {
-                backupDiscList = LoadAssetArrayFromPvm(backupDisc.SourcePath);
+                assetFilesWithTips = LoadAssetArrayFromPvm(backupDisc.SourcePath);
               }
               else
               {
-                backupDiscList.AddRange(LoadAssetArrayFromPvm( backupDisc.SourcePath));
+                assetFilesWithTips.AddRange(LoadAssetArrayFromPvm( backupDisc.SourcePath));
               }
             }
             else
             {
-              if (backupDiscList == null)
+              if (assetFilesWithTips == null)
               {
-                backupDiscList = LoadAssetArrayFromImapi(backupDisc.SourcePath);
+                assetFilesWithTips = LoadAssetArrayFromImapi(backupDisc.SourcePath);
               }
               else
               {
-                backupDiscList.AddRange(LoadAssetArrayFromImapi( backupDisc.SourcePath));
+                assetFilesWithTips.AddRange(LoadAssetArrayFromImapi( backupDisc.SourcePath));
               }
             }
           }
         }
 
-        if( backupDiscList != null && backupDiscList.Count > 0 )
+        if( assetFilesWithTips != null && assetFilesWithTips.Count > 0 )
         {
-          _AssetFilesWithTips = (string[])backupDiscList.ToArray("".GetType());
+          _AssetFilesWithTips = (string[])assetFilesWithTips.ToArray("".GetType());
         }
         else
         {
