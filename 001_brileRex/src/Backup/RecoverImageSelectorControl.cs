@@ -1104,19 +1104,19 @@ namespace IXVEVO.CUE.Gallery.Backup
           hpodai.interop.IHPODAIAssetList objList = (hpodai.interop.IHPODAIAssetList)objAlbumManager.ForegroundAssetList;
           for (int i = 1; i <= objList.Count; i++)
           {
-            hpodai.interop.IHPODAIBase objThob = objList[i] as hpodai.interop.IHPODAIBase;
-            if (objThob != null) 
+            hpodai.interop.IHPODAIBase objAsset = objList[i] as hpodai.interop.IHPODAIBase;
+            if (objAsset != null) 
             {
               try
               {
-                if (objThob.GetAssetTypeGroup() == hpodai.interop.tagHPODAssetTypeGroup.HPODAssetGroupStillOriginal)
+                if (objAsset.GetAssetTypeGroup() == hpodai.interop.tagHPODAssetTypeGroup.HPODAssetGroupStillOriginal)
                 {
-                  hpodai.interop.IHPODAIStillAudio objIHPODAIStillAssetObjectLoad = (hpodai.interop.IHPODAIStillAudio)objThob;
+                  hpodai.interop.IHPODAIStillAudio objIHPODAIStillAssetObjectLoad = (hpodai.interop.IHPODAIStillAudio)objAsset;
                   recoverImageFilesWithAssetTips.Add( string.Format("{0}|{1}",objIHPODAIStillAssetObjectLoad.StillSourceFile, objIHPODAIStillAssetObjectLoad.StillOriginalFile));
                 }
-                else if (objThob.GetAssetTypeGroup() == hpodai.interop.tagHPODAssetTypeGroup.HPODAssetGroupVideoOrigianl)
+                else if (objAsset.GetAssetTypeGroup() == hpodai.interop.tagHPODAssetTypeGroup.HPODAssetGroupVideoOrigianl)
                 {
-                  hpodai.interop.IHPODAIVideoAudio objIHPODAIMovieAssetObjectLoad = (hpodai.interop.IHPODAIVideoAudio)objThob;
+                  hpodai.interop.IHPODAIVideoAudio objIHPODAIMovieAssetObjectLoad = (hpodai.interop.IHPODAIVideoAudio)objAsset;
                   recoverImageFilesWithAssetTips.Add( string.Format("{0}|{1}",objIHPODAIMovieAssetObjectLoad.VisualSourceFile, objIHPODAIMovieAssetObjectLoad.VisualOriginalFile ));
                 }
                 else
