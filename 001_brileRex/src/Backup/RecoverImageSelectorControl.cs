@@ -911,13 +911,11 @@ namespace IXVEVO.CUE.Gallery.Backup
               {
                 if( _VaultOn && sourceFileInfo.DirectoryName.ToLower() == _VaultDir.ToLower() )
                 {
-                  RecoverAsset recoverImageControlOrigRes = new RecoverAsset( source, destination, assetSize, Original );
-                  _DefaultItemsToRecover.Add( recoverImageControlOrigRes );
+                  _DefaultItemsToRecover.Add( new RecoverAsset( source, destination, assetSize, Original ) );
                 }
                 else
                 {
-                  RecoverAsset recoverImageControlNotOrigRes = new RecoverAsset( source, destination, assetSize, NotOriginal );
-                  _DefaultItemsToRecover.Add( recoverImageControlNotOrigRes );
+                  _DefaultItemsToRecover.Add( new RecoverAsset( source, destination, assetSize, NotOriginal ) );
                 }
               }
             }
