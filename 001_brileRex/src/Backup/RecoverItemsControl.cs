@@ -705,7 +705,7 @@ private void SendSelectionChangeNotification(ItemsSelectedEventArgs args)
             {
                 // check to see if Memory Disc backup exists on drive
                 String memDiskBackupFile = Utils.PathJoin(drive, DriveInfo.MemDiscBackupKeyFile);
-                String memDiskBackupDir = Utils.PathJoin(drive, _BackupBaseDirectory);
+                String standardBackupDir = Utils.PathJoin(drive, _BackupBaseDirectory);
                 if (File.Exists(memDiskBackupFile))
                 {
                     String memDiskBackupAlbumFile = Utils.PathJoin(drive, _MemDiscBackupFile);
@@ -718,7 +718,7 @@ private void SendSelectionChangeNotification(ItemsSelectedEventArgs args)
                 }
 
                 // check for standard backup
-                AddItems(memDiskBackupDir, BackupItemArrayList);
+                AddItems(standardBackupDir, BackupItemArrayList);
 
                 // check for normal backup that was based on ImageZone Backup
                 String imagezoneBackupDir = Utils.PathJoin(drive, _BackupImagezoneBaseDirectory);
