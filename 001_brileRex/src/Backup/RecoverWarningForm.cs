@@ -15,8 +15,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 	/// </summary>
 	public class RecoverWarningForm : Windows.Controls.LimitedL10N.Form
 	{
-		string      _strImageFile1;
-		string      _strImageFile2;
+		string      _strCurrentImageFile;
+		string      _strRecoveryImageFile;
 		string      _strFileName;
 		System.Drawing.Image.GetThumbnailImageAbort _MyCallback;
 		public DlgResult _DialogResult;
@@ -74,12 +74,12 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			get
 			{
-				return _strImageFile1;
+				return _strCurrentImageFile;
 			}
 			set
 			{
 				FileName = value;
-				this._strImageFile1 = value;
+				this._strCurrentImageFile = value;
 			}
 		}
 		///<summary>
@@ -89,11 +89,11 @@ namespace IXVEVO.CUE.Gallery.Backup
 		{
 			get
 			{
-				return _strImageFile2;
+				return _strRecoveryImageFile;
 			}
 			set
 			{
-				this._strImageFile2 = value;
+				this._strRecoveryImageFile = value;
 			}
 		}
 
