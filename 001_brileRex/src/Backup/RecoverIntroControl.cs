@@ -7,7 +7,7 @@ namespace IXVEVO.CUE.Gallery.Backup
   {
     private IXVEVO.CUE.Windows.Controls.LimitedL10N.PictureBox _RecoverIntroPictureBox;
     private IXVEVO.CUE.Windows.Controls.LimitedL10N.Label _RecoverIntroLabel;
-    private Resources _Brsx;
+    private Resources _Resources;
     private IXVEVO.CUE.Windows.Controls.LimitedL10N.Panel _RecoverIntroTextPanel;
     private IXVEVO.CUE.Windows.Controls.LimitedL10N.Panel _RecoverPanel;
 
@@ -22,8 +22,8 @@ namespace IXVEVO.CUE.Gallery.Backup
 
       _RecoverIntroPictureBox.Image = (System.Drawing.Image)IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID( @"br\br-recovergraphic.png", true );
 
-      _Brsx = ResourcesFactory.Resources;
-      _RecoverIntroLabel.Text = _Brsx.StringResourceManager.GetString( Resources.RecoverFromBackup ) + Environment.NewLine + _Brsx.StringResourceManager.GetString( Resources.RecoverBackupIntro ) + Environment.NewLine + Environment.NewLine + _Brsx.StringResourceManager.GetString( Resources.RecoverFromVault ) + Environment.NewLine + _Brsx.StringResourceManager.GetString( Resources.RecoverVaultIntro );
+      _Resources = ResourcesFactory.Resources;
+      _RecoverIntroLabel.Text = _Resources.StringResourceManager.GetString( Resources.RecoverFromBackup ) + Environment.NewLine + _Resources.StringResourceManager.GetString( Resources.RecoverBackupIntro ) + Environment.NewLine + Environment.NewLine + _Resources.StringResourceManager.GetString( Resources.RecoverFromVault ) + Environment.NewLine + _Resources.StringResourceManager.GetString( Resources.RecoverVaultIntro );
 
     }
 
