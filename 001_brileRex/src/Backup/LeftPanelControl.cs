@@ -105,9 +105,9 @@ namespace IXVEVO.CUE.Gallery.Backup
 				// TabPanel needs to be set first becare while you add each tab to the header, the header does a PerformLayout.
 				// If there is no swap panel set, you will get an Exception as the Header tries to find it's neighbors Tabs.
 
-				_TabHeader.SwapPanel	=	(System.Windows.Forms.Panel)_TabPanel;
-				_TabHeader.AddTab(_BackupTab,(System.Windows.Forms.Control)_BackupSubTabControl);
-				_TabHeader.AddTab(_RecoverTab,(System.Windows.Forms.Control)_RecoverSubTabControl);
+				_TabHeader.SwapPanel	=	_TabPanel;
+				_TabHeader.AddTab(_BackupTab,_BackupSubTabControl);
+				_TabHeader.AddTab(_RecoverTab,_RecoverSubTabControl);
 
 				// Make sure we are aware of tab changes.  Used for changing Left Panel steps displayed in the control.
 				// And the Header displays.
