@@ -259,11 +259,11 @@ namespace IXVEVO.CUE.Gallery.Backup {
 
         private void LoadOVBitmaps()
         {
-            this._PrintBothPictureBox.Image = (Image)Skin.GetBitmapByID("br\\br-LabelBoth.png");
+            this._PrintBothPictureBox.Image = Skin.GetBitmapByID("br\\br-LabelBoth.png");
             this._PrintBothPictureBox.Size = this._PrintBothPictureBox.Image.Size;
-            this._PrintBottomPictureBox.Image = (Image)Skin.GetBitmapByID("br\\br-LabelBottom.png");
+            this._PrintBottomPictureBox.Image = Skin.GetBitmapByID("br\\br-LabelBottom.png");
             this._PrintBottomPictureBox.Size = this._PrintBottomPictureBox.Image.Size;
-            this._PrintTopPictureBox.Image = (Image)Skin.GetBitmapByID("br\\br-LabelTop.png");
+            this._PrintTopPictureBox.Image = Skin.GetBitmapByID("br\\br-LabelTop.png");
             this._PrintTopPictureBox.Size = this._PrintTopPictureBox.Image.Size;
         }
 

@@ -20,7 +20,7 @@ namespace IXVEVO.CUE.Gallery.Backup
     {
       InitializeComponent();
 
-      _RecoverIntroPictureBox.Image = (System.Drawing.Image)IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID( @"br\br-recovergraphic.png", true );
+      _RecoverIntroPictureBox.Image = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID( @"br\br-recovergraphic.png", true );
 
       _Resources = ResourcesFactory.Resources;
       _RecoverIntroLabel.Text = _Resources.StringResourceManager.GetString( Resources.RecoverFromBackup ) + Environment.NewLine + _Resources.StringResourceManager.GetString( Resources.RecoverBackupIntro ) + Environment.NewLine + Environment.NewLine + _Resources.StringResourceManager.GetString( Resources.RecoverFromVault ) + Environment.NewLine + _Resources.StringResourceManager.GetString( Resources.RecoverVaultIntro );
