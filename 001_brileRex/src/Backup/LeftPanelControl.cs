@@ -391,7 +391,7 @@ namespace IXVEVO.CUE.Gallery.Backup
 		/// <param name="direction"></param>
 		public void Step(int direction)
 		{
-			int temp;
+			int targetStep;
 
 			if(this._CurrentMode==Mode.Backup)
 			{
@@ -400,17 +400,17 @@ namespace IXVEVO.CUE.Gallery.Backup
 
 				if(direction==0)
 				{
-					temp	=	1;
+					targetStep	=	1;
 				} 
 				else
 				{
-					temp	=	this._CurrentBackupStep+direction;
+					targetStep	=	this._CurrentBackupStep+direction;
 				}
 
 				// -1 b/c we are numbering by strating from 1 and C# starts from 0.
-				if((temp-1)>=0 && (temp-1)<=(this.BackupSteps.Length-1))
+				if((targetStep-1)>=0 && (targetStep-1)<=(this.BackupSteps.Length-1))
 				{
-					this._BackupStepsControl.ButtonClick(this.BackupSteps[temp-1]);
+					this._BackupStepsControl.ButtonClick(this.BackupSteps[targetStep-1]);
 				}// end of the current steps are on the array
 			}
 			else if(this._CurrentMode==Mode.Recover)
@@ -420,17 +420,17 @@ namespace IXVEVO.CUE.Gallery.Backup
 
 				if(direction==0)
 				{
-					temp	=	1;
+					targetStep	=	1;
 				} 
 				else
 				{
-					temp	=	this._CurrentRecoverStep+direction;
+					targetStep	=	this._CurrentRecoverStep+direction;
 				}
 
 				// -1 b/c we are numbering by strating from 1 and C# starts from 0.
-				if((temp-1)>=0 && (temp-1)<=(this.RecoverSteps.Length-1))
+				if((targetStep-1)>=0 && (targetStep-1)<=(this.RecoverSteps.Length-1))
 				{
-					this._RecoverStepsControl.ButtonClick(this.RecoverSteps[temp-1]);
+					this._RecoverStepsControl.ButtonClick(this.RecoverSteps[targetStep-1]);
 				}// end of the current steps are on the array
 
 			}
