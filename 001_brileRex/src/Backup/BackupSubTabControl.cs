@@ -197,10 +197,10 @@ namespace IXVEVO.CUE.Gallery.Backup
 				if (pressedButton.Pressed)
 				{
 					int value = Convert.ToInt32(pressedButton.Tag);
-					ButtonPressedEventArgs  temp = new ButtonPressedEventArgs(ButtonPressedEventArgs.Mode.Backup, value);
+					ButtonPressedEventArgs  args = new ButtonPressedEventArgs(ButtonPressedEventArgs.Mode.Backup, value);
 
 					if (_taskButtonPressed != null)
-						_taskButtonPressed(this, temp);
+						_taskButtonPressed(this, args);
 				}
 			}
 		}

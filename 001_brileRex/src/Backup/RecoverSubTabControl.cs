@@ -135,10 +135,10 @@ namespace IXVEVO.CUE.Gallery.Backup
 				if (pressedButton.Pressed)
 				{
 					int value = Convert.ToInt32(pressedButton.Tag);
-					ButtonPressedEventArgs  temp = new ButtonPressedEventArgs(ButtonPressedEventArgs.Mode.Recover, value);
+					ButtonPressedEventArgs  args = new ButtonPressedEventArgs(ButtonPressedEventArgs.Mode.Recover, value);
 
 					if (_taskButtonPressed != null)
-						_taskButtonPressed(this, temp);
+						_taskButtonPressed(this, args);
 				}
 			}
 		}
