@@ -786,7 +786,7 @@ namespace IXVEVO.CUE.Gallery.Backup
     {
       try
       {
-        ArrayList backupDiscList = null;
+        ArrayList assetFilesWithTips = null;
 
         if( RecoverSources != null && RecoverSources.Length > 0 )
         {
@@ -794,32 +794,32 @@ namespace IXVEVO.CUE.Gallery.Backup
           {
             if (backupDisc.IsMemoriesDisc)
             {
-              if (backupDiscList == null)
+              if (assetFilesWithTips == null)
               {
-                backupDiscList = LoadAssetArrayFromPvm(backupDisc.SourcePath);
+                assetFilesWithTips = LoadAssetArrayFromPvm(backupDisc.SourcePath);
               }
               else
               {
-                backupDiscList.AddRange(LoadAssetArrayFromPvm( backupDisc.SourcePath));
+                assetFilesWithTips.AddRange(LoadAssetArrayFromPvm( backupDisc.SourcePath));
               }
             }
             else
             {
-              if (backupDiscList == null)
+              if (assetFilesWithTips == null)
               {
-                backupDiscList = LoadAssetArrayFromImapi(backupDisc.SourcePath);
+                assetFilesWithTips = LoadAssetArrayFromImapi(backupDisc.SourcePath);
               }
               else
               {
-                backupDiscList.AddRange(LoadAssetArrayFromImapi( backupDisc.SourcePath));
+                assetFilesWithTips.AddRange(LoadAssetArrayFromImapi( backupDisc.SourcePath));
               }
             }
           }
         }
 
-        if( backupDiscList != null && backupDiscList.Count > 0 )
+        if( assetFilesWithTips != null && assetFilesWithTips.Count > 0 )
         {
-          _AssetFilesWithTips = (string[])backupDiscList.ToArray("".GetType());
+          _AssetFilesWithTips = (string[])assetFilesWithTips.ToArray("".GetType());
         }
         else
         {
@@ -911,13 +911,11 @@ namespace IXVEVO.CUE.Gallery.Backup
               {
                 if( _VaultOn && sourceFileInfo.DirectoryName.ToLower() == _VaultDir.ToLower() )
                 {
-                  RecoverAsset recoverImageControlOrigRes = new RecoverAsset( source, destination, assetSize, Original );
-                  _DefaultItemsToRecover.Add( recoverImageControlOrigRes );
+                  _DefaultItemsToRecover.Add( new RecoverAsset( source, destination, assetSize, Original ) );
                 }
                 else
                 {
-                  RecoverAsset recoverImageControlNotOrigRes = new RecoverAsset( source, destination, assetSize, NotOriginal );
-                  _DefaultItemsToRecover.Add( recoverImageControlNotOrigRes );
+                  _DefaultItemsToRecover.Add( new RecoverAsset( source, destination, assetSize, NotOriginal ) );
                 }
               }
             }
@@ -1001,17 +999,17 @@ namespace IXVEVO.CUE.Gallery.Backup
     private void LoadOVColors()
     {
       // get colors
-      Color saddleBrown = Skin.GetColor( "White" );
+      Color white = Skin.GetColor( "White" );
 
       // update controls
-      this.BackColor = saddleBrown;
-      _SelectAllCheckBox.BackColor = saddleBrown;
-      _InformSelectLabel.BackColor = saddleBrown;
-      _NumOfSelectedLabel.BackColor = saddleBrown;
-      _SelectImagesHeadingLabel.BackColor = saddleBrown;
-      this._SelectImagesNavigationPanel.BackColor = saddleBrown;
-      this._SelectImagesInnerPanel.BackColor = saddleBrown;
-      this._SelectImagesOuterPanel.BackColor = saddleBrown;
+      this.BackColor = white;
+      _SelectAllCheckBox.BackColor = white;
+      _InformSelectLabel.BackColor = white;
+      _NumOfSelectedLabel.BackColor = white;
+      _SelectImagesHeadingLabel.BackColor = white;
+      this._SelectImagesNavigationPanel.BackColor = white;
+      this._SelectImagesInnerPanel.BackColor = white;
+      this._SelectImagesOuterPanel.BackColor = white;
     }
 
     /// <summary>
@@ -1104,19 +1102,19 @@ namespace IXVEVO.CUE.Gallery.Backup
           hpodai.interop.IHPODAIAssetList objList = (hpodai.interop.IHPODAIAssetList)objAlbumManager.ForegroundAssetList;
           for (int i = 1; i <= objList.Count; i++)
           {
-            hpodai.interop.IHPODAIBase objThob = objList[i] as hpodai.interop.IHPODAIBase;
-            if (objThob != null) 
+            hpodai.interop.IHPODAIBase objAsset = objList[i] as hpodai.interop.IHPODAIBase;
+            if (objAsset != null) 
             {
               try
               {
-                if (objThob.GetAssetTypeGroup() == hpodai.interop.tagHPODAssetTypeGroup.HPODAssetGroupStillOriginal)
+                if (objAsset.GetAssetTypeGroup() == hpodai.interop.tagHPODAssetTypeGroup.HPODAssetGroupStillOriginal)
                 {
-                  hpodai.interop.IHPODAIStillAudio objIHPODAIStillAssetObjectLoad = (hpodai.interop.IHPODAIStillAudio)objThob;
+                  hpodai.interop.IHPODAIStillAudio objIHPODAIStillAssetObjectLoad = (hpodai.interop.IHPODAIStillAudio)objAsset;
                   recoverImageFilesWithAssetTips.Add( string.Format("{0}|{1}",objIHPODAIStillAssetObjectLoad.StillSourceFile, objIHPODAIStillAssetObjectLoad.StillOriginalFile));
                 }
-                else if (objThob.GetAssetTypeGroup() == hpodai.interop.tagHPODAssetTypeGroup.HPODAssetGroupVideoOrigianl)
+                else if (objAsset.GetAssetTypeGroup() == hpodai.interop.tagHPODAssetTypeGroup.HPODAssetGroupVideoOrigianl)
                 {
-                  hpodai.interop.IHPODAIVideoAudio objIHPODAIMovieAssetObjectLoad = (hpodai.interop.IHPODAIVideoAudio)objThob;
+                  hpodai.interop.IHPODAIVideoAudio objIHPODAIMovieAssetObjectLoad = (hpodai.interop.IHPODAIVideoAudio)objAsset;
                   recoverImageFilesWithAssetTips.Add( string.Format("{0}|{1}",objIHPODAIMovieAssetObjectLoad.VisualSourceFile, objIHPODAIMovieAssetObjectLoad.VisualOriginalFile ));
                 }
                 else
