@@ -886,13 +886,13 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             int discKind = 0;
             int discMode = 0;
             int discStatus = 0;
-            int appendable = 0;
+            int tracks = 0;
             int freeSector = 0;
             int usedSector = 0;
 
             retVal = PrimoSDK.PrimoSDK_DiscInfo(_Handle, ref _SelectedRecorder,
                                          ref discKind, ref discMode, ref discStatus,
-                                         ref appendable, ref usedSector, ref freeSector);
+                                         ref tracks, ref usedSector, ref freeSector);
             if (retVal != SDK_OK)
             {
                 SetErrorCode(retVal);
@@ -916,7 +916,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             int trackKind = 0;
             int numOfTrack = 0;
             int lastSession = 0;
-            int recordAppendable = appendable;
+            int trackToLoad = tracks;
 
             retVal = PrimoSDK.PrimoSDK_DiscInfo2(_Handle, ref _SelectedRecorder,
                                           ref medium, ref protectedDVD,
@@ -927,10 +927,10 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
                 if ((medium == (int)Unit_Type.UNIT_DVDRW) ||
                     (medium == (int)Unit_Type.UNIT_DVDPRW))
                 {
-                    if (appendable == 0)
-                        recordAppendable = 0;
+                    if (tracks == 0)
+                        trackToLoad = 0;
                     else
-                        recordAppendable = 1;
+                        trackToLoad = 1;
                 }
             }
 
@@ -947,7 +947,7 @@ namespace IXVEVO.CUE.Gallery.BurnWrapper
             StringBuilder tempFolder = new StringBuilder("C:\\");
 
             retVal = PrimoSDK.PrimoSDK_NewImage(_Handle, pWriteUnits, imageName,
-                                 recordAppendable, imageFlags,
+                                 trackToLoad, imageFlags,
                                  0, // no iso level
                                  tempFolder);
 
